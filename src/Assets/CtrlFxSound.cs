@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CtrlFxSound : MonoBehaviour
+{
+	public AudioSource		Aud;
+
+	void LateUpdate()
+	{
+		if( Aud != null && !Aud.isPlaying )
+		{
+			Destroy( gameObject );
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MyAdsInfo : ScriptableObject
+{
+    [SerializeField]
+    private AdsPackageInfo[] advs;
+
+    public AdsPackageInfo[] Advs
+    {
+        get
+        {
+            return advs;
+        }
+        set
+        {
+            advs = value;
+        }
+    }
+}

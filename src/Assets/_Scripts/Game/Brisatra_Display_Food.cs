@@ -1,0 +1,213 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UI_Food : MonoBehaviour
+{
+	Animator						animProcess_0, animProcess_1, animProcess_2, animProcess_3;
+	Animator						animPipe_00, animPipe_01, animPipe_02, animPipe_03;
+	Button							btnProcess_0, btnProcess_1, btnProcess_2, btnProcess_3;
+	Image							imgResult;
+	private string 					curID;
+	
+	Animator						animProcess_06_1;
+	Animator						animProcess_03_1;
+	Animator						animProcess_12_1, animProcess_12_2, animProcess_12_3;
+	Animator						animProcess_10_1, animProcess_10_2, animProcess_10_3;
+	Animator						animProcess_Product;
+
+	void Awake()
+	{
+		Transform trParent			= transform.FindChild("ProcessType_06/Button");
+		animProcess_0 				= trParent.parent.GetComponent<Animator>();
+		btnProcess_0 				= trParent.GetComponent<Button>();
+
+		trParent					= transform.FindChild("ProcessType_03/Button");
+		animProcess_1 				= trParent.parent.GetComponent<Animator>();
+		btnProcess_1 				= trParent.GetComponent<Button>();
+		
+		trParent					= transform.FindChild("ProcessType_12/Button");
+		animProcess_2 				= trParent.parent.GetComponent<Animator>();
+		btnProcess_2 				= trParent.GetComponent<Button>();
+		
+		trParent					= transform.FindChild("ProcessType_10/Button");
+		animProcess_3 				= trParent.parent.GetComponent<Animator>();
+		btnProcess_3 				= trParent.GetComponent<Button>();
+
+		animPipe_00					= transform.FindChild("Pipe_0_Vertical").GetComponent<Animator>();
+		animPipe_01					= transform.FindChild("Pipe_1_Horizontal").GetComponent<Animator>();
+		animPipe_02					= transform.FindChild("Pipe_2_Horizontal").GetComponent<Animator>();
+		animPipe_03					= transform.FindChild("Pipe_3_Vertical").GetComponent<Animator>();
+		
+		imgResult					= transform.FindChild("Image_Result").GetComponent<Image>();
+
+		animProcess_06_1			= transform.FindChild("Container_Effect_Back/Image_06_1").GetComponent<Animator>();
+		animProcess_03_1			= transform.FindChild("Container_Effect_Back/Image_03_1").GetComponent<Animator>();
+		
+		animProcess_12_1			= transform.FindChild("Container_Effect_Front/Image_12_1").GetComponent<Animator>();
+		animProcess_12_2			= transform.FindChild("Container_Effect_Front/Image_12_3").GetComponent<Animator>();
+		animProcess_12_3			= transform.FindChild("Container_Effect_Front/Image_12_4").GetComponent<Animator>();
+		
+		animProcess_10_1			= transform.FindChild("Container_Effect_Front/Image_10_1").GetComponent<Animator>();
+		animProcess_10_2			= transform.FindChild("Container_Effect_Back/Image_10_2").GetComponent<Animator>();
+		animProcess_10_3			= transform.FindChild("Container_Effect_Back/Image_10_4").GetComponent<Animator>();
+
+		animProcess_Product			= transform.FindChild("Container_Effect_Front/Image_Product").GetComponent<Animator>();
+	}
+	
+	public void Init(string id)
+	{
+		string[] strArray			= id.Split(':');
+		curID						= strArray[0];
+		
+		//--- Check Limit
+		if(strArray[1].CompareTo("1") == 0)
+		{
+			// hide image
+			imgResult.enabled			= false;
+
+			// enable button from start
+			btnProcess_0.enabled		= true;
+			btnProcess_1.enabled		= false;
+			btnProcess_2.enabled		= false;
+			btnProcess_3.enabled		= false;
+
+			// set the pipe properly
+			animPipe_00.Play("Deactivate");
+			animPipe_01.Play("Deactivate");
+			animPipe_02.Play("Deactivate");
+			animPipe_03.Play("Deactivate");
+			
+			// handling state
+			animProcess_0.Play("TouchMe");
+			animProcess_1.Play("Disable");
+			animProcess_2.Play("Disable");
+			animProcess_3.Play("Disable");
+			
+			// set effect container to deactive
+			animProcess_06_1.Play("Deactivate");
+			animProcess_03_1.Play("Deactivate");
+			
+			animProcess_12_1.Play("Deactivate");
+			animProcess_12_2.Play("Deactivate");
+			animProcess_12_3.Play("Deactivate");
+			
+			animProcess_10_1.Play("Deactivate");
+			animProcess_10_2.Play("Deactivate");
+			animProcess_10_3.Play("Deactivate");
+
+			animProcess_Product.Play("Deactivate");
+		}
+		else
+		{
+			DontProcess();
+		}
+	}
+	
+	void DontProcess()
+	{
+		btnProcess_0.enabled			= false;
+		btnProcess_1.enabled			= false;
+		btnProcess_2.enabled			= false;
+		btnProcess_3.enabled			= false;
+		
+		animPipe_00.Play("Activate");
+		animPipe_01.Play("Activate");
+		animPipe_02.Play("Activate");
+		animPipe_03.Play("Activate");
+		
+		animProcess_0.Play("Disable");
+		animProcess_1.Play("Disable");
+		animProcess_2.Play("Disable");
+		animProcess_3.Play("Disable");
+		
+		imgResult.enabled				= true;
+		imgResult.sprite 				= DataManager.Instance.GetImageSprite(curID);
+		
+		animProcess_06_1.Play("Activate");
+		animProcess_03_1.Play("Activate");
+		
+		animProcess_12_1.Play("Activate");
+		animProcess_12_2.Play("Activate");
+		animProcess_12_3.Play("Activate");
+		
+		animProcess_10_1.Play("Activate");
+		animProcess_10_2.Play("Activate");
+		animProcess_10_3.Play("Activate");
+		
+		animProcess_Product.Play("Activate");
+	}
+	
+	public void OnClickProcess(int no)
+	{
+		switch(no)
+		{
+		case 0:
+			btnProcess_0.enabled		= false;
+			animPipe_00.Play("Activate");
+			animProcess_0.Play("Disable");
+			animProcess_06_1.Play("Activate");
+			Invoke("DisplayStep0", 1.0f);
+			break;
+			
+		case 1:
+			btnProcess_1.enabled		= false;
+			animPipe_01.Play("Activate");
+			animProcess_1.Play("Disable");
+			animProcess_03_1.Play("Activate");
+			Invoke("DisplayStep1", 1.0f);
+			break;
+			
+		case 2:
+			btnProcess_2.enabled		= false;
+			animPipe_02.Play("Activate");
+			animProcess_2.Play("Disable");
+			animProcess_12_1.Play("Activate");
+			animProcess_12_2.Play("Activate");
+			animProcess_12_3.Play("Activate");
+			Invoke("DisplayStep2", 1.0f);
+			break;
+			
+		case 3:
+			btnProcess_3.enabled		= false;
+			animProcess_3.Play("Disable");
+			animPipe_03.Play("Activate");
+			animProcess_10_1.Play("Activate");
+			animProcess_10_2.Play("Activate");
+			animProcess_10_3.Play("Activate");
+			Invoke("DisplayStep3", 1.0f);
+			break;
+		}
+	}
+	
+	void DisplayStep0()
+	{
+		btnProcess_1.enabled		= true;
+		animProcess_1.Play("TouchMe");
+	}
+	
+	void DisplayStep1()
+	{
+		btnProcess_2.enabled		= true;
+		animProcess_2.Play("TouchMe");
+	}
+	
+	void DisplayStep2()
+	{
+		btnProcess_3.enabled		= true;
+		animProcess_3.Play("TouchMe");
+	}
+	
+	void DisplayStep3()
+	{
+		imgResult.enabled			= true;
+		imgResult.sprite 			= DataManager.Instance.GetImageSprite(curID);
+		animProcess_Product.Play("Activate");
+
+		Invoke("CompleteProcess", 1.0f);
+	}
+	
+	void CompleteProcess()
+	{
+		transform.parent.parent.SendMessage("OnCompleteProcess");
+	}
+}

@@ -1,0 +1,161 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class Panel_BlackBellFlowerJam_1 : MonoBehaviour
+{
+
+	private Animator		bellFlowerAnimator;
+	private Button			bellFlowerBtn;
+	private Vector3			vBlackBellFlowerOriPos;
+
+	private Animator		blenderAnimator;
+	private Button			blenderBtn;
+	//	SteamContainer
+	private Animator		fireAnimator;
+	private Animator		steamAnimator;
+	//	Slider
+	private Slider			slider;
+
+	//	Stamp
+	private GameObject		stampObject;
+
+	public int				stage = 0;
+
+	// Use this for initialization
+	void Awake() 
+	{
+		//	get control of the black bell flower
+		bellFlowerAnimator = this.transform.FindChild ("Container_bg/Image_BlackBellFlower").GetComponent<Animator> ();
+		bellFlowerBtn = this.transform.FindChild ("Container_bg/Image_BlackBellFlower").GetComponent<Button> ();
+		vBlackBellFlowerOriPos = this.transform.FindChild ("Container_bg/Image_BlackBellFlower").transform.localPosition;
+
+		//	get control of the blender
+		blenderAnimator = this.transform.FindChild ("Container_bg/Image_Blender").GetComponent<Animator> ();
+		blenderBtn = this.transform.FindChild ("Container_bg/Image_Blender").GetComponent<Button> ();
+
+		//	get control of the slider
+		slider = this.transform.FindChild ("Slider").GetComponent<Slider> ();
+		
+		//	get control of the stamp
+		stampObject = this.transform.FindChild ("Container_bg/Image_Stamp").gameObject;
+		stampObject.SetActive (false);
+
+		//	Set listners
+		UnityAction callBellFlower = () => { OnClickMeBellFlower(); };
+		bellFlowerBtn.onClick.AddListener (callBellFlower);
+
+		UnityAction callSteamer = () => { OnClickMeSteamer(); };
+		blenderBtn.onClick.AddListener (callSteamer);
+	}
+
+	void Start()
+	{
+
+	}
+
+	void OnEnable()
+	{
+		bellFlowerAnimator.gameObject.SetActive (true);
+		bellFlowerAnimator.Play ("Init");
+		blenderAnimator.Play ("Init");
+
+		bellFlowerBtn.interactable = false;
+		blenderBtn.interactable = false;
+
+		stage = 1;
+		ProcessStage ();
+	}
+
+	void OnDisable()
+	{
+		this.transform.FindChild ("Container_bg/Image_BlackBellFlower").transform.localPosition = vBlackBellFlowerOriPos;
+	}
+
+	void ProcessStage()
+	{
+		switch (stage) 
+		{
+		case 1:
+			stampObject.SetActive (false);
+
+			//	Initialize of black bell flower.
+			bellFlowerAnimator.Play ("ClickMe");
+			bellFlowerBtn.interactable = true;
+			break;
+		case 2:
+			slider.value = 0.4f;
+
+			bellFlowerAnimator.Play ("FallingDown");
+			bellFlowerBtn.interactable = false;
+
+			stage = 3;
+			Invoke ("ProcessStage", 1.5f);
+
+			break;
+		case 3:
+			bellFlowerAnimator.gameObject.SetActive (false);
+
+			blenderAnimator.Play ("ClickMe");
+			blenderBtn.interactable = true;
+
+			break;
+		case 4:
+			slider.value += 0.2f;
+			
+			blenderAnimator.Play ("Active");
+			blenderBtn.interactable = false;
+			
+			if (1.0f != slider.value) {
+				stage = 3;	
+			} else {
+				stage = 5;
+			}
+			Invoke ("ProcessStage", 0.7f);
+			
+			break;
+		case 5:
+			blenderAnimator.Play ("Init");
+
+			stage = 6;
+			Invoke ("ProcessStage", 0.5f);
+
+			break;
+		case 6:
+			//	setting stamp
+			stampObject.SetActive (true);
+			break;
+		default:
+			break;
+		}
+	}
+
+	public void OnClickMeBellFlower()
+	{
+		Debug.LogError( "OnClick OnClickMeBellFlower()" );
+		stage = 2;
+		ProcessStage ();
+	}
+
+	public void OnClickMeSteamer()
+	{
+		Debug.LogError( "OnClick OnClickMeSteamer()");
+		stage = 4;
+		ProcessStage ();
+	}
+
+	void NextStep()
+	{
+		if (0 == stage) {
+			bellFlowerAnimator.Play ("DeactiveWaterDrop");
+		}
+		else if (1 == stage) {
+			blenderAnimator.Play ("DeactiveBasket");
+		}
+        
+		stage++;
+		if (1 < stage) {
+			stage = 0;
+		}
+	}
+}
