@@ -117,7 +117,7 @@ public class SceneManager : MonoBehaviour
 
     public bool isTownObjectActionEnable()
     {
-        if(GetTouchType() == TouchType.empty && nUnitIndex == -1 && _UI == SceneUI.Town_Default && GameManager.Instance().GameMode == ConstValue.GAME_MODE.GAME_MODE_NONE)
+        if(GetTouchType() == TouchType.empty && nUnitIndex == -1 && _UI == SceneUI.Town_Default && GameManager.Instance().GameMode == GameModeInfo.GAMING)
         {
             return true;
         }

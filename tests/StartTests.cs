@@ -6,7 +6,7 @@ public class StartTests
 	[Fact]
 	public void J1_splash_shows_the_loading_bar_then_loads_networkCheck()
 	{
-		var play = new Play();
+		using var play = new Play();
 		var first = play.Do("screen");
 		Assert.Contains("sliderLoadingBar [slider 0]", first);
 		Assert.DoesNotContain("loadLevel - networkCheck", first);

@@ -14,7 +14,7 @@ public class WorldSpaceUis : MonoBehaviour
     }
     public void OnQuestBoard()
     {
-        if (GameManager.Instance().GameMode != GameMode.Normal)
+        if (GameManager.Instance().GameMode != GameModeInfo.GAMING)
             return;
 
         GameManager.Instance().CheckGameObjectSelect();

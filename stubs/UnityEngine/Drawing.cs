@@ -22,6 +22,7 @@ namespace UnityEngine
 		byte[] png = new byte[0];
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
 		/// <summary>Keeps the bytes and reads the size from a PNG header.</summary>
 		public bool LoadImage(byte[] data)
 		{
@@ -110,6 +111,25 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer { public float time { get; set; } }
 	public class ParticleRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
+
+	public class ParticleSystem : Component
+	{
+		public void Play() { }
+		public void Stop() { }
+	}
+	/// <summary>The legacy particle emitter.</summary>
+	public class ParticleEmitter : Component
+	{
+		public bool emit { get; set; } = true;
+		public float maxEnergy { get; set; } = 3f;
+	}
+
+	public static class Gizmos
+	{
+		public static Color color { get; set; } = Color.white;
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
+	}
 
 	public class AudioClip : Object { public float length { get; set; } = 1f; }
 

@@ -517,6 +517,7 @@ namespace StandIn
 			Time.Advance();
 			Input.BeginFrame();
 			StartPending();
+			SendMouseUp();
 			foreach (var mb in Behaviours().Where(m => m.started).ToList())
 				if (!mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
 			RunCoroutines(false);
@@ -537,6 +538,15 @@ namespace StandIn
 				LoadSceneNow(name);
 				if (op != null) op.Complete();
 			}
+		}
+
+		/// <summary>As Unity does before Update: OnMouseUp to the touched object when it has an enabled collider.</summary>
+		static void SendMouseUp()
+		{
+			var go = Input.touchedObject;
+			if (!Input.GetMouseButtonUp(0) || go == null || !go.activeInHierarchy) return;
+			if (go.GetComponents<Collider>().Any(c => c.enabled) || go.GetComponents<Collider2D>().Any(c => c.enabled))
+				SendMessage(go, "OnMouseUp", null, false, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static void StartPending()

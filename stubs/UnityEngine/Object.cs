@@ -195,6 +195,8 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
 	}
 
+	public class ScriptableObject : Object { }
+
 	public class Behaviour : Component
 	{
 		internal bool enabledFlag = true;

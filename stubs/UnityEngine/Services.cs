@@ -232,6 +232,9 @@ namespace UnityEngine
 
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
+	/// <summary>No phone: a vibration is only logged.</summary>
+	public static class Handheld { public static void Vibrate() { Debug.Log("Handheld.Vibrate"); } }
+
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("GAME_DEVICE_ID") ?? "standin-device-0001"; } }

@@ -280,7 +280,7 @@ public class Deco_Obj : MonoBehaviour
 					op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
 					op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, GameManager.Instance ().Gift_Deco_ID).ToString ());
 					//퀘스트 수행중인 건설은 동기화
-					ServerManager.RequestServer ("UsePresentDecoItem", op, OnUsePresentDecoItem);
+					dt.RequestServer ("UsePresentDecoItem", op, OnUsePresentDecoItem);
 
 
 				} else {
@@ -294,7 +294,7 @@ public class Deco_Obj : MonoBehaviour
 						op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
 						op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, GameManager.Instance ().Gift_Deco_ID).ToString ());
 						//퀘스트 수행중인 건설은 동기화
-						ServerManager.RequestServer ("Deco_Thing", op, OnDecoThing);
+						dt.RequestServer ("Deco_Thing", op, OnDecoThing);
 					} else {
 						SceneManager.Instance().MessageBox (/*하트가 부족합니다*/DataManager.Instance.GetLangString("200000588"), string.Empty, null);
 						BtnCreateCancel ();
@@ -476,7 +476,7 @@ public class Deco_Obj : MonoBehaviour
 			op.Add ("SlotNo", int.Parse (this.gameObject.name));
 
 			op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
-			ServerManager.RequestServer ("Move_Deco", op, OnMoveDeco);
+			dt.RequestServer ("Move_Deco", op, OnMoveDeco);
 		} else {
 			string Text = string.Empty;
 			for (int i = 0; i < DataManager.Instance.db_Tbl_R_String_Info.Length; i++) {
@@ -547,7 +547,7 @@ public class Deco_Obj : MonoBehaviour
 		Dictionary<string, object> op = new Dictionary<string, object> ();
 		op.Add ("User_ID", DataManager.Instance.user_idx);
 		op.Add ("SlotNo", int.Parse (this.gameObject.name));
-		ServerManager.RequestServer ("Remove_Deco", op, OnRemoveDeco);
+		dt.RequestServer ("Remove_Deco", op, OnRemoveDeco);
 	}
 	public void OnRemoveDeco (Dictionary<string, object> jsonIn)
 	{

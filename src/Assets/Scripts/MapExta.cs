@@ -157,7 +157,7 @@ public class MapExta : MonoBehaviour
     public void BtnBuyEmpty()
     {
         //建置模式、新手教學時不處理
-        if (GameManager.Instance().GameMode != GameMode.Normal)
+        if (GameManager.Instance().GameMode != GameModeInfo.GAMING)
             return;
 
         if (DataManager.Instance.isActivaeTutorial)

@@ -63,7 +63,7 @@ public class ui_credits : MonoBehaviour {
 	{
 		CheckComponents ();
 
-		if (DataManager.Instance.LanguageType == (int)dt.LANGUAGE_TYPE.CHINA_S || DataManager.Instance.LanguageType == (int)dt.LANGUAGE_TYPE.CHINA_T) {
+		if (DataManager.Instance.LanguageType == (int)Config.Language.CH1 || DataManager.Instance.LanguageType == (int)Config.Language.CH2) {
 
 			rtContents.gameObject.SetActive(false);
 			rtContents_China.gameObject.SetActive(true);

@@ -55,13 +55,13 @@ public class EventGarsalioMan : MonoBehaviour
 	{
 		if (Input.GetKeyUp(KeyCode.End))
 		{
-			GameManager.Instance().Event_GarsalioMan_Call(2);
+			GameManager.Instance().Event_GarsalioMan_Call(2, string.Empty);
 		}
 	}
 
 	public void TestCall()
 	{
-		GameManager.Instance().Event_GarsalioMan_Call(2);
+		GameManager.Instance().Event_GarsalioMan_Call(2, string.Empty);
 	}
 
 	void InitObj()
@@ -447,7 +447,7 @@ public class EventGarsalioMan : MonoBehaviour
 										}
 
 										flyCS[nCount] = itemEffect.GetComponent<IconFlyEffect> ();
-										flyCS[nCount].InitData(itemID);
+										flyCS[nCount].InitData(itemID, null);
 
 										if( str != string.Empty)
 										{

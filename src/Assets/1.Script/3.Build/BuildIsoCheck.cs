@@ -44,7 +44,7 @@ public class BuildIsoCheck : MonoBehaviour {
 			}
 			
 			
-			if((int)GameManager.Instance().GameMode == (int)GameMode.Normal)
+			if((int)GameManager.Instance().GameMode == (int)GameModeInfo.GAMING)
 			{
 				if(isSelect)
 				{
@@ -83,7 +83,7 @@ public class BuildIsoCheck : MonoBehaviour {
 			}
 			
 			
-			if((int)GameManager.Instance().GameMode == (int)GameMode.Normal)
+			if((int)GameManager.Instance().GameMode == (int)GameModeInfo.GAMING)
 			{
 				if(isSelect)
 				{

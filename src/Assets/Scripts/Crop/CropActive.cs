@@ -955,7 +955,7 @@ public class CropActive : MonoBehaviour {
 					}
 					SoundManager.Instance.PlaySound( FxSoundType.Farm_fx_Makefarm );
 
-					Tbl_Mission_Info mInfo = QuestManager.Instance.PerformMission(QuestManager.MissionType.Build, info.Build_ID, 1);				//! 퀘스트 정보를 갱신한다 
+					QuestManager.Instance.PerformMission(QuestManager.MissionType.Build, info.Build_ID, 1);				//! 퀘스트 정보를 갱신한다 
 					QuestManager.Instance.SetBuildCount( info.Build_ID, 1 );
 					dt.RequestServer(new dt_GetUserMiniInfo(DataManager.Instance.user_idx, 1), OnGetUserMiniInfo);
 					return;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Json;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 

@@ -131,22 +131,22 @@ public class ui_default_bottom : MonoBehaviour {
 
             case 1://engineer
                 {
-                    SceneManager.Instance().DrawGUI(Enum.SceneUI.Town_Pros_Engineer);
+                    SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Engineer);
                 }
                 break;
             case 2://farmmer
                 {
-                    SceneManager.Instance().DrawGUI(Enum.SceneUI.Town_Pros_Farmer);
+                    SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Farmer);
                 }
                 break;
             case 3://dealer
                 {
-                    SceneManager.Instance().DrawGUI(Enum.SceneUI.Town_Pros_Dealer);
+                    SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Dealer);
                 }
                 break;
             case 4://transporter
                 {
-                    SceneManager.Instance().DrawGUI(Enum.SceneUI.Town_Pros_Transporter);
+                    SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Transporter);
                 }
                 break;
 

@@ -255,7 +255,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 				Vector2 orgSize = GarsalioPrograss.sizeDelta;
 				GarsalioPrograss.sizeDelta = new Vector2(orgSize.x, orgSize.x);
 				GarsalioPrograssImg.color = new Color(0.30980392f,0.1882353f , 0.02745098f, 1.0f);
-				GameManager.Instance().CallType = dfGameEnum.CallWonkimanType.Free;
+				GameManager.Instance().CallType = CallWonkimanType.Free;
 			}
 			else
 			{
@@ -281,7 +281,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 						GarsalioPrograss.sizeDelta = new Vector2(orgSize.x, orgSize.x);
 						else GarsalioPrograss.sizeDelta = new Vector2(orgSize.x, 0.0f);
 						GarsalioPrograssImg.color = new Color(0.30980392f,0.1882353f , 0.02745098f, 1.0f);
-						GameManager.Instance().CallType = dfGameEnum.CallWonkimanType.Free;
+						GameManager.Instance().CallType = CallWonkimanType.Free;
 						
 					}
 					else
@@ -303,13 +303,13 @@ public class ui_default_bottomMenu : MonoBehaviour {
 						else GarsalioPrograss.sizeDelta = new Vector2(orgSize.x, 0.0f);
 						
 						GarsalioPrograssImg.color = Color.black;
-						GameManager.Instance().CallType = dfGameEnum.CallWonkimanType.Pay;
+						GameManager.Instance().CallType = CallWonkimanType.Pay;
 					}
 				}
 				
 			}
 			
-			if(GameManager.Instance().CallType == dfGameEnum.CallWonkimanType.Free)
+			if(GameManager.Instance().CallType == CallWonkimanType.Free)
 			{
 				
 			}
@@ -391,34 +391,34 @@ public class ui_default_bottomMenu : MonoBehaviour {
 			break;
 		case 3:
 			// 가축용 임시로 돈..
-			if(GameManager.Instance().nUiFarmmerCategory == 7) SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Store_Livestock);
-			else SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Pros_Farmer);
+			if(GameManager.Instance().nUiFarmmerCategory == 7) SceneManager.Instance().DrawGUI(SceneUI.Town_Store_Livestock);
+			else SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Farmer);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			
 			break;
 		case 4:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Pros_Engineer);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Engineer);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
 		case 5:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Pros_Dealer);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Dealer);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
 		case 6:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Quest);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_Quest);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
 		case 7:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Store_Item);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_Store_Item);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
 		case 8:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Store_Deco);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_Store_Deco);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
@@ -430,7 +430,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 			nSelectUI = 0;
 			break;
 		case 10:
-			SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_MiniPros_Inven);
+			SceneManager.Instance().DrawGUI(SceneUI.Town_MiniPros_Inven);
 			isOpenedFromBottomMenu = true;
 			nSelectUI = 0;
 			break;
@@ -554,7 +554,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 		}
 		if(DataManager.Instance.User_Info.GarsalioFree < 10)
 		{
-			if (GameManager.Instance().CallType == dfGameEnum.CallWonkimanType.Free)
+			if (GameManager.Instance().CallType == CallWonkimanType.Free)
 			{
 				//무료호출
 				Dictionary<string, object> reqWonkiman = new Dictionary<string, object>();
@@ -569,7 +569,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 				//유료호출
 				print ("to do : 유료호출 팝업");
 				
-				SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_GarsalioMan_MsgBox);
+				SceneManager.Instance().DrawGUI(SceneUI.Town_GarsalioMan_MsgBox);
 			}
 		}
 		else
@@ -597,7 +597,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 				
 				print ("to do : 무료 카운트 다씀. 유료호출 팝업");
 				
-				SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_GarsalioMan_MsgBox);
+				SceneManager.Instance().DrawGUI(SceneUI.Town_GarsalioMan_MsgBox);
 			}
 		}
 	}
@@ -641,7 +641,7 @@ public class ui_default_bottomMenu : MonoBehaviour {
 				if (nIsCheck == 2)
 					SimpleSystemUI.showMessage(string.Empty, DataManager.Instance.GetLangString("200000" + 662));
 				
-				SceneManager.Instance().DrawGUI(dfGlobalValue.SceneUI.Town_Pros_Transporter);		// 도시로 가기 띄우기!
+				SceneManager.Instance().DrawGUI(SceneUI.Town_Pros_Transporter);		// 도시로 가기 띄우기!
 			}
 			else
 				SceneManager.Instance().MessageBox(DataManager.Instance.GetLangString("200000" + 662));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LitJson;
-using Tapjoy;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,10 @@
+public enum TownUI_TextType
+{
+	None,
+	Coin,
+	Cash,
+	Nick,
+	MsgBoxMemo,
+	Heart,
+	Fatigue
+}

@@ -1,0 +1,5 @@
+public class ZipcodeInfo
+{
+	public string zipcode;
+	public string address;
+}

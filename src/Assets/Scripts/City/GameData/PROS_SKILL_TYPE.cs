@@ -1,0 +1,3 @@
+public enum PROS_SKILL_TYPE
+{
+}

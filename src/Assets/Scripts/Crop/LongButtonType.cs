@@ -1,0 +1,6 @@
+public enum LongButtonType
+{
+	not,
+	waite,
+	okay
+}

@@ -1,0 +1,8 @@
+public enum ProsType
+{
+	None,
+	Farmer,
+	Engineer,
+	Adventurer,
+	Merchant
+}

@@ -1,0 +1,5 @@
+public class DownImages
+{
+	public string url;
+	public string uri;
+}

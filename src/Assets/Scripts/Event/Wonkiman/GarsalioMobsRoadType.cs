@@ -1,0 +1,8 @@
+public enum GarsalioMobsRoadType
+{
+	Line,
+	Cross,
+	Tilde,
+	Circle,
+	SMan
+}

@@ -1,0 +1,6 @@
+public enum RenderType
+{
+	Crop_Field,
+	Game_Object,
+	GUI_Object
+}

@@ -1,0 +1,5 @@
+public enum CallWonkimanType
+{
+	Free,
+	Pay
+}

@@ -1,0 +1,5 @@
+public class DisasterBuildInfo
+{
+	public int build_SlotNo;
+	public string disaster_id;
+}

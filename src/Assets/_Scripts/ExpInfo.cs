@@ -1,0 +1,6 @@
+public class ExpInfo
+{
+	public int lev;
+	public int min;
+	public int max;
+}

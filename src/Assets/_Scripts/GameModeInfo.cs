@@ -1,0 +1,8 @@
+public enum GameModeInfo
+{
+	IDLE,
+	GAMING,
+	MENU,
+	MOVED,
+	BUILDING
+}

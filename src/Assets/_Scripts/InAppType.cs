@@ -1,0 +1,6 @@
+public enum InAppType
+{
+	google,
+	naver,
+	chinapay
+}

@@ -1,0 +1,7 @@
+public enum BuildMode
+{
+	waite,
+	working,
+	WaitProcess,
+	EndWork
+}

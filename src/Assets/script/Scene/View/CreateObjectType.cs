@@ -1,0 +1,22 @@
+public enum CreateObjectType
+{
+	Building,
+	Pros,
+	Castle,
+	ShopItem,
+	ShopDeco,
+	fty_snack,
+	fty_Mullberry,
+	fty_Balloon,
+	fty_Candy,
+	fty_Tteok,
+	fty_Blueberry,
+	fty_Coffee,
+	fty_Choco,
+	fty_Ginseng,
+	fty_Vegetable,
+	fty_Bread,
+	fty_100002412,
+	fty_100002413,
+	livestock_100002025
+}

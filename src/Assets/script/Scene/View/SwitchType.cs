@@ -1,0 +1,8 @@
+public enum SwitchType
+{
+	MenuCreate,
+	MenuSelect,
+	MenuMove,
+	EffectComplete,
+	EffectCreator
+}

@@ -1,0 +1,5 @@
+public class WorkItemInfo
+{
+	public string id;
+	public int count;
+}

@@ -1,0 +1,6 @@
+public enum TouchType
+{
+	empty,
+	BtnGUI,
+	GameObjaec
+}
