@@ -1,7 +1,10 @@
 // The scenes: for each scene name the scripts load, a builder that creates the objects the scripts
 // look up, bind or find, with the components and the values the Inspector would set.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,16 +13,48 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
-		Engine.RegisterScene("intro", Intro);
-		Engine.RegisterScene("networkCheck", () => { });
+		Register("intro", Intro);
+		Register("networkCheck", NetworkCheck);
+		Register("load_run", LoadRun);
+		Register("run", Run);
+		Register("error", Error);
 	}
 
-	/// <summary>The object at a path from a root, made with every missing object on the way.</summary>
+	/// <summary>Registers a scene: its builder, then what loading a Unity scene does to serialized fields.</summary>
+	static void Register(string name, Action build)
+	{
+		Engine.RegisterScene(name, () =>
+		{
+			var before = new HashSet<GameObject>(Engine.Roots());
+			build();
+			foreach (var root in Engine.Roots().Where(r => !before.Contains(r)).ToList()) FillBlanks(root);
+		});
+	}
+
+	/// <summary>A prefab that Resources.Load gives for path: built outside the scene, its fields filled as a scene's are.</summary>
+	public static GameObject Prefab(string path, Action<GameObject> build)
+	{
+		Engine.AssetMode = true;
+		var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		try { build(root); FillBlanks(root); }
+		finally { Engine.AssetMode = false; }
+		Resources.Register(path, root);
+		return root;
+	}
+
+	/// <summary>The object at a path from a scene root, made with every missing object on the way.</summary>
 	public static GameObject Obj(string path)
 	{
-		var parts = path.Split('/');
-		var t = Engine.Roots().FirstOrDefault(r => r.name == parts[0])?.transform ?? new GameObject(parts[0]).transform;
-		foreach (var part in parts.Skip(1))
+		var parts = path.Split(new[] { '/' }, 2);
+		var root = Engine.Roots().FirstOrDefault(r => r.name == parts[0]) ?? new GameObject(parts[0]);
+		return parts.Length == 1 ? root : Obj(root, parts[1]);
+	}
+
+	/// <summary>The object at a path under root, made with every missing object on the way.</summary>
+	public static GameObject Obj(GameObject root, string path)
+	{
+		var t = root.transform;
+		foreach (var part in path.Split('/'))
 		{
 			var next = t.Find(part);
 			if (next == null) { next = new GameObject(part).transform; next.SetParent(t, false); }
@@ -29,10 +64,62 @@ public static partial class Scenes
 	}
 
 	/// <summary>A component of type T on the object at path (made when missing).</summary>
-	public static T Add<T>(string path) where T : Component
+	public static T Add<T>(string path) where T : Component { return Get<T>(Obj(path)); }
+	public static T Add<T>(GameObject root, string path) where T : Component { return Get<T>(Obj(root, path)); }
+	static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
+
+	/// <summary>A button at path wired to target.method(arg), as a listener set in the Inspector.</summary>
+	public static Button Button(GameObject at, Component target, string method, object arg = null)
 	{
-		var go = Obj(path);
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
+		var b = Get<Button>(at);
+		b.onClick.AddPersistentListener(target, method, arg);
+		return b;
+	}
+
+	/// <summary>
+	/// What Unity's scene loading gives the serialized fields a builder left unset: strings "",
+	/// arrays and lists empty, serializable classes new, and engine references a blank object of the
+	/// declared type (a child named after the field). References to the game's own components stay unset.
+	/// </summary>
+	public static void FillBlanks(GameObject root)
+	{
+		var engine = typeof(Engine).Assembly;
+		foreach (var mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+		{
+			if (mb.GetType().Assembly == engine) continue;
+			for (var t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					if (f.GetValue(mb) is object v && !(v is UnityEngine.Object o && !o)) continue;
+					var blank = Blank(f.FieldType, f.Name, mb.gameObject);
+					if (blank != null) f.SetValue(mb, blank);
+				}
+		}
+	}
+
+	static object Blank(Type type, string name, GameObject owner)
+	{
+		var engine = typeof(Engine).Assembly;
+		if (type == typeof(string)) return "";
+		if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+		if (type.IsAbstract || type.IsInterface) return null;
+		if (type == typeof(GameObject)) return Obj(owner, name);
+		if (typeof(Transform).IsAssignableFrom(type)) return Obj(owner, name).transform;
+		if (typeof(Component).IsAssignableFrom(type))
+			return type.Assembly == engine || type.Assembly == typeof(iTween).Assembly ? Obj(owner, name).AddComponent(type) : null;
+		if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+		{
+			var ctor = type.GetConstructor(Type.EmptyTypes);
+			if (ctor == null) return null;
+			var asset = (UnityEngine.Object)ctor.Invoke(null);
+			asset.name = name;
+			return asset;
+		}
+		if (type.IsClass && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null && !typeof(IDictionary).IsAssignableFrom(type))
+			return Activator.CreateInstance(type);
+		return null;
 	}
 
 	static void Intro()

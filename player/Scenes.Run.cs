@@ -1,0 +1,9 @@
+// The scene "run": the town, with SceneManager, its UI panels, the managers and the HUD.
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	static void Run() { }
+}
