@@ -5,5 +5,8 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	static void Run() { }
+	static void Run()
+	{
+		RunFarm(); RunFactory(); RunWarehouse(); RunShops(); RunQuests(); RunFriends(); RunOptions(); RunAdventure(); RunEvents(); RunLand(); RunCity();
+	}
 }
