@@ -78,7 +78,6 @@ public static partial class Scenes
 	/// <summary>The charge shop: tabs (coins, gems, fatigue, real event), the product list and its item prefabs.</summary>
 	static void ChargeShop(SceneManager sm, GameObject panel)
 	{
-		panel.name = "AllPanel_AddCash";	// NetworkManager.ResultCashShopEvent finds it by name under "UI"
 		var shop = Get<ui_allpanel_chargeShop>(panel);
 		Add<ToggleGroup>(panel, "Tabs");
 		var tabs = new[] { "Tab_Coin", "Tab_Cash", "Tab_Fatigue", "Tab_RealEvent" };
@@ -123,15 +122,21 @@ public static partial class Scenes
 		memoText = Add<Text>(p, "Memo/Text");
 	}
 
-	/// <summary>The dealer: nine offers, each with its sell button, the refresh button and the lock skipped for gems.</summary>
+	/// <summary>The dealer (ui_Pros_Dealer): its Pros page and its sell page, nine offers each with its sell button, the refresh
+	/// button and the lock skipped for gems.</summary>
 	static void Dealer(SceneManager sm, GameObject panel)
 	{
-		var d = Get<ui_allpanel_dealer>(panel);
+		var pros = panel.GetComponent<ui_Pros_Dealer>();
+		pros.Item1 = Obj(panel, "Pros");
+		var d = Add<ui_allpanel_dealer>(panel, "Sell");
+		pros.Item2 = d.gameObject;
+		Button(Obj(panel, "TabPros"), pros, "SelectItem1List");
+		Button(Obj(panel, "TabSell"), pros, "SelectItem2List");
 		Button(Obj(panel, "BtnClose"), sm, "DrawDefaultGUI");
 		d.ItemList = new DealerItemInfo[9];
 		for (var i = 0; i < d.ItemList.Length; i++)
 		{
-			var slot = Obj(panel, "Items/Item" + i);
+			var slot = Obj(d.gameObject, "Item" + i);
 			var it = Get<ui_allpanel_dealer_item>(slot);
 			it._parent = d;
 			it.RockSwitch = Obj(slot, "Lock");

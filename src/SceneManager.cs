@@ -356,7 +356,7 @@ public class SceneManager : MonoBehaviour
         {
             return;
         }
-        _UI = _TempMsgBox;
+        if (_UI == SceneUI.MsgBox) _UI = _TempMsgBox;
         _TempMsgBox = SceneUI.Temp;
     }
 

@@ -42,6 +42,9 @@ namespace StandIn
 		/// <summary>Forgets every object, scene, invoke and the clock: a fresh engine.</summary>
 		public static void Reset(string persistentDataPath)
 		{
+			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }	// what the last run held is gone
+			// the old world is gone: references the game kept to it (static singletons) now compare to null
+			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			objects = new List<GameObject>();
 			coroutines = new List<Coroutine>();
 			invokes = new List<InvokeEntry>();
@@ -288,7 +291,6 @@ namespace StandIn
 				if (!invokes.Contains(i)) continue;
 				if ((object)i.target == null || i.target.destroyed) { invokes.Remove(i); continue; }
 				if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
-				if (!i.target.gameObject.activeInHierarchy && i.repeat <= 0f) continue;
 				if (!Call(i.target, i.method)) Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called.");
 			}
 		}

@@ -168,6 +168,7 @@ namespace UnityEngine
 			if (type == typeof(GameObject)) blank = new GameObject(name);
 			else if (typeof(Component).IsAssignableFrom(type)) blank = new GameObject(name).AddComponent(type);
 			else { blank = (Object)Activator.CreateInstance(type, true); blank.name = name; }
+			if (blank is Sprite) ((Sprite)blank).texture = new Texture2D(2, 2) { name = name };	// blank art is still an image
 			Engine.AssetMode = was;
 			blanks[key] = blank;
 			return blank;

@@ -851,6 +851,7 @@ public class GameManager : MonoBehaviour {
 	public void FInishNotice()
 	{
 		ReadyToActiveTutorial();
+		Invoke("DelayStartAttendance", 1.0f);
 
 	}
 

@@ -1396,7 +1396,7 @@ public class ui_allpanel_inventory : MonoBehaviour
 					for( int i = 0 ; i < DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Count; i++ )
 					{
 						if( szDeleteItem_ID == DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info[i].Item_ID &&
-							i == nDeleteItem_idx )
+							DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info[i].SlotNo == szDeleteItem_Seq )
 						{
 							int Count = DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info[i].Item_Count;
 							QuestManager.Instance.SetInvectoryCount( szDeleteItem_ID , -Count );
