@@ -55,10 +55,11 @@ public class TownTests
 	public void J8_a_session_check_error_stops_and_quits_the_game()
 	{
 		using var play = new Play(ServerData.With(("Check_OTP.json", "{\"Error\":\"0\"}")));
-		var output = play.Do(LogIn + "\nwait 61");
+		play.Do(LogIn);
+		Assert.False(Engine.QuitRequested);
+		Assert.Contains("SystemMessage:  " + DataManager.Instance.GetLangString("200000162"), play.Do("wait 61"));
 		Assert.True(Engine.QuitRequested);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Contains("200000162", string.Join("\n", DataManager.Instance.db_Tbl_R_String_Info.Select(s => s.String_ID)));
 	}
 
 	[Fact]

@@ -214,8 +214,9 @@ namespace StandIn
 			for (var t = type; t != null && found == null; t = t.BaseType)
 			{
 				var ms = t.GetMethods(AnyInstance | BindingFlags.DeclaredOnly).Where(m => m.Name == name && !m.IsGenericMethodDefinition).ToList();
+				// as Unity: an argument may be ignored by a method without parameters, never made up for one with a parameter
 				found = ms.FirstOrDefault(m => m.GetParameters().Length == (withArg ? 1 : 0))
-					?? ms.FirstOrDefault(m => m.GetParameters().Length <= 1);
+					?? (withArg ? ms.FirstOrDefault(m => m.GetParameters().Length == 0) : null);
 			}
 			methodCache[key] = found;
 			return found;

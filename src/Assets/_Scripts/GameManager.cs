@@ -861,6 +861,7 @@ public class GameManager : MonoBehaviour {
 		{
 			DataManager.Instance.User_Info.Tutorial_State = 1;
 			DataManager.Instance.isActivaeTutorial = false;
+			NetworkManager.Instance().RequestSetTutorial();
 		}
 		else
 		{

@@ -133,6 +133,7 @@ public class ui_store_deco : MonoBehaviour
                     DataManager.Instance.User_Info.Coin = myCoin.ToString();
 
                     SceneManager.Instance().DrawDefaultGUI();
+                    GameManager.Instance()._BuildingCtrl.CreateDeco(deco_id);
                 }
             }
         }
