@@ -2,7 +2,7 @@
 // Prefabs: the buildings, fields and decorations CtrlBuilding places (Builds/<Build_ID>, Decos/<Deco_ID>, each tagged
 // with its id: CropActive, BuildActive or Deco_Obj with their iso check, menus, construction and crop stages), the
 // effects they load (Effect/...). Scene: CtrlBuilding's lists, the grid, the castle and shop buildings (BuildShop),
-// and the content of TownUI[2] farmer, [3] engineer, [12] crop-build info (with ui_Crop_Info), [21] fest-build info.
+// and the content of TownUI[2] farmer, [3] engineer, [12] crop-build info, [21] fest-build info.
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,7 +23,7 @@ public static partial class Scenes
 
 		var field = Field("100002001");
 		var factory = Building("100002401", CreateObjectType.fty_snack);
-		ctrl.build = new[] { field, factory, Building("100002025", CreateObjectType.livestock_100002025) };
+		ctrl.build = new[] { field, Field("100002003"), Field("100002009"), factory, Building("100002025", CreateObjectType.livestock_100002025) };
 		ctrl.deco = new[] { Deco("100006000", "tree"), Deco("100006002", "fence") };
 		Look(Obj(town, "Zone/No1/GridData"), "grid").gameObject.SetActive(false);
 
@@ -106,7 +106,7 @@ public static partial class Scenes
 	/// <summary>A factory or livestock building (BuildActive): idle and working looks, construction bubble, done mark, menus.</summary>
 	static GameObject Building(string id, CreateObjectType type)
 	{
-		return Prefab("Builds/" + id, go =>
+		var prefab = Prefab("Builds/" + id, go =>
 		{
 			var b = go.AddComponent<BuildActive>();
 			b.objType = type;
@@ -128,6 +128,8 @@ public static partial class Scenes
 			};
 			Add<Animator>(b._switch.EffectCreator, "bubble");
 		});
+		if (type != CreateObjectType.livestock_100002025) prefab.GetComponent<BuildActive>()._aniLiveStock = null;	// None: no animals
+		return prefab;
 	}
 
 	/// <summary>A decoration (Deco_Obj), named and tagged with its Deco_ID, with its menus.</summary>
@@ -212,7 +214,7 @@ public static partial class Scenes
 		Button(Obj(p, "BtnClose"), sm, "SetCloseUI");
 	}
 
-	/// <summary>TownUI[12]: plant or produce (coin, material or, while growing, gems), the fatigue toggle; ui_Crop_Info's gem finish.</summary>
+	/// <summary>TownUI[12]: plant or produce (coin, material or, while growing, gems) and the fatigue toggle.</summary>
 	static void CropBuildPanel(ui_CropBuild_info c)
 	{
 		var p = c.gameObject;

@@ -1,6 +1,7 @@
 // The town's part for the shops, charge shop and dealer (J17-J19): what "run" holds for it.
 using System;
 using System.Linq;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,11 +14,14 @@ public static partial class Scenes
 		var sm = UnityEngine.Object.FindObjectOfType<SceneManager>();
 		ChargeShop(sm, sm.TownUI[1]);
 		Dealer(sm, sm.TownUI[5]);
+		// the deco store: trees, fences; the item store: materials, and the fatigue drinks it opens on as the Pros store
 		var deco = Get<ui_store_deco>(sm.TownUI[9]);
-		deco.Category = new[] { "100006000", "100006002" }.Select((id, n) => new store_deco_category { Switch = Obj(sm.TownUI[9], "List" + n), Content = Obj(sm.TownUI[9], "List" + n + "/Content").GetComponent<RectTransform>(), Item = new[] { DecoRow(deco, n, id) } }).ToArray();
+		deco.Category = new[] { "100006000", "100006002" }.Select((id, n) => new store_deco_category
+			{ Switch = Obj(deco.gameObject, "List" + n), Content = Obj(deco.gameObject, "List" + n + "/Content").GetComponent<RectTransform>(), Item = new[] { DecoRow(deco, n, id) } }).ToArray();
 		Store(sm, sm.TownUI[9]).storeDeco = deco;
 		var item = Get<ui_store_item>(sm.TownUI[10]);
-		item.Category = new[] { "100005001", "100005500" }.Select((id, n) => new store_item_category { Switch = Obj(sm.TownUI[10], "List" + n), Content = Obj(sm.TownUI[10], "List" + n + "/Content").GetComponent<RectTransform>(), Item = new[] { ItemRow(item, n, id) } }).ToArray();
+		item.Category = new[] { "100005001", "100005500" }.Select((id, n) => new store_item_category
+			{ Switch = Obj(item.gameObject, "List" + n), Content = Obj(item.gameObject, "List" + n + "/Content").GetComponent<RectTransform>(), Item = new[] { ItemRow(item, n, id) } }).ToArray();
 		var store = Store(sm, sm.TownUI[10]);
 		store.storeItem = item;
 		store.ProsCategory = 1;
@@ -80,12 +84,9 @@ public static partial class Scenes
 	{
 		var shop = Get<ui_allpanel_chargeShop>(panel);
 		Add<ToggleGroup>(panel, "Tabs");
-		var tabs = new[] { "Tab_Coin", "Tab_Cash", "Tab_Fatigue", "Tab_RealEvent" };
-		for (var n = 0; n < tabs.Length; n++) Tab(panel, "Tabs/" + tabs[n], n + 1).charge = shop;
-		shop.Tab_Coin = Add<Toggle>(panel, "Tabs/Tab_Coin");
-		shop.Tab_Cash = Add<Toggle>(panel, "Tabs/Tab_Cash");
-		shop.Tab_Fatigue = Add<Toggle>(panel, "Tabs/Tab_Fatigue");
-		shop.Tab_RealEvent = Add<Toggle>(panel, "Tabs/Tab_RealEvent");
+		var tabs = new[] { "Tab_Coin", "Tab_Cash", "Tab_Fatigue", "Tab_RealEvent" }.Select((name, n) => Tab(panel, "Tabs/" + name, n + 1)).ToArray();
+		foreach (var tab in tabs) tab.charge = shop;
+		(shop.Tab_Coin, shop.Tab_Cash, shop.Tab_Fatigue, shop.Tab_RealEvent) = (tabs[0].GetComponent<Toggle>(), tabs[1].GetComponent<Toggle>(), tabs[2].GetComponent<Toggle>(), tabs[3].GetComponent<Toggle>());
 		shop.ContentRect = Add<ToggleGroup>(panel, "Products").GetComponent<RectTransform>();
 		Button(Obj(panel, "BtnClose"), sm, "DrawDefaultGUI");
 		// product icons: the coin and Google packs by id, the Naver packs from the seventh on
@@ -98,9 +99,6 @@ public static partial class Scenes
 			it.btnConfirm2 = Button(Obj(p, "BtnMemo"), it, "BtnItemMemo");
 			it.BonusMark = Obj(p, "BonusMark");
 			it.BounsImg = Obj(p, "BonusImg");
-			Add<Text>(p, "BonusMark/Text").text = "1+1";
-			it.BonusMark.SetActive(false);
-			it.BounsImg.SetActive(false);
 		});
 		shop.PrefabNIAP_UI = Asset("ui_niap_item", p =>
 		{
@@ -120,6 +118,11 @@ public static partial class Scenes
 		priceIcon = Add<Image>(p, "Price/Icon");
 		memo = Obj(p, "Memo");
 		memoText = Add<Text>(p, "Memo/Text");
+		// the 1+1 event marks that ui_allpanel_chargeShop.SetShopEvent shows by name
+		Add<Text>(p, "BonusMark/Text").text = "1+1";
+		Add<Image>(p, "BonusImg").sprite = new Sprite { name = "bonus" };
+		Obj(p, "BonusMark").SetActive(false);
+		Obj(p, "BonusImg").SetActive(false);
 	}
 
 	/// <summary>The dealer (ui_Pros_Dealer): its Pros page and its sell page, nine offers each with its sell button, the refresh
@@ -153,6 +156,21 @@ public static partial class Scenes
 			Add<Image>(slot, "Delay").sprite = new Sprite { name = "delay" };
 			it.RockSwitch.SetActive(false);
 		}
+	}
+
+	/// <summary>
+	/// The game's Naver store build (the player's is the Google one): its networkCheck scene carries DeviceChecker.AppVersion
+	/// 2048 (GameManager.Start then picks InAppType.naver) and a DataManager with the Naver public key set in the Inspector.
+	/// </summary>
+	public static void NaverBuild()
+	{
+		Register("networkCheck", () =>
+		{
+			NetworkCheck();
+			UnityEngine.Object.FindObjectOfType<DeviceChecker>().AppVersion = 2048;
+			var dm = Add<DataManager>("DataManager");
+			typeof(DataManager).GetField("szNiapKey", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dm, "NIAPKEY000naver-public-key-of-the-appNIAPKEY000");
+		});
 	}
 
 	/// <summary>A prefab asset that a field holds (not a Resources path): built outside the scene, its fields filled as a scene's are.</summary>

@@ -17,7 +17,9 @@ public static partial class Scenes
 		Register("networkCheck", NetworkCheck);
 		Register("load_run", LoadRun);
 		Register("run", Run);
+		Register("load_FriendFarm", LoadFriendFarm); Register("friendFarm", FriendFarm);
 		Register("error", Error);
+		Register("SceneCityMain", CityScene); Register("BackToFarm", TransportScene);
 	}
 
 	/// <summary>Registers a scene: its builder, then what loading a Unity scene does to serialized fields.</summary>

@@ -40,7 +40,10 @@ public class TownTests
 			Assert.Contains(hud, town);
 		Assert.Contains("szNotifyTitle \"농장에 오신 것을 환영합니다\"", town);
 		var builds = Engine.FindAny("SceneManager/Scene_Town/GameObjects/Builds").transform;
-		Assert.Equal(new[] { "100002001", "100002001", "100002401", "100006000" }, Enumerable.Range(0, builds.childCount).Select(i => builds.GetChild(i).tag).Where(t => t.StartsWith("1000")).OrderBy(t => t));
+		var placed = DataManager.Instance.List_Tbl_User_Inven_Build_Info.Select(b => b.SlotNo + ":" + b.Build_ID).Concat(DataManager.Instance.List_Tbl_User_Inven_Deco_Info.Select(d => d.SlotNo + ":" + d.Item_ID));
+		Assert.Contains("3:100002401", placed);
+		Assert.Contains("1:100006000", placed);
+		Assert.Equal(placed.OrderBy(p => p), Enumerable.Range(0, builds.childCount).Select(i => builds.GetChild(i)).Where(t => t.tag.StartsWith("1000")).Select(t => t.name + ":" + t.tag).OrderBy(p => p));
 		Assert.Equal(ChunkModifier.Seasons.spring, GameObject.Find("MapTiles").GetComponent<ChunkModifier>().currSeason);
 		Assert.Equal("SpringTiles", GameObject.Find("MapTiles/Default").GetComponent<tk2dTileMap>().SpriteCollectionInst.materials[0].mainTexture.name);
 		Assert.Equal("Farm_main_spring", SoundManager.Instance.MainAudio.clip.name);
@@ -161,13 +164,13 @@ public class TownTests
 		Assert.Equal(new[] { 99, 56 }, Stacks("100003000"));
 		Assert.True(sm.AddInventoryItem("100005500", InventoryItemType.mp, 200));
 		Assert.Equal(new[] { 99, 99, 2 }, Stacks("100005500"));
-		// 7 of 50 slots used: 98 fill the stack of 1, the rest needs 44 slots
-		Assert.False(sm.AddInventoryItem("100004001", InventoryItemType.ip, 98 + 99 * 43 + 1));
-		Assert.Equal(new[] { 1 }, Stacks("100004001"));
-		Assert.Equal(7, DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Count);
+		var used = DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Count;
+		var free = sm.GetInventoryMaxCount() - used;
+		Assert.False(sm.AddInventoryItem("100005400", InventoryItemType.mp, 99 * free + 1));
+		Assert.Equal(used, DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Count);
 		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000034") + "\"", play.Do("screen"));
-		Assert.True(sm.AddInventoryItem("100004001", InventoryItemType.event_ip, 98 + 99 * 43 + 1));
-		Assert.Equal(45, Stacks("100004001").Length);
+		Assert.True(sm.AddInventoryItem("100005400", InventoryItemType.event_mp, 99 * free + 1));
+		Assert.Equal(free + 1, Stacks("100005400").Length);
 
 		Assert.True(sm.DropInventoryItem("100003000", 60));
 		Assert.Equal(new[] { 95 }, Stacks("100003000"));

@@ -2,7 +2,6 @@
 // and the rules they rest on.
 using System.IO;
 using System.Linq;
-using StandIn;
 using UnityEngine;
 using Xunit;
 

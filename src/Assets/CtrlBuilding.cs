@@ -247,6 +247,7 @@ public class CtrlBuilding : MonoBehaviour
 					else
 					{
 						data.Build_State = 1;
+						DestroyImmediate( go );
 						a --;
 						continue;
 					}

@@ -21,6 +21,7 @@ public class ui_ProsSlot : MonoBehaviour {
 
         imgPros[0] = transform.FindChild("slot_00/Image_pros").GetComponent<Image>();
         imgPros[1] = transform.FindChild("slot_01/Image_pros").GetComponent<Image>();
+        imgPros[2] = transform.FindChild("slot_02/Image_pros").GetComponent<Image>();
 
         for (int i = 0; i < maxSlotCount; i++) 
         {

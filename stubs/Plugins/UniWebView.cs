@@ -1,6 +1,8 @@
 // Plug-in stand-in (not UniWebView): a web view that shows nothing. It keeps its settings and logs;
-// a loaded URL completes at once as a page that loaded, and show and hide finish at once.
+// a loaded URL completes on the next frame (as a real web view's load does, never inside Load) as a page that
+// loaded, and show and hide finish at once.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
@@ -25,6 +27,11 @@ public class UniWebView : MonoBehaviour
 	{
 		this.url = url;
 		Debug.Log("UniWebView.Load " + url);
+		StartCoroutine(Loaded());
+	}
+	IEnumerator Loaded()
+	{
+		yield return null;
 		if (OnLoadComplete != null) OnLoadComplete(this, true, null);
 	}
 	public void Show(bool fade, UniWebViewTransitionEdge direction, float duration, Action finishAction) { isShowing = true; Debug.Log("UniWebView.Show " + url); if (finishAction != null) finishAction(); }

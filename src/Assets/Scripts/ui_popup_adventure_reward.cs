@@ -51,7 +51,7 @@ public class ui_popup_adventure_reward : MonoBehaviour
         if (DataManager.Instance.List_Tbl_User_Adv_Info.Count > 0) {
             OnPopup();//일단 보이고 
 
-            advId = int.Parse(DataManager.Instance.List_Tbl_User_Adv_Info[0].Adv_ID);
+            advId = System.Array.FindIndex(advInfo, a => a.ID.ToString() == DataManager.Instance.List_Tbl_User_Adv_Info[0].Adv_ID);
             //경험치 ,돈
             txtCoin.text = advInfo[advId].RewardMoney.ToString();
             txtExp.text = advInfo[advId].RewardExp.ToString();

@@ -422,6 +422,8 @@ public class GameManager : MonoBehaviour {
 				Debug.Log("서버로부터 재해 정보를 받지 못함!");
 			}
 		}
+
+		ui_default.Instance.StartJehai();
 	}
 
 	void LateUpdate () {
@@ -439,7 +441,10 @@ public class GameManager : MonoBehaviour {
 		if(DataManager.Instance.user_idx != string.Empty && DataManager.Instance.isGameRun && !DataManager.Instance.isDisasterStart)
 		{
 			if(DataManager.Instance.StartDisaster.Ticks <= ServerInfo.GetNow().Ticks)
+			{
 				DataManager.Instance.isDisasterStart = true;
+				dt.RequestServer(new dt_Timer_Disaster(DataManager.Instance.user_idx), res_Timer_DisasterFinish);
+			}
 		}
 
 		if(Input.GetKeyUp(KeyCode.Escape))

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 친구 마을의 UI 관리 : 메시지 박스 (SceneManager 의 MessageBox 와 같은 방식)
+/// 친구 마을의 UI 관리 : 메시지 박스 (SceneManager 의 MessageBox 와 같은 방식), 친구 목록 판넬
 /// 메모는 UpdateTextNumber(MsgBoxMemo) 가 MsgBox.memo 를 표시하고, 버튼은 MessageBox_Yes / MessageBox_No 를 호출한다
 /// </summary>
 public class UI_Manager : MonoBehaviour
@@ -25,6 +25,21 @@ public class UI_Manager : MonoBehaviour
 	public GameObject MsgBoxBtnNo;		// 아니오 버튼 (1 버튼 박스에서는 숨김)
 
 	public ImgMessageBox MsgBox;
+
+	public GameObject FriendPanel;		// 친구 목록 판넬 (UI_AllPanel_Friend)
+
+	/// <summary> UI_Default_Friend 의 메뉴 버튼 : 친구 목록을 연다 </summary>
+	public void OnClickMenu()
+	{
+		FriendPanel.SetActive( true );
+		FriendPanel.SendMessage( "Init" );
+	}
+
+	/// <summary> 친구 목록 판넬을 닫는다 (UI_AllPanel_Friend.OnClickCloseButton) </summary>
+	public void OnClosePanelFriend()
+	{
+		FriendPanel.SetActive( false );
+	}
 
 	public void MessageBox( string _memo, string _ReturnYes, string _ReturnNo, GameObject _target )
 	{
