@@ -62,6 +62,7 @@ public static partial class Scenes
 		Button(Obj(pay, "BtnClose"), sm, "SetCloseUI");
 
 		Hunt(sm.TownUI[25].GetComponent<ui_wonkiman_monster>());
+		Resources.Register("Sound/Farm_Disaster", new AudioClip { name = "Farm_Disaster" });
 		Prefab("Effect/MobDamege", m => { m.AddComponent<Image>().sprite = new Sprite { name = "mob_damage" }; m.AddComponent<ui_garsalio_mob_effect>(); });
 
 		var ship = Add<EventShip>(town, "EventShip");
@@ -84,7 +85,7 @@ public static partial class Scenes
 		var cloud = Add<CloudMoved>(town, "Clouds/Cloud");
 		Look(cloud.gameObject, "cloud");
 		cloud.path = new[] { At(town, "Clouds/Path/1", -8f, 6f), At(town, "Clouds/Path/2", 0f, 7f), At(town, "Clouds/Path/3", 8f, 6f) };
-		cloud.transform.position = cloud.path[0].position;
+		cloud.transform.position = new Vector3(-10f, 5f, 0f);
 		Look(At(Add<CloudRot>(town, "Clouds/Orbit").gameObject, "Cloud", 3f, 0f).gameObject, "cloud_small");
 	}
 

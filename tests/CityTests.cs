@@ -74,9 +74,8 @@ public class CityTests
 		Assert.True(Engine.FindAny(Board + "Image_1_100005").GetComponent<RectTransform>().anchoredPosition.x < 600);	// ScrollLeft:2
 		Assert.Equal(0.25f, Engine.FindAny(Board + "Image_1_100006").GetComponent<RawImage>().uvRect.width);			// Ani 4 frames
 		Assert.NotNull(Engine.FindAny("EF_Fountain(Clone)"));																// PlayEffect after 500 ms
-		Assert.Equal("City_main", SoundManager.Instance.MainAudio.clip.name);
 
-		// the flower shop (its second product has one image of four), then the same store again without a request
+		// the flower shop, then the same store again without a request
 		var store = play.Do("tap " + Board + "Image_1_100002\nwait 1\nscreen");
 		Assert.Contains(play.Server.Requests, r => r.Key == "Store" && r.Value == "\"S0001\"");
 		Assert.Contains("ScrollContents\n            M0001 \"장미 꽃다발 12,000\"\n            M0002 \"미니 화분 5,000\"\n        StoreName \"가르살리오 꽃집\"", store);

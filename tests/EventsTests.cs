@@ -103,9 +103,100 @@ public class EventsTests
 		{
 			play.Do(InTown + "\n" + Call);
 			Assert.Contains("\"Call_Condition\":1", Payload(play, "Call_Wonkiman"));
-			Assert.Contains(paybox, play.Do("wait 17\n" + Call + "\nscreen"));
+			Assert.Contains(paybox, play.Do(Call + "\nscreen"));
 			Assert.Equal(CallWonkimanType.Free, GameManager.Instance().CallType);
 			Assert.Single(play.Server.Requests, r => r.Key == "Call_Wonkiman");
 		}
 	}
+
+	[Fact]
+	public void A_monster_takes_hits_until_its_HP_is_gone_then_counts_pays_its_coin_reward_and_the_last_one_ends_the_hunt()
+	{
+		using var play = new Play(ServerData.With(("Call_Wonkiman.json", "{\"Event_Type\":\"2\",\"Event_Value\":\"100024005:1,100024011:1\"}"),
+			("BaseDisasterMonInfo.json", "{\"Row0\":{\"Disaster_ID\":\"100024005\",\"Disaster_HP\":\"300\",\"Disaster_Speed\":\"1\",\"Disaster_Entry_Time\":\"600\",\"Disaster_Reward_Item\":\"100005950\",\"Disaster_Item_Count\":\"50\"},"
+				+ "\"Row1\":{\"Disaster_ID\":\"100024011\",\"Disaster_HP\":\"100\",\"Disaster_Speed\":\"1\",\"Disaster_Entry_Time\":\"600\",\"Disaster_Reward_Item\":\"100005001\",\"Disaster_Item_Count\":\"2\"}}")));
+		var hunt = play.Do(InTown + "\n" + Call + "\nwait 10\nscreen");
+		Assert.Contains("KillCount \"0 / 2\"", hunt);
+		Assert.Contains("mob1(Clone)\n            Render <mob1_", hunt);
+		Assert.Contains("mob2(Clone)\n            Render <mob2_", hunt);
+		Assert.Equal("Farm_Disaster", SoundManager.Instance.MainAudio.clip.name);
+
+		var hit = play.Do("tap " + Hunt + "mob1(Clone)/Render\ntap " + Hunt + "mob1(Clone)/Render\nscreen");
+		Assert.Contains("KillCount \"0 / 2\"", hit);
+		Assert.Contains("Coin\n            Text \"5,000\"", hit);
+		var dead = play.Do("tap " + Hunt + "mob1(Clone)/Render\nscreen");
+		Assert.Contains("KillCount \"1 / 2\"", dead);
+		Assert.Contains("Render <mob1_die_1> [button off]", dead);
+		Assert.Contains("Coin\n            Text \"5,050\"", dead);
+		Assert.Contains("EF_Fly <100005950>", dead);
+
+		var last = play.Do("tap " + Hunt + "mob2(Clone)/Render\nscreen");
+		Assert.Contains("KillCount \"2 / 2\"", last);
+		Assert.Contains("EF_Fly <100005001>", last);
+		Assert.Contains("Coin\n            Text \"5,050\"", last);
+		Assert.Equal(3, Stock("100005001"));
+		Assert.DoesNotContain("GarsalioMan_Monster", play.Do("wait 3.5\nscreen"));
+		Assert.Equal(SceneUI.Town_Default, SceneManager.Instance().GetNowGUI());
+		Assert.False(DataManager.Instance.isGarsalioManEvent);
+		Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
+	}
+
+	[Fact]
+	public void Several_disasters_are_listed_the_one_chosen_is_cleared_and_dropped_and_its_used_Pros_must_be_bought_again()
+	{
+		using var play = new Play(ServerData.With(("Timer_Disaster.json", Disasters("3:100024005", "4:100024006")), ("GetUserInfo.top.json", User("\"MiniPros_Use_Start_Time\":\"\"", Placed)),
+			("Clear_Disaster.json", "{\"Build_info\":{\"Build_Sub_Pos_Map_ID\":\"-2.56:-1.28:0\"},\"DropItem\":{\"Itemdrop_ID\":\"100005500\"}}")));
+		var town = play.Do(InTown + "\nscreen");
+		Assert.Contains("Jehai [button]\n          Icon <jehai_list>\n          TagCount\n            Count \"2\"", town);
+		var list = play.Do("tap " + Hud + "Jehai\nscreen");
+		foreach (var shown in new[] { "Icon1 [button] <100024005>", "Icon2 [button] <100024006>", "BtnUp [button off]", "BtnDown [button off]", "CloseJehaiList [button]" })
+			Assert.Contains(shown, list);
+
+		play.Do("tap " + Hud + "Jehai/IconList/Icon2\ntap " + Board + "BtnSend");
+		var left = After(play, "Clear_Disaster");
+		Assert.Contains("\"SlotNo\":4", Payload(play, "Clear_Disaster"));
+		Assert.Contains("TextMessage\n      Text \"피로회복제을(를) 획득했습니다!\"", left);
+		Assert.Equal(1, Stock("100005500"));
+		Assert.Contains("Jehai [button]\n          Icon <100024005>\n", left);
+		Assert.Contains("100024005:3", left);
+		Assert.DoesNotContain("100024006:4", left);
+
+		var board = play.Do("tap " + Hud + "Jehai\nscreen");
+		Assert.Contains("BtnSend [button off]", board);
+		play.Do("tap " + Board + "BtnStore\nwait 1");
+		Assert.Equal(SceneUI.Town_Store_Pros, SceneManager.Instance().GetNowGUI());
+		Assert.True(SceneManager.Instance().TownUI[10].activeSelf);
+	}
+
+	[Fact]
+	public void J32_the_ship_sails_when_tapped_then_sometimes_drops_a_coin_that_floats_away_and_the_clouds_drift()
+	{
+		using var play = new Play();
+		var town = play.Do(InTown + "\nscreen");
+		Assert.Contains("EventShip\n        Ship <ship_front> [button]", town);
+		var ship = Engine.FindAny(Town + "EventShip").transform;
+		var cloud = Engine.FindAny(Town + "Clouds/Cloud").transform;
+		var orbit = Engine.FindAny(Town + "Clouds/Orbit/Cloud").transform;
+		var (cloudAt, orbitAt) = (cloud.position, orbit.position);
+
+		Assert.Contains("Ship <ship_back> [button]", play.Do("tap " + Town + "EventShip/Ship\nscreen"));
+		play.Do("wait 10");
+		Assert.Equal(new Vector3(9, -7, 0), ship.position);
+		Assert.NotEqual(cloudAt, cloud.position);
+		Assert.NotEqual(orbitAt, orbit.position);
+
+		var coins = 0;
+		for (var i = 0; i < 12; i++)
+		{
+			play.Do("tap " + Town + "EventShip/Ship");
+			var tickers = Object.FindObjectsOfType<CoinTicker>();
+			coins += tickers.Length;
+			if (tickers.Length == 1) Assert.True(tickers[0].transform.localPosition.y > 0);
+			play.Do("wait 1");
+			Assert.Empty(Object.FindObjectsOfType<CoinTicker>());
+		}
+		Assert.InRange(coins, 1, 11);
+		Assert.Contains("Coin\n            Text \"" + (5000 + coins).ToString("N0") + "\"", play.Do("screen"));
+	}
 }
+

@@ -4,8 +4,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using StandIn;
-using UnityEngine;
 using Xunit;
 
 public class QuestsTests

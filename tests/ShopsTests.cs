@@ -26,19 +26,22 @@ public class ShopsTests
 	}
 
 	[Fact]
-	public void J17_the_item_store_buys_by_count_its_tabs_switch_lists_and_the_deco_store_sells_for_coins()
+	public void J17_the_item_store_buys_by_count_the_Pros_store_and_tabs_switch_lists_and_the_deco_store_sells_for_coins()
 	{
-		using var play = new Play();
+		using var play = new Play(ServerData.With(("Timer_Disaster.json", "{\"Row0\":{\"SlotNo\":\"3\",\"Build_Disaster_State\":\"100024005\",\"Build_Work_Time\":\"0\"}}")));
 		var item = P + "AllPanel_StoreItem/List0/Content/100005001/";
 		Assert.Contains("Name \"설탕\"", play.Do(InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_ItemStore\nwait 2\nscreen"));
 		var ask = play.Do($"tap {item}BtnPlus\ntap {item}BtnPlus\ntap {item}BtnMinus\ntap {item}BtnBuy\nwait 1\nscreen");
 		Assert.Contains("Coin \"40\"\n              Count \"2\"", ask);
 		Assert.Contains("[ 설탕 ] x2을, 40골드에 구매합니다.", ask);
-		var pros = play.Do(Yes + "\ntap " + P + "AllPanel_StoreItem/Tabs/Tab1\nwait 1\nscreen");
-		Assert.Contains("Coin\n            Text \"4,960\"", pros);
+		var bought = play.Do(Yes + "\nscreen");
+		Assert.Contains("Coin\n            Text \"4,960\"", bought);
 		Assert.Equal(5, DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Where(w => w.Item_ID == "100005001").Sum(w => w.Item_Count));
-		Assert.Contains("List1\n          Content\n            100005500\n              Name \"피로회복제\"", pros);
-		Assert.DoesNotContain("List0", pros);
+
+		// a disaster's board sends to the Pros store: the item store on its fatigue drinks; its tabs switch back
+		var pros = play.Do("tap " + P + "AllPanel_StoreItem/BtnClose\nwait 1\ntap " + P + "Default/Jehai\ntap " + P + "Default/JehaiBoard/BtnStore\nwait 1\nscreen");
+		Assert.Contains("AllPanel_StoreItem\n        List1\n          Content\n            100005500\n              Name \"피로회복제\"", pros);
+		Assert.Contains("List0\n          Content\n            100005001", play.Do("tap " + P + "AllPanel_StoreItem/Tabs/Tab1\ntap " + P + "AllPanel_StoreItem/Tabs/Tab0\nwait 1\nscreen"));
 
 		var deco = play.Do("tap " + P + "AllPanel_StoreItem/BtnClose\nwait 1\ntap SceneManager/Scene_Town/GameObjects/Shops/ShopDeco\nwait 2\nscreen");
 		Assert.Contains("100006000\n              Name \"나무\"\n              Memo \"나무입니다.\"\n              Coin \"100\"", deco);

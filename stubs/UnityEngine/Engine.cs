@@ -89,10 +89,21 @@ namespace StandIn
 		}
 
 		// ---- registry ----
-		internal static void Register(GameObject go) { objects.Add(go); }
+		internal static void Register(GameObject go) { objects.Add(go); version++; }
 		public static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToList(); }
 		public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(g => g.transform.parent == null); }
 		static IEnumerable<MonoBehaviour> Behaviours() { return SceneObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => !m.destroyed); }
+
+		// the behaviours of the scene, listed again only when objects or components came or went
+		static int version, liveVersion = -1;
+		static List<MonoBehaviour> live;
+		internal static void Changed() { version++; }
+		static List<MonoBehaviour> Live()
+		{
+			if (liveVersion != version) { live = Behaviours().ToList(); liveVersion = version; }
+			return live;
+		}
+		static bool Has(MonoBehaviour mb, string name) { return FindMethod(mb.GetType(), name, false) != null; }
 
 		internal static IEnumerable<Object> FindObjectsOfType(Type type)
 		{
@@ -148,6 +159,7 @@ namespace StandIn
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.owner = go;
 			go.components.Add(c);
+			version++;
 			var mb = c as MonoBehaviour;
 			if (mb != null && go.activeInHierarchy && !deferLifecycle) Activate(mb);
 			return c;
@@ -380,6 +392,7 @@ namespace StandIn
 		public static void DestroyNow(Object obj)
 		{
 			if ((object)obj == null || obj.destroyed) return;
+			version++;
 			var go = obj as GameObject;
 			if (go == null && obj is Transform) go = ((Transform)obj).gameObject;
 			if (go != null)
@@ -451,6 +464,7 @@ namespace StandIn
 				var nc = (Component)Activator.CreateInstance(c.GetType(), true);
 				nc.owner = go;
 				go.components.Add(nc);
+				version++;
 				map[c] = nc;
 			}
 			foreach (var child in src.transform.children) CloneTree(child.gameObject, map, go.transform);
@@ -521,11 +535,11 @@ namespace StandIn
 			Input.BeginFrame();
 			StartPending();
 			SendMouseUp();
-			foreach (var mb in Behaviours().Where(m => m.started).ToList())
+			foreach (var mb in Live().Where(m => m.started && Has(mb: m, name: "Update")).ToList())
 				if (!mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
 			RunCoroutines(false);
 			RunInvokes();
-			foreach (var mb in Behaviours().Where(m => m.started).ToList())
+			foreach (var mb in Live().Where(m => m.started && Has(mb: m, name: "LateUpdate")).ToList())
 				if (!mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
 			RunCoroutines(true);
 			foreach (var d in destroyQueue.Where(d => d.Key <= Time.time + 1e-4f).ToList())
@@ -556,7 +570,7 @@ namespace StandIn
 		{
 			for (var guard = 0; guard < 16; guard++)
 			{
-				var pending = Behaviours().Where(m => !m.started && m.awoken && m.isActiveAndEnabled).ToList();
+				var pending = Live().Where(m => !m.started && m.awoken && m.isActiveAndEnabled).ToList();
 				if (pending.Count == 0) return;
 				foreach (var mb in pending)
 				{
@@ -570,8 +584,8 @@ namespace StandIn
 		/// <summary>Runs frames for that much simulated time.</summary>
 		public static void Run(float seconds)
 		{
-			var end = Time.time + seconds - FrameTime / 2f;
-			do Frame(); while (Time.time < end && !QuitRequested);
+			var end = Time.realtimeSinceStartup + seconds - FrameTime / 2f;
+			do Frame(); while (Time.realtimeSinceStartup < end && !QuitRequested);
 		}
 
 		internal static void Quit()

@@ -169,16 +169,16 @@ public partial class DataManager : MonoBehaviour {
 					tblInfo.Mproduct_List_Image_url = GetDictString(jsonMproductInfo, "Mproduct_List_Image_url");
 					tblInfo.Mproduct_Thum_Image_url = GetDictString(jsonMproductInfo, "Mproduct_Thum_Image_url");
 
-					if(tblInfo.Mproduct_Image1 > 0) { }
+					if(tblInfo.Mproduct_Image1 > 0)
 						tblInfo.Mproduct_Image1_url = GetDictString(jsonMproductInfo, "Mproduct_Image1_url");
 					
-					if(tblInfo.Mproduct_Image2 > 0) { }
+					if(tblInfo.Mproduct_Image2 > 0)
 						tblInfo.Mproduct_Image2_url = GetDictString(jsonMproductInfo, "Mproduct_Image2_url");
 
-					if(tblInfo.Mproduct_Image3 > 0) { }
+					if(tblInfo.Mproduct_Image3 > 0)
 						tblInfo.Mproduct_Image3_url = GetDictString(jsonMproductInfo, "Mproduct_Image3_url");
 
-					if(tblInfo.Mproduct_Image4 > 0) { }
+					if(tblInfo.Mproduct_Image4 > 0)
 						tblInfo.Mproduct_Image4_url = GetDictString(jsonMproductInfo, "Mproduct_Image4_url");
 					
 					listInfo.Add(tblInfo);
