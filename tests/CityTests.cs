@@ -29,15 +29,15 @@ public class CityTests
 		}
 		var map = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "MAP.json")))["MAP1"];
 		var layer = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "MAPLayer.json")))["MAPLayer1"]["Row0"];
-		JsonObject maps1 = new JsonObject(), layers = new JsonObject();
+		JsonObject mapFile = new JsonObject(), layerFile = new JsonObject();
 		foreach (var (n, values, rows) in maps)
 		{
-			maps1["MAP" + n] = Over(map, values);
+			mapFile["MAP" + n] = Over(map, values);
 			var r = new JsonObject();
 			for (var i = 0; i < rows.Length; i++) r["Row" + i] = Over(layer, rows[i]);
-			layers["MAPLayer" + n] = r;
+			layerFile["MAPLayer" + n] = r;
 		}
-		return new[] { ("MAP.json", maps1.ToJsonString()), ("MAPLayer.json", layers.ToJsonString()) };
+		return new[] { ("MAP.json", mapFile.ToJsonString()), ("MAPLayer.json", layerFile.ToJsonString()) };
 	}
 
 	[Fact]
