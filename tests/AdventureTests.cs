@@ -12,8 +12,6 @@ using Xunit;
 public class AdventureTests
 {
 	const string P = "SceneManager/UI/Panel_Town/", Btn = P + "Default/SlideMenu/Bottom/BtnAdven", A = P + "AllPanel_Adventure/", Pay = P + "Popup_Adventure_Pay/";
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ P + "StartNotice/BtnClose\nwait 2\ntap " + P + "AttendancePanel/Button\nwait 1";
 	/// <summary>Tap the lit adventure button and accept the popup: the order panel.</summary>
 	const string Order = "\ntap " + Btn + "\nwait 1\ntap " + P + "Popup_Adventure/Image_bg/Button_confirm\nwait 1";
 	const string Go = "\ntap " + A + "Middle/Info/Button_confirm\nwait 1";
@@ -32,13 +30,12 @@ public class AdventureTests
 	static string Page() { return new[] { "Page_Pay", "Page_Confirm", "Page_NoCash" }.Single(p => Engine.FindAny(Pay + p).GetComponent<Animator>().stateName == "Popup"); }
 	static GameObject[] QuestPros() { return Engine.Roots().Where(r => r.name.StartsWith("1000240")).ToArray(); }
 	static int Stock(string id) { return DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Where(w => w.Item_ID == id).Sum(w => w.Item_Count); }
-	static string UserInfo(string from, string to) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, "GetUserInfo.top.json")).Replace(from, to); }
 
 	[Fact]
 	public void J28_an_adventure_with_chosen_Pros_comes_back_after_its_time_with_coins_exp_and_three_items()
 	{
 		using var play = new Play();
-		Assert.Contains("[Log] Toast: 모험가가 아직 준비 중입니다.", play.Do(InTown + "\ntap " + Btn));
+		Assert.Contains("[Log] Toast: 모험가가 아직 준비 중입니다.", play.Do(Play.InTown + "\ntap " + Btn));
 		var requests = play.Server.Requests.Count;
 		Assert.Contains(State("ICAdStartRight"), play.Do("wait 15\nscreen"));
 		Assert.Contains("Popup_Adventure\n        Image_bg\n          Image_title\n            Text \"모험 완료\"", play.Do("tap " + Btn + "\nwait 1\nscreen"));
@@ -69,8 +66,8 @@ public class AdventureTests
 	[Fact]
 	public void J29_the_mini_Pros_walk_where_the_inventory_places_them_the_quest_Pros_come_and_go_and_the_dealer_shows_its_Pros_page()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"MiniPros_Use_Start_Time\":\"\"", "\"MiniPros_Use_Start_Time\":\"20170315090000\""))));
-		var town = play.Do(InTown + "\nwait 8\nscreen");
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"MiniPros_Use_Start_Time\":\"\"", "\"MiniPros_Use_Start_Time\":\"20170315090000\""))));
+		var town = play.Do(Play.InTown + "\nwait 8\nscreen");
 		var walker = Engine.FindAny(Walker);
 		Assert.True(walker.activeSelf);
 		Assert.Contains(walker.transform.position, GameManager.Instance()._ZoneCtrl.BlockZone[0]._GridPos);
@@ -105,8 +102,8 @@ public class AdventureTests
 	[Fact]
 	public void Finishing_an_adventure_now_takes_100_gems_and_is_refused_below_them()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"Cash\":\"50\"", "\"Cash\":\"150\""))));
-		var pay = play.Do(InTown + "\nwait 15" + Order + Pick(0) + Go + "\ntap " + Btn + "\nwait 1\nscreen");
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"Cash\":\"50\"", "\"Cash\":\"150\""))));
+		var pay = play.Do(Play.InTown + "\nwait 15" + Order + Pick(0) + Go + "\ntap " + Btn + "\nwait 1\nscreen");
 		Assert.Equal("Page_Pay", Page());
 		Assert.Contains("Panel_cost\n              Image_bg\n                Text \"100\"", pay);
 		play.Do("tap " + Pay + "Page_Pay/Image_bg/Button_confirm");
@@ -130,7 +127,7 @@ public class AdventureTests
 	{
 		using var play = new Play();
 		var adventure = Order + Pick(0) + Go + "\nwait 30" + Take;
-		var later = play.Do(InTown + "\nwait 15" + Order + Pick(0) + Go + "\nwait 30\ntap " + Btn + "\nwait 1\ntap " + P + "Popup_Adventure_Reward/Image_bg/Button_cancel\nwait 1\nscreen");
+		var later = play.Do(Play.InTown + "\nwait 15" + Order + Pick(0) + Go + "\nwait 30\ntap " + Btn + "\nwait 1\ntap " + P + "Popup_Adventure_Reward/Image_bg/Button_cancel\nwait 1\nscreen");
 		Assert.Contains(State("ICAdEndBox"), later);
 		Assert.Contains(Coins("5,000"), later);
 		var taken = play.Do(Take + "\ntap " + Btn + "\nwait 1\nscreen");
@@ -151,7 +148,7 @@ public class AdventureTests
 	public void At_most_three_Pros_go_a_locked_one_cannot_and_a_freed_slot_takes_the_next()
 	{
 		using var play = new Play();
-		play.Do(InTown + "\nwait 15" + Order + Go);
+		play.Do(Play.InTown + "\nwait 15" + Order + Go);
 		Assert.True(Engine.FindAny(A).activeSelf);
 		Assert.Empty(DataManager.Instance.List_Tbl_User_Adv_Info);
 

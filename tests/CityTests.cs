@@ -12,9 +12,7 @@ using Xunit;
 public class CityTests
 {
 	const string P = "SceneManager/UI/Panel_Town/", Menu = P + "Default/BottomSlideMenu/", Board = "Canvas-Scene/UIZoom/MapBoard/", City = "UI/Panel_City/";
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ P + "StartNotice/BtnClose\nwait 2\ntap " + P + "AttendancePanel/Button\nwait 1";
-	const string Transporter = InTown + "\ntap " + Menu + "BtnToggle\nwait 1\ntap " + Menu + "stUiIcon_GoToCity\nwait 2";
+	const string Transporter = Play.InTown + "\ntap " + Menu + "BtnToggle\nwait 1\ntap " + Menu + "stUiIcon_GoToCity\nwait 2";
 	const string InCity = Transporter + "\ntap " + P + "AllPanel_Transporter/Walk\nwait 11";
 
 	/// <summary>MAP.json and MAPLayer.json: for each map number, the default MAP1 and its first layer with these values over them.</summary>

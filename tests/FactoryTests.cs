@@ -9,14 +9,9 @@ using Xunit;
 public class FactoryTests
 {
 	const string Panels = "SceneManager/UI/Panel_Town/", F = Panels + "AllPanel_Factory/", Box = Panels + "MsgBox/Backboard/";
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ Panels + "StartNotice/BtnClose\nwait 2\ntap " + Panels + "AttendancePanel/Button\nwait 1";
 	/// <summary>Log in, close the start notice and the attendance board, tap the idle snack factory (slot 3).</summary>
-	const string OpenFactory = InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3\nwait 1\nscreen";
+	const string OpenFactory = Play.InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3\nwait 1\nscreen";
 
-	static string UserInfo(string from, string to) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, "GetUserInfo.top.json")).Replace(from, to); }
-	static string[] Keys(Play play) { return play.Server.Requests.Select(r => r.Key).ToArray(); }
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 	static int Stock(string id) { return DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Where(w => w.Item_ID == id).Sum(w => w.Item_Count); }
 	static Tbl_User_Inven_Build_Info Factory() { return DataManager.Instance.List_Tbl_User_Inven_Build_Info.First(b => b.SlotNo == 3); }
 
@@ -30,8 +25,8 @@ public class FactoryTests
 			Assert.Contains(shown, panel);
 
 		var town = play.Do("tap " + F + "Preview/BtnMake\nwait 1\nscreen");
-		Assert.Equal("{\"Buy_Condition\":1,\"SlotNo\":3,\"Item_Count\":1,\"Use_Fatigue\":1,\"Ver\":100,\"User_ID\":\"tester\",\"IP_ID\":\"100004001\"}", Payload(play, "Produce_IP"));
-		Assert.Equal("GetUserMiniInfo", Keys(play).SkipWhile(k => k != "Produce_IP").ElementAt(1));
+		Assert.Equal("{\"Buy_Condition\":1,\"SlotNo\":3,\"Item_Count\":1,\"Use_Fatigue\":1,\"Ver\":100,\"User_ID\":\"tester\",\"IP_ID\":\"100004001\"}", play.Payload("Produce_IP"));
+		Assert.Equal("GetUserMiniInfo", play.Keys().SkipWhile(k => k != "Produce_IP").ElementAt(1));
 		Assert.DoesNotContain("AllPanel_Factory", town);
 		Assert.Contains("Coin\n            Text \"4,970\"", town);
 		Assert.Contains("Text \"28/30\"", town);
@@ -43,7 +38,7 @@ public class FactoryTests
 	public void Producing_is_refused_without_materials_coins_or_fatigue_and_the_missing_materials_are_bought_for_gems()
 	{
 		using var play = new Play(ServerData.With(("GetUserMiniInfo.json", "{\"Coin\":\"50\",\"Cash\":\"49\"}"),
-			("GetUserInfo.top.json", UserInfo("\"Fatigue\":\"30\",\"Fatigue_Date\":\"0\"", "\"Fatigue\":\"1\",\"Fatigue_Date\":\"20170315100000\""))));
+			("GetUserInfo.top.json", ServerData.UserInfo("\"Fatigue\":\"30\",\"Fatigue_Date\":\"0\"", "\"Fatigue\":\"1\",\"Fatigue_Date\":\"20170315100000\""))));
 		play.Do(OpenFactory);
 		var three = play.Do("tap " + F + "Normal/Count/Count3\ntap " + F + "Preview/BtnMake\nscreen");
 		Assert.Contains("Name \"밀\"\n              Count \"5/6\"", three);
@@ -52,8 +47,8 @@ public class FactoryTests
 
 		var bought = play.Do("tap " + Box + "OneBtn/BtnYes\nwait 1\ntap " + F + "Preview/BtnCash\nscreen\ntap " + Box + "Cash/BtnYes\nwait 1\nscreen");
 		Assert.Contains("TextCash \"1\"", bought);
-		Assert.Equal("{\"Item_Count_1\":1,\"Item_Count_2\":0,\"Item_Count_3\":0,\"Ver\":0,\"User_ID\":\"tester\",\"Item_ID_1\":\"100003000\",\"Item_ID_2\":\"100005001\",\"Item_ID_3\":\"0\"}", Payload(play, "Items_Buy"));
-		Assert.Equal("GetUserMiniInfo", Keys(play).Last());
+		Assert.Equal("{\"Item_Count_1\":1,\"Item_Count_2\":0,\"Item_Count_3\":0,\"Ver\":0,\"User_ID\":\"tester\",\"Item_ID_1\":\"100003000\",\"Item_ID_2\":\"100005001\",\"Item_ID_3\":\"0\"}", play.Payload("Items_Buy"));
+		Assert.Equal("GetUserMiniInfo", play.Keys().Last());
 		Assert.Contains("Name \"밀\"\n              Count \"6/6\"", bought);
 		Assert.Contains("Coin\n            Text \"50\"", bought);
 
@@ -62,19 +57,19 @@ public class FactoryTests
 		Assert.Contains("TextMemo \"피로도가 부족합니다. 피로도를 채우시겠습니까?\"", tired);
 		play.Do("tap " + Box + "Default/BtnYes\nwait 1");
 		Assert.True(SceneManager.Instance().TownUI[1].activeSelf && !SceneManager.Instance().TownUI[13].activeSelf);
-		Assert.DoesNotContain("Produce_IP", Keys(play));
+		Assert.DoesNotContain("Produce_IP", play.Keys());
 	}
 
 	[Fact]
 	public void Slots_2_and_3_open_for_5_then_10_gems_or_15_for_the_third_first()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"Build_Produce_Max_Count\":\"3\"", "\"Build_Produce_Max_Count\":\"1\""))));
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"Build_Produce_Max_Count\":\"3\"", "\"Build_Produce_Max_Count\":\"1\""))));
 		var locked = play.Do(OpenFactory);
 		Assert.Contains("Count2 [ ]\n              Lock [button]\n                Cash \"5\"\n            Count3 [ ]\n              Lock [button]\n                Cash \"15\"", locked);
 
 		var second = play.Do("tap " + F + "Normal/Count/Count2/Lock\nscreen\ntap " + Box + "Cash/BtnYes\nwait 1\nscreen");
 		Assert.Contains("TextCash \"5\"", second);
-		Assert.Equal("{\"SlotNo\":3,\"Max_Count\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Build_ID\":\"100002401\"}", Payload(play, "Lift_Slot_Build"));
+		Assert.Equal("{\"SlotNo\":3,\"Max_Count\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Build_ID\":\"100002401\"}", play.Payload("Lift_Slot_Build"));
 		Assert.Contains("Count2 [ ]\n            Count3 [ ]\n              Lock [button]\n                Cash \"10\"", second);
 		Assert.Contains("Cash\n            Text \"45\"", second);
 
@@ -89,9 +84,9 @@ public class FactoryTests
 	{
 		var ip = File.ReadAllText(Path.Combine(GameServer.DefaultData, "BaseIPInfo.json")).Replace("\"IP_MainProcess_ID\":\"0\"", "\"IP_MainProcess_ID\":\"BlackBellFlower\"");
 		using var play = new Play(ServerData.With(("BaseIPInfo.json", ip),
-			("GetUserInfo.top.json", UserInfo("\"Build_Produce_State\":\"0\",\"Build_Produce_ID\":\"0\",\"Build_Produce_Count\":\"0\",\"Build_Produce_Max_Count\":\"3\"", "\"Build_Produce_State\":\"4\",\"Build_Produce_ID\":\"100004001\",\"Build_Produce_Count\":\"1\",\"Build_Produce_Max_Count\":\"3\""))));
+			("GetUserInfo.top.json", ServerData.UserInfo("\"Build_Produce_State\":\"0\",\"Build_Produce_ID\":\"0\",\"Build_Produce_Count\":\"0\",\"Build_Produce_Max_Count\":\"3\"", "\"Build_Produce_State\":\"4\",\"Build_Produce_ID\":\"100004001\",\"Build_Produce_Count\":\"1\",\"Build_Produce_Max_Count\":\"3\""))));
 		const string P = Panels + "Producing_Process/Contents/BlackBellFlower(Clone)/Panel_BlackBellFlower_";
-		var first = play.Do(InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3 OpenProcessUI\nwait 1\nscreen");
+		var first = play.Do(Play.InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3 OpenProcessUI\nwait 1\nscreen");
 		Assert.Contains("Text_Title \"Panel_BlackBellFlower_1\"\n              Slider [slider 0]", first);
 
 		var steps = "tap " + P + "1/Container_bg/Image_BellFlower\nwait 1.1" + string.Concat(Enumerable.Repeat("\ntap " + P + "1/Container_bg/Image_Bowl\nwait 0.8", 5)) + "\nwait 5\nscreen"

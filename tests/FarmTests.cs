@@ -13,8 +13,6 @@ public class FarmTests
 {
 	const string Panels = "SceneManager/UI/Panel_Town/", Box = Panels + "MsgBox/Backboard/", B = "SceneManager/Scene_Town/GameObjects/Builds/";
 	/// <summary>Log in, close the start notice and the attendance board.</summary>
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ Panels + "StartNotice/BtnClose\nwait 2\ntap " + Panels + "AttendancePanel/Button\nwait 1";
 	/// <summary>Buy a fence in the deco shop and place it where it appears.</summary>
 	const string PlaceFence = "\ntap SceneManager/Scene_Town/GameObjects/Shops/ShopDeco\nwait 1\ntap " + Panels + "AllPanel_StoreDeco/Tabs/Tab1\ntap " + Panels
 		+ "AllPanel_StoreDeco/List1/Content/100006002/BtnBuy\nwait 1\ntap " + B + "100006002/MenuCreate/Ok\nwait 1";
@@ -41,7 +39,7 @@ public class FarmTests
 	public void J9_a_factory_from_the_engineer_and_a_field_from_a_fields_menu_are_placed_bought_and_listed()
 	{
 		using var play = new Play(ServerData.With(Data("BaseBuildInfo.json", j => j["Row0"]["Build_Buy_Count"] = "3")));
-		Assert.Contains("Gold\n            Text \"500\"", play.Do(InTown + Engineer + "\nscreen"));
+		Assert.Contains("Gold\n            Text \"500\"", play.Do(Play.InTown + Engineer + "\nscreen"));
 		var placing = play.Do("tap " + Panels + "AllPanel_Engineer/Right/BtnBuild\ntap " + Box + "Default/BtnYes\nwait 1\nscreen");
 		Assert.Contains("100002401 <build_100002401>\n          MenuCreate\n            Ok [button]", placing);
 		Assert.Contains("GridData <grid>", placing);
@@ -60,7 +58,7 @@ public class FarmTests
 	public void J10_a_field_is_planted_for_coins_and_grows_on_the_clock_and_the_coop_produces()
 	{
 		using var play = new Play();
-		var panel = play.Do(InTown + "\ntap " + B + "2\nwait 1\nscreen");
+		var panel = play.Do(Play.InTown + "\ntap " + B + "2\nwait 1\nscreen");
 		Assert.Contains("Icon <icon_coin>\n          Text \"10\"\n        Fatigue\n          Text \"1\"\n          UseFatigue [x]\n        BtnBuy [button]\n          Text \"구매\"", panel);
 		var planted = play.Do("tap " + Panels + "CropBuild_Info/BtnBuy\nwait 1\nscreen");
 		Assert.Equal(new[] { "{\"Use_Fatigue\":1,\"Ver\":100,\"User_ID\":\"tester\",\"Crop_ID\":\"100003000\",\"Buy_Condition\":\"1\",\"SlotNo\":\"2\"}" }, Sent(play, "Produce_Crops"));
@@ -82,7 +80,7 @@ public class FarmTests
 	{
 		using var play = new Play(ServerData.With(("Produce_Livestock.json", "{\"Error\":\"200000033\"}"),
 			("GetUserWarehouseInfo.json", "{\"Row0\":{\"Seq\":\"1\",\"Item_Type\":\"1\",\"Item_ID\":\"100003000\",\"Item_Count\":\"1\",\"Item_State\":\"0\",\"WareHouse_State\":\"0\"}}")));
-		var ask = play.Do(InTown + "\ntap " + B + "4\nwait 1\ntap " + Panels + "CropBuild_Info/BtnBuy\nwait 1\nscreen");
+		var ask = play.Do(Play.InTown + "\ntap " + B + "4\nwait 1\ntap " + Panels + "CropBuild_Info/BtnBuy\nwait 1\nscreen");
 		Assert.Contains("TextMemo \"밀이(가) 부족합니다. 보석으로 구입하시겠습니까?\"", ask);
 		Assert.Contains("TextCash \"1\"", ask);
 		play.Do("tap " + Box + "Cash/BtnYes\nwait 1");
@@ -95,7 +93,7 @@ public class FarmTests
 	{
 		using var play = new Play(ServerData.With(Data("GetUserInfo.top.json", j => Slot(j, 3, "Build_Produce_State", "3", "Build_Produce_ID", "100004001", "Build_Produce_Count", "1")),
 			("All_Harvest.json", "{\"Exp\":\"160\",\"AddExp\":\"98\",\"Harvest\":{\"Row0\":{\"Seq\":\"2\",\"SlotNo\":\"2\",\"Build_ID\":\"100002001\",\"Build_Produce_ID\":\"100003000\",\"Build_Produce_Count\":\"1\"}}}")));
-		var field = play.Do(InTown + "\ntap " + B + "1\nscreen");
+		var field = play.Do(Play.InTown + "\ntap " + B + "1\nscreen");
 		Assert.Equal(new[] { "{\"SlotNo\":1,\"Ver\":100,\"User_ID\":\"tester\",\"Crop_ID\":\"100003000\"}" }, Sent(play, "Harvest_Crops"));
 		Assert.Contains("1 <field>\n          bottom\n            panel <soil>\n          AddExp(Clone)\n            Text \"exp +2\"\n          EF_Fly <100003000>", field);
 		Assert.Contains("Text \"밀을(를) 획득했습니다!\"", field);
@@ -117,7 +115,7 @@ public class FarmTests
 	public void J12_a_long_press_opens_a_buildings_menu_to_move_it_or_remove_it_after_the_confirm_box()
 	{
 		using var play = new Play();
-		var menu = play.Do(InTown + "\nhold " + B + "2 1.5\nscreen");
+		var menu = play.Do(Play.InTown + "\nhold " + B + "2 1.5\nscreen");
 		Assert.Contains("UiCanvas\n            Menu\n              Add [button]\n              Move [button]\n              Delete [button]", menu);
 		var moved = play.Do("tap " + B + "2/UiCanvas/Menu/Move\ntap " + B + "2/UiCanvas/Move/Ok\nwait 1\nscreen");
 		Assert.Equal(new[] { "{\"SlotNo\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Build_Sub_Pos_Map_ID\":\"1.28:-3.84:0\"}" }, Sent(play, "Move_Build"));
@@ -136,7 +134,7 @@ public class FarmTests
 	public void J12_a_decoration_is_bought_with_hearts_or_given_then_moved_and_removed()
 	{
 		using var play = new Play();
-		var placed = play.Do(InTown + PlaceFence + "\nscreen");
+		var placed = play.Do(Play.InTown + PlaceFence + "\nscreen");
 		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"Deco_ID\":\"100006002\",\"Buy_Condition\":3,\"Sub_Pos_Map_ID\":\"0:-3.84:0\",\"Ver\":100}" }, Sent(play, "Deco_Thing"));
 		Assert.Contains("6 <fence>", placed);
 		Assert.Contains("Heart\n            Text \"8\"", placed);
@@ -162,7 +160,7 @@ public class FarmTests
 			Slot(j, 2, "Build_Produce_State", "1", "Build_Start_Date", "20170315100000", "Build_End_Date", "20170315120000");
 			Slot(j, 3, "Build_State", "1", "Build_Start_Date", "20170315100000", "Build_End_Date", "20170315100500");
 		})));
-		var fest = play.Do(InTown + "\ntap " + B + "3\nwait 1\nscreen");
+		var fest = play.Do(Play.InTown + "\ntap " + B + "3\nwait 1\nscreen");
 		Assert.Matches("FestBuild_Info\n        Name \"과자 공장\"\n        Time \"4m \\d+s\"\n        BtnBuy \\[button\\]\n          Cash \"5\"", fest);
 		Assert.Contains("TextCash \"5\"", play.Do("tap " + Panels + "FestBuild_Info/BtnBuy\nscreen"));
 		var ready = play.Do("tap " + Box + "Cash/BtnYes\nwait 2\nscreen");
@@ -191,7 +189,7 @@ public class FarmTests
 			Slot(j, 3, "Build_State", "1", "Build_Start_Date", "20170315094000", "Build_End_Date", "20170315095000");
 			Slot(j, 4, "Build_ID", "100002001", "Build_Type", "1", "Build_Start_Date", "20170315095900", "Build_End_Date", "20170315100100");
 		})));
-		var town = play.Do(InTown + "\nscreen");
+		var town = play.Do(Play.InTown + "\nscreen");
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<CropActive>(), c => c.name == "1");
 		Assert.Contains("2 <field>\n          bottom\n            panel <soil>\n          CreateField <tent>", town);
 		Assert.Contains("3 <build_100002401>\n          EffectCreator <construction>", town);
@@ -212,7 +210,7 @@ public class FarmTests
 			Slot(j, 3, "Build_Produce_State", "3", "Build_Produce_ID", "100004001", "Build_Produce_Count", "1");
 		}), Data("BaseBuildInfo.json", j => { foreach (var id in new[] { "100002009", "100002003" }) { var row = j["Row0"].DeepClone(); row["Build_ID"] = id; j["R" + id] = row; } }),
 			Data("BaseIPInfo.json", j => j["Row0"]["IP_Category"] = "2")));
-		play.Do(InTown + "\ntap " + B + "1\nwait 1\ntap " + B + "2\nwait 1\ntap " + B + "3\nwait 1");
+		play.Do(Play.InTown + "\ntap " + B + "1\nwait 1\ntap " + B + "2\nwait 1\ntap " + B + "3\nwait 1");
 		Assert.Equal(new[] { "100003101", "100003102" }, Sent(play, "Harvest_Crops").Select(p => JsonNode.Parse(p)["Crop_ID"].ToString()));
 		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"IP_ID\":\"100004001\",\"SlotNo\":3,\"Ver\":100}" }, Sent(play, "Harvest_Real_IP"));
 		Assert.Empty(Sent(play, "Harvest_IP"));
@@ -226,7 +224,7 @@ public class FarmTests
 			foreach (var (k, v) in new[] { ("Coin", "5"), ("Cash", "0"), ("Heart", "1"), ("Fatigue", "0"), ("Fatigue_Date", "20170315100000") }) j["User_Info"]["Row0"][k] = v;
 			Slot(j, 3, "Build_State", "1", "Build_Start_Date", "20170315100000", "Build_End_Date", "20170315100500");
 		})));
-		var coin = play.Do(InTown + "\ntap " + B + "2\nwait 1\ntap " + Panels + "CropBuild_Info/BtnBuy\nwait 1\nscreen");
+		var coin = play.Do(Play.InTown + "\ntap " + B + "2\nwait 1\ntap " + Panels + "CropBuild_Info/BtnBuy\nwait 1\nscreen");
 		Assert.Contains("TextMemo \"코인이 부족합니다.\"", coin);
 		var fatigue = play.Do("tap " + Box + "OneBtn/BtnYes\ntap " + Panels + "CropBuild_Info/BtnClose\nwait 1\ntap " + B + "4\nwait 1\ntap " + Panels + "CropBuild_Info/BtnBuy\nscreen");
 		Assert.Contains("TextMemo \"피로도가 부족합니다. 피로도를 채우시겠습니까?\"", fatigue);
@@ -242,7 +240,7 @@ public class FarmTests
 	public void The_long_press_menu_opens_only_in_gaming_mode()
 	{
 		using var play = new Play();
-		var moving = play.Do(InTown + "\nhold " + B + "2 1.5\ntap " + B + "2/UiCanvas/Menu/Move\nhold " + B + "3 1.5\nhold " + B + "2 1.5\nscreen");
+		var moving = play.Do(Play.InTown + "\nhold " + B + "2 1.5\ntap " + B + "2/UiCanvas/Menu/Move\nhold " + B + "3 1.5\nhold " + B + "2 1.5\nscreen");
 		Assert.Contains("UiCanvas\n            Move\n              Ok [button]", moving);
 		Assert.DoesNotContain("Menu\n              Add", moving);
 		Assert.DoesNotContain("MenuSelect", moving);

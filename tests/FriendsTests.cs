@@ -14,10 +14,8 @@ public class FriendsTests
 		Tower = "SceneManager/Scene_Town/GameObjects/Builds/Tower_Bell", Bell = P + "AllPanel_BellTower/";
 	const string Friends = F + "Container_FriendList/Container_Scroll/Group_Scroll/", Followers = F + "Container_Follower/Container_Scroll/Group_Scroll/";
 	/// <summary>Log in, close the start notice and the attendance board.</summary>
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ P + "StartNotice/BtnClose\nwait 2\ntap " + P + "AttendancePanel/Button\nwait 1";
 	/// <summary>In the town, open the friends panel from the bottom menu.</summary>
-	const string OpenFriends = InTown + "\ntap " + P + "Default/BottomSlideMenu/BtnToggle\nwait 1\ntap " + P + "Default/BottomSlideMenu/BtnFriend\nwait 2";
+	const string OpenFriends = Play.InTown + "\ntap " + P + "Default/BottomSlideMenu/BtnToggle\nwait 1\ntap " + P + "Default/BottomSlideMenu/BtnFriend\nwait 2";
 
 	/// <summary>The default data with the user's bell tower already placed, and the given replies.</summary>
 	static string TowerPlaced(params (string, string)[] replies)
@@ -132,7 +130,7 @@ public class FriendsTests
 	{
 		var data = TowerPlaced();
 		using var play = new Play(data);
-		play.Do(InTown);
+		play.Do(Play.InTown);
 		foreach (var (gauge, stage, slider, buttons) in new[] { ("0", "0", "0", new[] { "[button off]", "[button off]", "[button off]", "[button off]" }),
 			("250", "2", "0.83", new[] { "[button]", "[button]", "[button]", "[button off]" }), ("300", "3", "1", new[] { "[button]", "[button]", "[button]", "[button]" }) })
 		{

@@ -9,10 +9,8 @@ public class LandTests
 {
 	const string Panels = "SceneManager/UI/Panel_Town/", W = Panels + "BuyMapExtra/", Box = Panels + "MsgBox/Backboard/", I = Panels + "AllPanel_Inventory/";
 	const string Lots = "SceneManager/Scene_Town/GameObjects/MapExtra/", Sugar = "\"Item_ID\":\"100005001\",\"Item_Count\":\"3\"";
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
-		+ Panels + "StartNotice/BtnClose\nwait 2\ntap " + Panels + "AttendancePanel/Button\nwait 1";
 	/// <summary>Log in, then tap the sign on the first lot.</summary>
-	const string OpenLand = InTown + "\ntap " + Lots + "1/Canvas/BtnBuy\nwait 1\nscreen";
+	const string OpenLand = Play.InTown + "\ntap " + Lots + "1/Canvas/BtnBuy\nwait 1\nscreen";
 	/// <summary>A strawberry-jam event running on the server's day (2017-03-15): its recipe, the jam (an item of the snack
 	/// factory made from it), the jam's photo.</summary>
 	const string Recipe = "{\"Row0\":{\"Seq\":\"1\",\"RealRecipe_ID\":\"100019001\",\"RealRecipe_Name\":\"딸기잼 레시피\",\"RealRecipe_Type\":\"1\",\"RealRecipe_Apper_Level\":\"1\","
@@ -23,8 +21,6 @@ public class LandTests
 
 	static string Default(string file) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, file)); }
 	static string UserInfo(params (string from, string to)[] edits) { return edits.Aggregate(Default("GetUserInfo.top.json"), (s, e) => s.Replace(e.from, e.to)); }
-	static string[] Keys(Play play) { return play.Server.Requests.Select(r => r.Key).ToArray(); }
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 
 	/// <summary>The default data with the jam event, and the given replies.</summary>
 	static string RealEvent(params (string, string)[] replies)
@@ -50,13 +46,13 @@ public class LandTests
 		var level = play.Do("tap " + W + "Level/BtnBuy\nscreen\ntap " + Box + "Cash/BtnYes\nwait 1\nscreen");
 		Assert.Contains("TextMemo \"보석을 사용하시겠습니까?\"", level);
 		Assert.Contains("TextCash \"10\"", level);
-		Assert.Equal("{\"User_ID\":\"tester\",\"Map_ID\":\"100009001\",\"Ver\":100}", Payload(play, "Open_Level_Map"));
+		Assert.Equal("{\"User_ID\":\"tester\",\"Map_ID\":\"100009001\",\"Ver\":100}", play.Payload("Open_Level_Map"));
 		Assert.Contains("BtnBuy [button off]\n            Cash \"10\"\n          Okay", level);
 		Assert.Contains("Cash\n            Text \"40\"", level);
 
 		var sugar = play.Do("tap " + W + "Item1/BtnBuy\ntap " + Box + "Cash/BtnYes\nwait 1\nscreen");
-		Assert.Equal("{\"Item_Count_1\":1,\"Item_Count_2\":0,\"Item_Count_3\":0,\"Ver\":0,\"User_ID\":\"tester\",\"Item_ID_1\":\"100005001\",\"Item_ID_2\":\"0\",\"Item_ID_3\":\"0\"}", Payload(play, "Items_Buy"));
-		Assert.Equal(new[] { "Items_Buy", "GetUserWarehouseInfo", "GetUserMiniInfo" }, Keys(play).SkipWhile(k => k != "Items_Buy"));
+		Assert.Equal("{\"Item_Count_1\":1,\"Item_Count_2\":0,\"Item_Count_3\":0,\"Ver\":0,\"User_ID\":\"tester\",\"Item_ID_1\":\"100005001\",\"Item_ID_2\":\"0\",\"Item_ID_3\":\"0\"}", play.Payload("Items_Buy"));
+		Assert.Equal(new[] { "Items_Buy", "GetUserWarehouseInfo", "GetUserMiniInfo" }, play.Keys().SkipWhile(k => k != "Items_Buy"));
 		Assert.Contains("Count \"2\"\n          BtnBuy [button off]\n            Cash \"1\"\n          Okay", sugar);
 		Assert.Contains("Cash\n            Text \"39\"", sugar);
 
@@ -97,24 +93,24 @@ public class LandTests
 	public void J36_the_real_event_shop_counts_a_recipes_sales_and_sells_it_for_gems()
 	{
 		using var play = new Play(RealEvent(("GetRealRecipeAmount.json", "{\"Amount\":\"3\"}"), ("Item_Buy.json", "{\"Cash\":\"45\"}")));
-		var shop = play.Do(InTown + "\ntap " + Panels + "Default/SlideMenu/BtnRealEvent\nwait 3\nscreen");
+		var shop = play.Do(Play.InTown + "\ntap " + Panels + "Default/SlideMenu/BtnRealEvent\nwait 3\nscreen");
 		Assert.Contains("Tab_RealEvent [x]", shop);
 		Assert.Contains("100019001 [ ]\n            Name \"딸기잼 레시피\"\n            Icon <100019001>\n            BtnMemo [button]\n            Price\n              Cash \"5\"\n            Count \"남은 수량 7/10\"\n            Date \"판매 종료 17.04.30\"", shop);
-		Assert.Equal("{\"Item_ID\":\"100019001\",\"Ver\":100}", Payload(play, "GetRealRecipeAmount"));
-		var polls = Keys(play).Count(k => k == "GetRealRecipeAmount");
+		Assert.Equal("{\"Item_ID\":\"100019001\",\"Ver\":100}", play.Payload("GetRealRecipeAmount"));
+		var polls = play.Keys().Count(k => k == "GetRealRecipeAmount");
 
 		var popup = play.Do("tap " + Panels + "AllPanel_AddCash/Products/100019001/BtnBuy\nwait 1\nscreen");
-		Assert.Equal("GetUserRealWarehouseInfo", Keys(play).Last());
+		Assert.Equal("GetUserRealWarehouseInfo", play.Keys().Last());
 		Assert.Contains("BuyRealRecipe\n          Name \"딸기잼 레시피\"\n          Icon <100019001>\n          Date \"판매 종료 17.04.30\"\n          BtnCash [button]\n            Text \"5\"\n          BtnClose", popup);
 		var bought = play.Do("tap " + Panels + "AllPanel_AddCash/BuyRealRecipe/BtnCash\nwait 1\nscreen");
-		Assert.Equal("{\"Item_Count\":1,\"Buy_Condition\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Item_ID\":\"100019001\"}", Payload(play, "Item_Buy"));
+		Assert.Equal("{\"Item_Count\":1,\"Buy_Condition\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Item_ID\":\"100019001\"}", play.Payload("Item_Buy"));
 		Assert.DoesNotContain("BuyRealRecipe", bought);
 		Assert.Contains("Cash\n            Text \"45\"", bought);
-		Assert.Equal(polls, Keys(play).Count(k => k == "GetRealRecipeAmount"));
+		Assert.Equal(polls, play.Keys().Count(k => k == "GetRealRecipeAmount"));
 	}
 
 	/// <summary>Log in, open the castle's real goods and the jam's delivery question.</summary>
-	const string AskDelivery = InTown + "\ntap SceneManager/Scene_Town/GameObjects/Shops/Castle\nwait 1\ntap " + I + "Tabs/RealBox\ntap " + I + "Real/Content/100004901/BtnDelivery\nscreen";
+	const string AskDelivery = Play.InTown + "\ntap SceneManager/Scene_Town/GameObjects/Shops/Castle\nwait 1\ntap " + I + "Tabs/RealBox\ntap " + I + "Real/Content/100004901/BtnDelivery\nscreen";
 
 	[Fact]
 	public void J36_real_goods_show_their_details_and_photo_and_are_sent_home_with_the_delivery_form()
@@ -128,8 +124,8 @@ public class LandTests
 
 		var sent = play.Do("tap " + I + "ProduceDetailInfo/BtnClose\ntap " + I + "Real/Content/100004901/BtnDelivery\ntap " + I + "AskDelivery/BtnYes\ntype " + I + "DeliveryBoard/Phone 010-1234-5678\ntype "
 			+ I + "DeliveryBoard/Name Kim\ntap " + I + "DeliveryBoard/Terms\ntap " + I + "DeliveryBoard/BtnOk\ntap " + Box + "Default/BtnYes\nwait 1\nscreen");
-		Assert.Equal("{\"User_ID\":\"tester\",\"Item_ID\":\"100004901\",\"SlotNo\":\"1\",\"HP\":\"010-1234-5678\",\"Name\":\"Kim\",\"Ver\":100}", Payload(play, "DeliveryRealItem"));
-		Assert.Equal("GetUserRealWarehouseInfo", Keys(play).Last());
+		Assert.Equal("{\"User_ID\":\"tester\",\"Item_ID\":\"100004901\",\"SlotNo\":\"1\",\"HP\":\"010-1234-5678\",\"Name\":\"Kim\",\"Ver\":100}", play.Payload("DeliveryRealItem"));
+		Assert.Equal("GetUserRealWarehouseInfo", play.Keys().Last());
 		Assert.Contains("TextMemo \"배송 신청이 완료되었습니다.\"", sent);
 		Assert.DoesNotContain("DeliveryBoard", sent);
 

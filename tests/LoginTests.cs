@@ -10,8 +10,6 @@ public class LoginTests
 	const string JoinForm = ToJoin + "type Canvas/Join/ID newbie1\ntap Canvas/Join/ID/BtnCheck\ntype Canvas/Join/PW1 pass1234\ntype Canvas/Join/PW2 pass1234\n"
 		+ "type Canvas/Join/NickName Newbie\ntap Canvas/Join/NickName/BtnCheck\nwait 1\n";
 
-	static string[] Keys(Play play) { return play.Server.Requests.Select(r => r.Key).ToArray(); }
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 	static string Shown(string output) { return output.Substring(output.LastIndexOf("== ")).Replace("\r", ""); }
 
 	[Fact]
@@ -19,8 +17,8 @@ public class LoginTests
 	{
 		using var play = new Play();
 		var screen = Shown(play.Do("wait 5\nscreen"));
-		Assert.Equal(new[] { "AppVerInfoReadNew", "ServerInfo", "RStringInfo", "CheckUpTime" }, Keys(play));
-		Assert.Contains("\"Version\":\"100\"", Payload(play, "AppVerInfoReadNew"));
+		Assert.Equal(new[] { "AppVerInfoReadNew", "ServerInfo", "RStringInfo", "CheckUpTime" }, play.Keys());
+		Assert.Contains("\"Version\":\"100\"", play.Payload("AppVerInfoReadNew"));
 		Assert.Equal("20170315", ServerInfo.GetNow("yyyyMMdd"));
 		Assert.Contains("Nanum \"이 게임에는 나눔글꼴이 적용되어 있습니다.\"", screen);
 		Assert.Contains("  Login\n    BtnGarsalio [button]\n    BtnSecret [button]\n", screen);
@@ -33,18 +31,18 @@ public class LoginTests
 		using var play = new Play();
 		play.Do(LogIn + "tap Canvas/Login/Garsalio/Auto\ntap Canvas/Login/Garsalio/BtnLogin\nwait 3");
 		Assert.Equal("run", Application.loadedLevelName);
-		Assert.Contains("\"ID\":\"tester\",\"Pass\":\"test1234\"", Payload(play, "Login"));
-		Assert.Equal(new[] { "Login", "GetUser_NicName", "Check_Clause", "GetUserInfo", "GetUser_Basket_Info" }, Keys(play).Skip(4).Take(5));
-		Assert.Contains("BaseBuildInfo", Keys(play));
-		Assert.Contains("Base_QuestInfo", Keys(play));
-		Assert.Contains("GetUserRewardInfo", Keys(play));
+		Assert.Contains("\"ID\":\"tester\",\"Pass\":\"test1234\"", play.Payload("Login"));
+		Assert.Equal(new[] { "Login", "GetUser_NicName", "Check_Clause", "GetUserInfo", "GetUser_Basket_Info" }, play.Keys().Skip(4).Take(5));
+		Assert.Contains("BaseBuildInfo", play.Keys());
+		Assert.Contains("Base_QuestInfo", play.Keys());
+		Assert.Contains("GetUserRewardInfo", play.Keys());
 		Assert.Equal("Tester", DataManager.Instance.User_Info.NickName);
 
 		play.Server.Requests.Clear();
 		Program.Boot(play.DataPath);
 		var again = play.Do("wait 5");
-		Assert.Contains("Login", Keys(play));
-		Assert.Contains("\"ID\":\"tester\",\"Pass\":\"test1234\"", Payload(play, "Login"));
+		Assert.Contains("Login", play.Keys());
+		Assert.Contains("\"ID\":\"tester\",\"Pass\":\"test1234\"", play.Payload("Login"));
 		Assert.Contains("loadLevel - networkCheck", again);
 		Assert.Equal("run", Application.loadedLevelName);
 	}
@@ -56,7 +54,7 @@ public class LoginTests
 		var notice = play.Do("wait 5\ntap Canvas/Login DrawGuestLoginNotice\nscreen");
 		Assert.Contains("Text \"게스트 데이터는 이 기기에만 저장됩니다.\"", notice);
 		play.Do("tap Canvas/Login/GuestNotice/BtnOk\nwait 3");
-		Assert.Contains("\"ID\":\"standin-device-0001\"", Payload(play, "Guest_Login"));
+		Assert.Contains("\"ID\":\"standin-device-0001\"", play.Payload("Guest_Login"));
 		Assert.Equal("run", Application.loadedLevelName);
 		Assert.Equal("standin-device-0001", DataManager.Instance.user_idx);
 	}
@@ -71,7 +69,7 @@ public class LoginTests
 		Assert.Contains("Result \"사용 가능한 닉네임입니다.\"", form);
 		Assert.Contains("Result \"추천인이 확인되었습니다.\"", form);
 		var done = play.Do("tap Canvas/Join/BtnRegist\nwait 1\nscreen");
-		Assert.Contains("\"ID\":\"newbie1\",\"Pass\":\"pass1234\",\"Referee\":\"tester\",\"NickName\":\"Newbie\"", Payload(play, "Join"));
+		Assert.Contains("\"ID\":\"newbie1\",\"Pass\":\"pass1234\",\"Referee\":\"tester\",\"NickName\":\"Newbie\"", play.Payload("Join"));
 		Assert.Contains("Text \"가입이 완료되었습니다. 로그인해 주세요.\"", done);
 		Assert.Contains("BtnGarsalio [button]", done);
 		Assert.DoesNotContain("  Join\n", Shown(done));
@@ -86,9 +84,9 @@ public class LoginTests
 		var one = play.Do("tap Canvas/Terms/AllKR/BtnClose\ntap Canvas/Terms/KR/Agree1\ntap Canvas/Terms/BtnOk\nwait 1\nscreen");
 		Assert.Contains("[Log] 약관에 동의해 주삼~", one);
 		Assert.Contains("Agree2 [ ]", one);
-		Assert.DoesNotContain("Agree_Clause", Keys(play));
+		Assert.DoesNotContain("Agree_Clause", play.Keys());
 		play.Do("tap Canvas/Terms/KR/Agree2\ntap Canvas/Terms/BtnOk\nwait 3");
-		Assert.Contains("\"User_ID\":\"tester\",\"Game_no\":\"1\"", Payload(play, "Agree_Clause"));
+		Assert.Contains("\"User_ID\":\"tester\",\"Game_no\":\"1\"", play.Payload("Agree_Clause"));
 		Assert.Equal("run", Application.loadedLevelName);
 	}
 
@@ -99,7 +97,7 @@ public class LoginTests
 		var welcome = play.Do(LogIn + "tap Canvas/Login/Garsalio/BtnLogin\nwait 1\ntap Canvas/Terms/KR/Agree1\ntap Canvas/Terms/KR/Agree2\ntap Canvas/Terms/BtnOk\nscreen");
 		Assert.Contains("Welcome\n    BtnOk [button]", Shown(welcome));
 		play.Do("tap Canvas/Welcome/BtnOk\nwait 3");
-		Assert.DoesNotContain("Check_Clause", Keys(play));
+		Assert.DoesNotContain("Check_Clause", play.Keys());
 		Assert.Equal("run", Application.loadedLevelName);
 	}
 
@@ -108,10 +106,10 @@ public class LoginTests
 	{
 		using var play = new Play(ServerData.With(("GetUser_NicName.json", "{\"NickName\":\"\"}")));
 		var check = play.Do(LogIn + "tap Canvas/Login/Garsalio/BtnLogin\nwait 1\ntype Canvas/Nickname/Input Farmer\ntap Canvas/Nickname/BtnCheck\nwait 1\nscreen");
-		Assert.Contains("\"NickName\":\"Farmer\"", Payload(play, "Check_NickName"));
+		Assert.Contains("\"NickName\":\"Farmer\"", play.Payload("Check_NickName"));
 		Assert.Contains("Notice \"사용 가능한 닉네임입니다.\"", check);
 		play.Do("tap Canvas/Nickname/BtnOk\nwait 3");
-		Assert.Contains("\"User_ID\":\"tester\",\"NickName\":\"Farmer\"", Payload(play, "Change_NicName"));
+		Assert.Contains("\"User_ID\":\"tester\",\"NickName\":\"Farmer\"", play.Payload("Change_NicName"));
 		Assert.Equal("run", Application.loadedLevelName);
 	}
 
@@ -122,9 +120,9 @@ public class LoginTests
 		play.Do(ToJoin);
 		foreach (var id in new[] { "1abcd", "abc", "abcdefghijklm", "ab_cd" })
 			Assert.Contains("Result \"아이디는 영문으로 시작하는 4~12자의 영문, 숫자입니다.\"", play.Do("type Canvas/Join/ID " + id + "\ntap Canvas/Join/ID/BtnCheck\nscreen"));
-		Assert.DoesNotContain("Check_ID", Keys(play));
+		Assert.DoesNotContain("Check_ID", play.Keys());
 		play.Do("type Canvas/Join/ID Abcd\ntap Canvas/Join/ID/BtnCheck");
-		Assert.Contains("\"ID\":\"Abcd\"", Payload(play, "Check_ID"));
+		Assert.Contains("\"ID\":\"Abcd\"", play.Payload("Check_ID"));
 	}
 
 	[Fact]
@@ -135,7 +133,7 @@ public class LoginTests
 		Assert.Contains("SystemMessage: 아이디를 4자 이상 입력해 주세요. 아이디와 비밀번호를 확인해 주세요.", shortId);
 		var shortPw = play.Do("type Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW abc\ntap Canvas/Login/Garsalio/BtnLogin");
 		Assert.Contains("SystemMessage: 비밀번호를 4자 이상 입력해 주세요.", shortPw);
-		Assert.DoesNotContain("Login", Keys(play));
+		Assert.DoesNotContain("Login", play.Keys());
 		var refused = play.Do("type Canvas/Login/Garsalio/PW wrong1\ntap Canvas/Login/Garsalio/BtnLogin\nwait 1\nscreen");
 		Assert.Contains("[Log] 로그인 실패 아이디와 비밀번호를 확인해 주세요.", refused);
 		Assert.Contains("BtnLogin [button]", refused);
@@ -151,7 +149,7 @@ public class LoginTests
 		var ask = play.Do(JoinForm + "tap Canvas/Join/BtnRegist\nscreen");
 		Assert.Contains("Text \"추천인을 확인하지 않았습니다. 그래도 가입할까요?\"", ask);
 		var screen = play.Do("tap Canvas/NoticeSelect/BtnOk\nwait 1\nscreen");
-		Assert.Contains("\"Referee\":\"\"", Payload(play, "Join"));
+		Assert.Contains("\"Referee\":\"\"", play.Payload("Join"));
 		Assert.Contains("Text \"" + notice + "\"", screen);
 		Assert.Contains(cleared, screen);
 		Assert.Equal("networkCheck", Application.loadedLevelName);

@@ -13,7 +13,6 @@ public class OptionsTests
 	const string Open = "\ntap " + P + "Default/BottomSlideMenu/BtnToggle\nwait 1\ntap " + P + "Default/BottomSlideMenu/BtnOption\nwait 2";
 	const string InOptions = Form + InTown + Open;
 
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 	static bool Sent(Play play, string key) { return play.Server.Requests.Any(r => r.Key == key); }
 
 	/// <summary>From the first page: the old password, then the new one twice (an empty text is left untyped).</summary>
@@ -56,7 +55,7 @@ public class OptionsTests
 		Assert.Equal("Jung-gu 2", DataManager.Instance.User_Info.Address2);
 
 		var done = play.Do(Open.Substring(1) + "\n" + ChangePassword("test1234", "newpass1", "newpass1") + "\nscreen");
-		Assert.Equal("{\"User_ID\":\"tester\",\"OldPass\":\"test1234\",\"Pass\":\"newpass1\",\"Pass2\":\"newpass1\"}", Payload(play, "Change_Password"));
+		Assert.Equal("{\"User_ID\":\"tester\",\"OldPass\":\"test1234\",\"Pass\":\"newpass1\",\"Pass2\":\"newpass1\"}", play.Payload("Change_Password"));
 		Assert.Contains("SystemMessage:  비밀번호가 변경되었습니다.", done);
 		Assert.Equal(Md5.GetHash("newpass1"), DataManager.Instance.User_Info.PW);
 		Assert.DoesNotContain("AllPanel_Option", done);
@@ -87,7 +86,7 @@ public class OptionsTests
 	{
 		using var play = new Play();
 		var reward = play.Do(InOptions + "\ntap " + D + "BtnCoupon\ntype " + O + "Coupon/Number abcd-efgh 1234-5678\ntap " + O + "Coupon/BtnOk\nwait 1\nscreen");
-		Assert.StartsWith("{\"User_ID\":\"tester\",\"Coupon_Num\":\"ABCDEFGH12345678\"", Payload(play, "Use_Coupon"));
+		Assert.StartsWith("{\"User_ID\":\"tester\",\"Coupon_Num\":\"ABCDEFGH12345678\"", play.Payload("Use_Coupon"));
 		Assert.Contains("CouponReword\n          Item1\n            Icon <100003000>\n            szCount \"10\"\n          Item2\n            Icon <100005001>\n            szCount \"1,000\"\n          BtnOk", reward);
 		Assert.DoesNotContain("Coupon\n", reward);
 		var back = play.Do("tap " + O + "CouponReword/BtnOk\nscreen");
@@ -134,7 +133,7 @@ public class OptionsTests
 		var edit = play.Do(Form + InTown + "\ntap " + P + "Default/Profile/Face\nwait 1\nscreen");
 		Assert.Contains("ProfileEdit\n        Group\n          Toggle_100001001 [x]\n          Toggle_100001002 [ ]", edit);
 		var town = play.Do("tap " + P + "ProfileEdit/Group/Toggle_100001002\ntap " + P + "ProfileEdit/BtnOk\nwait 1\nscreen");
-		Assert.Equal("{\"User_ID\":\"tester\",\"Char_ID\":\"100001002\",\"Game_no\":\"1\"}", Payload(play, "SetCharacter"));
+		Assert.Equal("{\"User_ID\":\"tester\",\"Char_ID\":\"100001002\",\"Game_no\":\"1\"}", play.Payload("SetCharacter"));
 		Assert.Contains("Face <engineer> [button]", town);
 		Assert.DoesNotContain("ProfileEdit", town);
 		Assert.Equal("100001002", DataManager.Instance.User_Info.Char_ID);

@@ -3,6 +3,7 @@
 // device's commands, keeping what the screen, the log and the server showed.
 using System;
 using System.IO;
+using System.Linq;
 using StandIn;
 using Xunit;
 
@@ -26,6 +27,15 @@ public sealed class Play : IDisposable
 	}
 
 	public void Dispose() { Server.Dispose(); }
+
+	/// <summary>Log in as the default user and close the start notice and the attendance board.</summary>
+	public const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\n"
+		+ "tap SceneManager/UI/Panel_Town/StartNotice/BtnClose\nwait 2\ntap SceneManager/UI/Panel_Town/AttendancePanel/Button\nwait 1";
+
+	/// <summary>The request keys the server got, in order.</summary>
+	public string[] Keys() { return Server.Requests.Select(r => r.Key).ToArray(); }
+	/// <summary>The payload of the last request with that key.</summary>
+	public string Payload(string key) { return Server.Requests.Last(r => r.Key == key).Value; }
 
 	/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
 	public string Do(string commands)

@@ -14,7 +14,6 @@ public class QuestsTests
 	const string Board = "\ntap SceneManager/Scene_Town/GameObjects/QuestBoard/Canvas/BtnQuest\nwait 1";
 	const string Badge = "NewQuestMark <new_quest>";
 
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 	static string Shown(string output) { return output.Substring(output.LastIndexOf("== ")); }
 	static string Data(string file) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, file)); }
 
@@ -68,14 +67,14 @@ public class QuestsTests
 		Assert.DoesNotContain("BtnComplete", detail);
 
 		var paid = play.Do("tap " + Detail + "Missions/Mission1/BtnCash\ntap " + Panels + "MsgBox/Backboard/Cash/BtnYes\nwait 1\nscreen");
-		Assert.Equal("{\"User_ID\":\"tester\",\"Quest_ID\":\"100030001\",\"Mission_Number\":1,\"Ver\":100}", Payload(play, "TimeCoast_Mission"));
+		Assert.Equal("{\"User_ID\":\"tester\",\"Quest_ID\":\"100030001\",\"Mission_Number\":1,\"Ver\":100}", play.Payload("TimeCoast_Mission"));
 		Assert.Contains("Achievement \"3 / 3\"\n            Object <100003000>\n            CheckMark <check>\n            BtnToolTip [button]", paid);
 		Assert.Contains("Cash\n            Text \"47\"", paid);
 
 		var box = play.Do("tap " + Detail + "BtnComplete\nwait 1\nscreen");
 		Assert.Contains("QuestRewardMsgBox\n        Reward1\n          Image <100005950>\n          Count \"100\"\n        Reward2\n          Image <100005953>\n          Count \"10\"", box);
 		var after = play.Do("tap " + Panels + "QuestRewardMsgBox/BtnOk\nwait 3\nscreen");
-		Assert.Equal("{\"User_ID\":\"tester\",\"Quest_ID\":\"100030001\",\"Ver\":100}", Payload(play, "Complete_Quest"));
+		Assert.Equal("{\"User_ID\":\"tester\",\"Quest_ID\":\"100030001\",\"Ver\":100}", play.Payload("Complete_Quest"));
 		Assert.DoesNotContain("100030001", Shown(after));
 		Assert.Contains("100030003 [button]\n              Title \"새 밭\"\n              Fros <100024000>\n              NewMark <quest_new>", after);
 		Assert.Contains(play.Server.Requests, r => r.Key == "GetUserMiniInfo");
@@ -98,7 +97,7 @@ public class QuestsTests
 		var first = play.Do("tap " + Panels + "QuestRewardMsgBox/BtnOk\nwait 2\nscreen");
 		Assert.Contains("Coin\n            Text \"5,100\"", first);
 		Assert.Equal("160", DataManager.Instance.User_Info.Exp);
-		Assert.Contains("\"Level\":2", Payload(play, "Level_UP"));
+		Assert.Contains("\"Level\":2", play.Payload("Level_UP"));
 		Assert.Contains("LevelUp\n        Title \"LEVEL UP!\"", first);
 		Assert.Contains("100030002 [button]\n              Title \"간식 시간\"\n              Fros <100024000>\n              CompleteMark <quest_complete>", first);
 
@@ -148,7 +147,7 @@ public class QuestsTests
 		foreach (var q in new[] { "100030001", "100030002", "100030003" })
 			Assert.Matches(q + @" \[button\]\n +Title .*\n +Fros <100024000>\n +CompleteMark <quest_complete>\n +NewMark <quest_new>\n +Mission1\n +Image <\d+>\n +CheckMark <check>\n +Mission2\n +Image <\d+>\n +CheckMark <check>", Shown(after));
 		Assert.Matches(@"Mission3\n +Image <0>\n +CheckMark <check>", Shown(after));
-		Assert.All(new[] { "Harvest_Crops", "Harvest_IP", "Build_Thing", "GetUserWarehouseInfo" }, key => Assert.Contains("\"Quest_Check\":1", Payload(play, key)));
+		Assert.All(new[] { "Harvest_Crops", "Harvest_IP", "Build_Thing", "GetUserWarehouseInfo" }, key => Assert.Contains("\"Quest_Check\":1", play.Payload(key)));
 	}
 
 	[Fact]
@@ -159,7 +158,7 @@ public class QuestsTests
 			("Build_Thing.json", Data("Build_Thing.json").Replace("20170315100500", "20170315100000")));
 		using var play = new Play(data);
 		play.Do(LogIn + "\nhold " + B + "2 1.5\ntap " + B + "2/UiCanvas/Menu/Add\ntap " + B + "100002001/UiCanvas/Create/Ok\nwait 2");
-		Assert.Equal("{\"User_ID\":\"tester\"}", Payload(play, "UpdateTutorial"));
+		Assert.Equal("{\"User_ID\":\"tester\"}", play.Payload("UpdateTutorial"));
 		Assert.True(DataManager.Instance.isActivaeTutorial);
 		Assert.Contains("5 <field>\n          bottom\n            panel <soil>\n          Canvas_Arrow(Clone)\n            Arrow <tutorial_arrow> [button]", play.Do("wait 1\nscreen"));
 
@@ -167,19 +166,19 @@ public class QuestsTests
 		var ripe = play.Do("tap " + Panels + "CropBuild_Info/BtnBuy\nwait 125\nscreen");
 		Assert.Contains("5 <field>\n          Crop3 <crop_100002001_3>\n          CropedEffect <ready>\n          Canvas_Arrow(Clone)", ripe);
 		play.Do(Arrow);
-		Assert.Contains("\"SlotNo\":5", Payload(play, "Harvest_Crops"));
+		Assert.Contains("\"SlotNo\":5", play.Payload("Harvest_Crops"));
 
 		File.WriteAllText(Path.Combine(data, "Build_Thing.json"), File.ReadAllText(Path.Combine(data, "Build_Thing.json")).Replace("\"SlotNo\":\"5\",\"Build_Type\":\"1\"", "\"SlotNo\":\"6\",\"Build_Type\":\"2\""));
 		var built = play.Do("tap " + Panels + "Default/BottomSlideMenu/BtnToggle\nwait 1\ntap " + Panels + "Default/BottomSlideMenu/stUiIcon_Engineer\nwait 2\ntap " + Panels
 			+ "AllPanel_Engineer/Right/BtnBuild\ntap " + Panels + "MsgBox/Backboard/Default/BtnYes\nwait 1\ntap " + B + "100002401/MenuCreate/Ok\nwait 2\nscreen");
 		Assert.Contains("6 <build_100002401>\n          EffectCreator <construction>\n          Canvas_Arrow(Clone)", built);
 		play.Do(Arrow);
-		Assert.Equal("{\"SlotNo\":6,\"Ver\":100,\"User_ID\":\"tester\",\"Build_ID\":\"100002401\"}", Payload(play, "Finish_Build"));
+		Assert.Equal("{\"SlotNo\":6,\"Ver\":100,\"User_ID\":\"tester\",\"Build_ID\":\"100002401\"}", play.Payload("Finish_Build"));
 		Assert.Contains("AllPanel_Factory\n        Title \"과자 공장\"", play.Do(Arrow + "\nscreen"));
 		var made = play.Do("tap " + Panels + "AllPanel_Factory/Preview/BtnMake\nwait 200\nscreen");
 		Assert.Contains("6 <build_100002401>\n          EffectComplete <ready>", made);
 		play.Do(Arrow);
-		Assert.Contains("\"SlotNo\":6", Payload(play, "Harvest_IP"));
+		Assert.Contains("\"SlotNo\":6", play.Payload("Harvest_IP"));
 		Assert.False(DataManager.Instance.isActivaeTutorial);
 	}
 
@@ -193,7 +192,7 @@ public class QuestsTests
 		Assert.DoesNotContain(play.Server.Requests, r => r.Key == "TimeCoast_Mission");
 
 		var kept = play.Do("tap " + Panels + "MsgBox/Backboard/OneBtn/BtnYes\nwait 1\ntap " + Detail + "BtnClose\nwait 1\ntap " + List + "100030001\ntap " + Panels + "QuestRewardMsgBox/BtnOk\nwait 2\nscreen");
-		Assert.Contains("100030001", Payload(play, "Complete_Quest"));
+		Assert.Contains("100030001", play.Payload("Complete_Quest"));
 		Assert.Contains("100030001 [button]\n              Title \"첫 수확\"\n              Fros <100024000>\n              CompleteMark <quest_complete>", kept);
 		Assert.Contains("Coin\n            Text \"5,000\"", kept);
 		Assert.Equal("60", DataManager.Instance.User_Info.Exp);

@@ -4,6 +4,9 @@ using System.IO;
 
 public static class ServerData
 {
+	/// <summary>The default GetUserInfo reply with one text replaced.</summary>
+	public static string UserInfo(string from, string to) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, "GetUserInfo.top.json")).Replace(from, to); }
+
 	/// <summary>A new data folder: the default one, with each (file name, JSON) given written over it.</summary>
 	public static string With(params (string file, string json)[] replies)
 	{

@@ -8,13 +8,11 @@ using Xunit;
 public class ShopsTests
 {
 	const string P = "SceneManager/UI/Panel_Town/";
-	const string InTown = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 3\ntap " + P + "StartNotice/BtnClose\nwait 2\ntap " + P + "AttendancePanel/Button\nwait 1";
 	const string Menu = P + "Default/BottomSlideMenu/";
 	const string Shop = P + "AllPanel_AddCash/";
 	const string Sell = P + "AllPanel_Dealer/Sell/";
 	const string Yes = "tap " + P + "MsgBox/Backboard/Default/BtnYes\nwait 1";
 
-	static string Payload(Play play, string key) { return play.Server.Requests.Last(r => r.Key == key).Value; }
 	static int Count(Play play, string key) { return play.Server.Requests.Count(r => r.Key == key); }
 
 	/// <summary>A data folder whose GetUserInfo's user and base tables are edited.</summary>
@@ -30,7 +28,7 @@ public class ShopsTests
 	{
 		using var play = new Play(ServerData.With(("Timer_Disaster.json", "{\"Row0\":{\"SlotNo\":\"3\",\"Build_Disaster_State\":\"100024005\",\"Build_Work_Time\":\"0\"}}")));
 		var item = P + "AllPanel_StoreItem/List0/Content/100005001/";
-		Assert.Contains("Name \"설탕\"", play.Do(InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_ItemStore\nwait 2\nscreen"));
+		Assert.Contains("Name \"설탕\"", play.Do(Play.InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_ItemStore\nwait 2\nscreen"));
 		var ask = play.Do($"tap {item}BtnPlus\ntap {item}BtnPlus\ntap {item}BtnMinus\ntap {item}BtnBuy\nwait 1\nscreen");
 		Assert.Contains("Coin \"40\"\n              Count \"2\"", ask);
 		Assert.Contains("[ 설탕 ] x2을, 40골드에 구매합니다.", ask);
@@ -54,23 +52,23 @@ public class ShopsTests
 	public void J18_the_charge_shop_sells_coins_for_gems_refills_fatigue_and_a_Google_gem_pack_ends_unpaid()
 	{
 		using var play = new Play(Data(u => { u["Fatigue"] = "20"; u["Fatigue_Date"] = "20170315100000"; }));
-		var coins = play.Do(InTown + "\ntap " + P + "Default/Top/Coin/BtnAdd\nwait 1\ntap " + Shop + "Products/100015001/BtnBuy\nwait 1\nscreen");
+		var coins = play.Do(Play.InTown + "\ntap " + P + "Default/Top/Coin/BtnAdd\nwait 1\ntap " + Shop + "Products/100015001/BtnBuy\nwait 1\nscreen");
 		Assert.Contains("TextMemo \"코인 1000개를 구매하시겠습니까?\"", coins);
 		Assert.Contains("TextCash \"10\"", coins);
 		var bought = play.Do("tap " + P + "MsgBox/Backboard/Cash/BtnYes\nwait 1\nscreen");
-		Assert.Equal("{\"Ver\":100,\"User_ID\":\"tester\",\"Charge_ID\":\"100015001\"}", Payload(play, "Charge_Gold"));
+		Assert.Equal("{\"Ver\":100,\"User_ID\":\"tester\",\"Charge_ID\":\"100015001\"}", play.Payload("Charge_Gold"));
 		Assert.Contains("Coin\n            Text \"6,000\"\n            BtnAdd [button]\n          Cash\n            Text \"40\"", bought);
 		Assert.Contains("TextMemo \"보석 10개로 코인 1000개를 구매했습니다.\"", bought);
 
 		var fatigue = play.Do("tap " + P + "MsgBox/Backboard/OneBtn/BtnYes\ntap " + Shop + "Tabs/Tab_Fatigue\nwait 1\ntap " + Shop + "Products/피로회복제/BtnBuy\nwait 1\n" + Yes + "\nscreen");
-		Assert.Contains("\"Buy_Condition\":2", Payload(play, "Item_Buy_Bacchus"));
+		Assert.Contains("\"Buy_Condition\":2", play.Payload("Item_Buy_Bacchus"));
 		Assert.Contains("Text \"30/30\"", fatigue);
 		Assert.Contains("TextMemo \"피로도가 회복되었습니다.\"", fatigue);
 
 		var gems = play.Do("tap " + P + "MsgBox/Backboard/OneBtn/BtnYes\ntap " + Shop + "Tabs/Tab_Cash\nwait 1\nscreen\ntap " + Shop + "Products/90001/BtnBuy\nwait 1");
 		Assert.Contains("90001 [ ]\n            Icon <icon90001>\n            Name \"보석 10개\"\n            Price \"1,100\"", gems);
 		Assert.Contains("BonusMark\n              Text \"1+1\"", gems);
-		Assert.Contains("\"Item_ID\":\"90001\"", Payload(play, "GetPayLoad"));
+		Assert.Contains("\"Item_ID\":\"90001\"", play.Payload("GetPayLoad"));
 		Assert.Contains("[Log] GPaymnetManagerExample.purchase 90001: cancelled, unpaid", gems);
 		Assert.True(DataManager.IsPurchaseProcessing());
 		play.Do("wait 2");
@@ -83,13 +81,13 @@ public class ShopsTests
 	{
 		using var play = new Play();
 		Scenes.NaverBuild();
-		var shop = play.Do(InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1\nscreen");
+		var shop = play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1\nscreen");
 		Assert.Contains("[Log] NIAPNativeExtension.initialize", shop);
 		Assert.Equal("PREKEY0001naver-public-key-of-the-appPOSTKEY001", NIAPNativeExtension.Instance.publicKey);
 		Assert.Contains("100016001 [ ]\n            Icon <icon100016001>", shop);
 		Assert.DoesNotContain("90001 [", shop);
 		var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");
-		Assert.Contains("\"Item_ID\":\"100016001\"", Payload(play, "GetPayLoad"));
+		Assert.Contains("\"Item_ID\":\"100016001\"", play.Payload("GetPayLoad"));
 		Assert.Contains("NIAPNativeExtension.requestPayment 100016001: cancelled, unpaid", paid);
 		Assert.Contains("TextMemo \"결제가 완료되지 않았습니다.\"", paid);
 		Assert.False(DataManager.IsPurchaseProcessing());
@@ -103,24 +101,24 @@ public class ShopsTests
 		using (var play = new Play(data))
 		{
 			Scenes.NaverBuild();
-			play.Do(InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1");
+			play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1");
 			NIAPNativeExtension.TestNextPurchasePaid = true;
 			var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");
-			var confirm = JsonNode.Parse(Payload(play, "ConfirmPayLoad"));
+			var confirm = JsonNode.Parse(play.Payload("ConfirmPayLoad"));
 			Assert.Equal("payload-tester-1", (string)confirm["Payload"]);
 			Assert.Equal("naver-token-1", (string)confirm["Token"]);
 			Assert.Equal("naver-signature-1", (string)confirm["Signature"]);
 			Assert.Contains("NIAPNativeExtension.requestConsume 100016001: consumed", paid);
-			Assert.Contains("\"Option\":\"1\"", Payload(play, "GetUserMiniInfo"));
+			Assert.Contains("\"Option\":\"1\"", play.Payload("GetUserMiniInfo"));
 			Assert.Contains("Cash\n            Text \"60\"", paid);
 			Assert.Contains("TextMemo \"구매가 완료되었습니다.\"", paid);
 		}
 		using (var play = new Play(data))
 		{
-			play.Do(InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1");
+			play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1");
 			GPaymnetManagerExample.TestNextPurchasePaid = true;
 			var paid = play.Do("tap " + Shop + "Products/90001/BtnBuy\nwait 1\nscreen");
-			Assert.Equal("{\"User_ID\":\"tester\",\"Signature\":\"google-signature-1\",\"Token\":\"google-token-1\",\"Item_ID\":\"90001\",\"Payload\":\"payload-tester-1\"}", Payload(play, "ReConfirmPayLoad"));
+			Assert.Equal("{\"User_ID\":\"tester\",\"Signature\":\"google-signature-1\",\"Token\":\"google-token-1\",\"Item_ID\":\"90001\",\"Payload\":\"payload-tester-1\"}", play.Payload("ReConfirmPayLoad"));
 			Assert.Contains("Cash\n            Text \"60\"", paid);
 			Assert.Contains("TextMemo \"구매가 완료되었습니다.\"", paid);
 		}
@@ -136,14 +134,14 @@ public class ShopsTests
 		const string Ok = "\ntap " + P + "MsgBox/Backboard/OneBtn/BtnYes\nwait 2";
 		const string Refill = "\ntap " + P + "Default/Top/Fatigue/BtnAdd\nwait 1\ntap " + Shop + "Products/";
 		using (var full = new Play())
-			Assert.Contains("TextMemo \"피로도가 가득 찼어요.\"", full.Do(InTown + Refill + "피로회복제/BtnBuy\nwait 1\nscreen"));
+			Assert.Contains("TextMemo \"피로도가 가득 찼어요.\"", full.Do(Play.InTown + Refill + "피로회복제/BtnBuy\nwait 1\nscreen"));
 		var materials = JsonNode.Parse(File.ReadAllText(Path.Combine(GameServer.DefaultData, "BaseMaterialInfo.json"))).AsObject();
 		var heartDrink = materials["Row1"].DeepClone().AsObject();
 		(heartDrink["MP_ID"], heartDrink["MP_Name_KR"], heartDrink["MP_Buy_Cash"], heartDrink["MP_Buy_Heart"]) = ("100005501", "하트음료", "0", "3");
 		materials["Row2"] = heartDrink;
 		using var play = new Play(Data(u => { u["Fatigue"] = "20"; u["Fatigue_Date"] = "20170315100000"; u["Cash"] = "1"; u["Heart"] = "2"; },
 			("BaseMaterialInfo.json", materials.ToJsonString()), TenOffers));
-		Assert.Contains("TextMemo \"보석이 부족합니다.\"", play.Do(InTown + Refill + "피로회복제/BtnBuy\nwait 1\nscreen" + Ok));
+		Assert.Contains("TextMemo \"보석이 부족합니다.\"", play.Do(Play.InTown + Refill + "피로회복제/BtnBuy\nwait 1\nscreen" + Ok));
 		Assert.Contains("TextMemo \"하트가 부족합니다.\"", play.Do("tap " + Shop + "Products/하트음료/BtnBuy\nwait 1\nscreen" + Ok));
 		var skip = play.Do("tap " + Shop + "BtnClose\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_Dealer\nwait 2\ntap " + Sell + "Item0/BtnRefresh\nwait 1\ntap " + Sell + "Item0/Lock/BtnQuick\nwait 1\nscreen");
 		Assert.Contains("TextMemo \"보석이 부족합니다.\"", skip);
@@ -154,10 +152,10 @@ public class ShopsTests
 	public void A_refreshed_dealer_offer_stays_locked_600_seconds_unless_skipped_for_gems()
 	{
 		using var play = new Play(ServerData.With(TenOffers));
-		var locked = play.Do(InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_Dealer\nwait 2\ntap " + Sell + "Item0/BtnRefresh\ntap " + Sell + "Item1/BtnRefresh\nwait 1\nscreen");
+		var locked = play.Do(Play.InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_Dealer\nwait 2\ntap " + Sell + "Item0/BtnRefresh\ntap " + Sell + "Item1/BtnRefresh\nwait 1\nscreen");
 		Assert.Contains("Lock\n              Time \"9m 58s\"\n              BtnQuick [button]\n                Cash \"5\"", locked);
 		var skipped = play.Do("tap " + Sell + "Item0/Lock/BtnQuick\nwait 1\nscreen");
-		Assert.Contains("\"Cash\":\"5\"", Payload(play, "TimeCoast_SellShop"));
+		Assert.Contains("\"Cash\":\"5\"", play.Payload("TimeCoast_SellShop"));
 		Assert.Contains("Cash\n            Text \"45\"", skipped);
 		Assert.DoesNotContain("Item0\n            Lock", skipped);
 		Assert.Contains("Time \"1s\"", play.Do("wait 596\nscreen"));
@@ -172,11 +170,11 @@ public class ShopsTests
 		var offers = "{\"Row0\":{\"Use_User_Lv\":\"2\",\"Item_ID\":\"100003000\",\"Item_Type\":\"1\",\"Item_Sell_Min_Count\":\"2\",\"Item_Sell_Max_Count\":\"2\",\"Item_Sell_Price\":\"8\",\"Item_Sell_Exp\":\"1\",\"Item_Sell_Count\":\"2\"},"
 			+ "\"Row1\":{\"Use_User_Lv\":\"3\",\"Item_ID\":\"100005001\",\"Item_Type\":\"3\",\"Item_Sell_Min_Count\":\"1\",\"Item_Sell_Max_Count\":\"1\",\"Item_Sell_Price\":\"15\",\"Item_Sell_Exp\":\"1\",\"Item_Sell_Count\":\"1\"}}";
 		using var play = new Play(ServerData.With(("SellShopInfo.json", offers)));
-		var shown = play.Do(InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_Dealer\nwait 2\nscreen");
+		var shown = play.Do(Play.InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_Dealer\nwait 2\nscreen");
 		Assert.Contains("Item0\n            Icon <100003000>\n            Name \"밀\"\n            Coin \"16\"\n            Exp \"2\"\n            Count \"5/2\"", shown);
 		Assert.DoesNotContain("Item1", shown);
 		var sold = play.Do("tap " + Sell + "Item0/Sell/BtnSell\nwait 0.5\nscreen");
-		Assert.Contains("{\"Item_Count\":2,\"Sell_Condition\":2,", Payload(play, "Item_Sell"));
+		Assert.Contains("{\"Item_Count\":2,\"Sell_Condition\":2,", play.Payload("Item_Sell"));
 		Assert.Contains("[Log] Toast: 밀 2개를 판매했습니다.", sold);
 		Assert.Contains("Coin\n            Text \"5,025\"", sold);
 		Assert.Single(play.Server.Requests, r => r.Key == "GetUserWarehouseInfo");

@@ -12,7 +12,6 @@ public class WarehouseTests
 	const string OpenCastle = "wait 4\ntap Canvas/Login/BtnGarsalio\ntype Canvas/Login/Garsalio/ID tester\ntype Canvas/Login/Garsalio/PW test1234\ntap Canvas/Login/Garsalio/BtnLogin\nwait 10\ntap "
 		+ Panels + "StartNotice/BtnClose\nwait 2\ntap " + Panels + "AttendancePanel/Button\nwait 1\ntap SceneManager/Scene_Town/GameObjects/Shops/Castle\nwait 1";
 
-	static string UserInfo(string from, string to) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, "GetUserInfo.top.json")).Replace(from, to); }
 	static string[] Sent(Play play, string key) { return play.Server.Requests.Where(r => r.Key == key).Select(r => r.Value).ToArray(); }
 
 	[Fact]
@@ -48,7 +47,7 @@ public class WarehouseTests
 	[Fact]
 	public void J16_gifts_are_claimed_used_placed_and_claimed_all_from_the_gift_box()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"Fatigue\":\"30\"", "\"Fatigue\":\"10\""))));
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"Fatigue\":\"30\"", "\"Fatigue\":\"10\""))));
 		var box = play.Do(OpenCastle + "\ntap " + I + "Tabs/GiftBox\nwait 1\ntap " + I + "Gift/Content/100003000\nscreen");
 		Assert.Contains("Title \"선물함\"", box);
 		Assert.Contains("100006002 [button]\n              Icon <100006002>\n              Name \"울타리\"\n              DisTime\n                Text \"2017년 03월 22일 09:00\"", box);
@@ -133,7 +132,7 @@ public class WarehouseTests
 	[Fact]
 	public void A_buff_gift_is_refused_while_the_same_buff_runs()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"User_Inven_Buff_Info\":{}",
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"User_Inven_Buff_Info\":{}",
 			"\"User_Inven_Buff_Info\":{\"Row0\":{\"Buff_ID\":\"100005400\",\"Buff_Use_Start_Time\":\"20170315095000\",\"Buff_Use_Residual_Time\":\"3600\"}}"))));
 		var refused = play.Do(OpenCastle + "\ntap " + I + "Tabs/GiftBox\nwait 1\ntap " + I + "Gift/Content/100005400\ntap " + I + "Left/Use/BtnUse\ntap " + Box + "Default/BtnYes\nwait 1.5\nscreen");
 		Assert.Empty(Sent(play, "UsePresentBuffItem"));
@@ -144,7 +143,7 @@ public class WarehouseTests
 	[Fact]
 	public void The_expand_button_is_off_at_the_last_level()
 	{
-		using var play = new Play(ServerData.With(("GetUserInfo.top.json", UserInfo("\"WareHouse_Ext_Count\":\"0\"", "\"WareHouse_Ext_Count\":\"1\""))));
+		using var play = new Play(ServerData.With(("GetUserInfo.top.json", ServerData.UserInfo("\"WareHouse_Ext_Count\":\"0\"", "\"WareHouse_Ext_Count\":\"1\""))));
 		var panel = play.Do(OpenCastle + "\ntap " + I + "BtnExpand\nwait 1\nscreen");
 		Assert.Contains("Max \" / 60\"\n        BtnExpand [button off]", panel);
 		Assert.DoesNotContain("MsgBox", panel);
