@@ -63,10 +63,8 @@ public static partial class Scenes
 	{
 		var list = Get<UI_FriendList>(go);
 		list.type = type;
-		Engine.AssetMode = true;
-		try
+		list.rowPrefab = Asset("ui_friend_row", row =>
 		{
-			var row = list.rowPrefab = new GameObject("ui_friend_row");
 			var r = row.AddComponent<UI_FriendRow>();
 			r.imgFace = Add<Image>(row, "Face");
 			r.txtName = Add<Text>(row, "Name");
@@ -78,9 +76,7 @@ public static partial class Scenes
 				if (method == "OnClickFavorite") r.btnFavorite = b;
 				if (method == "OnClickUnfavorite") r.btnUnfavorite = b;
 			}
-			FillBlanks(row);
-		}
-		finally { Engine.AssetMode = false; }
+		});
 	}
 
 	/// <summary>The scene "load_FriendFarm": the season loading panel while LoadingFriendFarm asks for the friend's farm.</summary>

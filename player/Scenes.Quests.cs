@@ -22,7 +22,7 @@ public static partial class Scenes
 
 		var list = sm.TownUI[34].GetComponent<ui_allpanel_Quest>();
 		list.ContentRect = Obj(list.gameObject, "Scroll/Content").GetComponent<RectTransform>();
-		list.PrefabUI = QuestAsset("ui_questContent", go =>
+		list.PrefabUI = Asset("ui_questContent", go =>
 		{
 			var row = go.AddComponent<ui_questContent>();
 			row.title = Label(go, "Title");
@@ -76,7 +76,7 @@ public static partial class Scenes
 		Button(Obj(reward.gameObject, "BtnOk"), reward, "OnBtnOk");
 		Button(Obj(reward.gameObject, "BtnClose"), reward, "OnBtnClose");
 
-		Add<ActiveTutorial>("SceneManager/UI/Panel_Event/ActiveTutorial").ArrowPrefab = QuestAsset("Canvas_Arrow", go =>
+		Add<ActiveTutorial>("SceneManager/UI/Panel_Event/ActiveTutorial").ArrowPrefab = Asset("Canvas_Arrow", go =>
 			Button(QuestImage(go, "Arrow", "tutorial_arrow").gameObject, go.AddComponent<Canvas_Arrow>(), "OnClickCropField"));
 	}
 
@@ -95,13 +95,4 @@ public static partial class Scenes
 		return m;
 	}
 
-	/// <summary>A prefab an Inspector field references (not under Resources): built outside the scene.</summary>
-	static GameObject QuestAsset(string name, Action<GameObject> build)
-	{
-		Engine.AssetMode = true;
-		var root = new GameObject(name);
-		try { build(root); FillBlanks(root); }
-		finally { Engine.AssetMode = false; }
-		return root;
-	}
 }

@@ -173,13 +173,4 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>A prefab asset that a field holds (not a Resources path): built outside the scene, its fields filled as a scene's are.</summary>
-	static GameObject Asset(string name, Action<GameObject> build)
-	{
-		Engine.AssetMode = true;
-		var root = new GameObject(name);
-		try { build(root); FillBlanks(root); }
-		finally { Engine.AssetMode = false; }
-		return root;
-	}
 }

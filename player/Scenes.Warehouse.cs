@@ -95,27 +95,25 @@ public static partial class Scenes
 		foreach (var g in new[] { inv.SwitchUi_ToolTips, inv.stProuceDetailInfo, inv.stDeliveryBoard, inv.stAskDeliver }) g.SetActive(false);
 
 		// the slot prefabs the lists instantiate
-		Engine.AssetMode = true;
-		try
+		inv.PrefabUI = Asset("ui_inven_item", item =>
 		{
-			inv.PrefabUI = new GameObject("ui_inven_item");
-			var s = Get<ui_inven_item>(inv.PrefabUI);
-			Button(inv.PrefabUI, s, "SelectItem");
-			s.iTemIcon = Add<Image>(inv.PrefabUI, "Icon"); s.iTemName = Add<Text>(inv.PrefabUI, "Name"); s.iTemCount = Add<Text>(inv.PrefabUI, "Count");
-			s.stNot = Obj(inv.PrefabUI, "Not");
-			s.stBtnDelete = Button(Obj(inv.PrefabUI, "BtnDelete"), s, "DeleteItem").gameObject;
-			s.stDisTimeTag = Obj(inv.PrefabUI, "DisTime"); s.szDisTime = Add<Text>(inv.PrefabUI, "DisTime/Text");
-			Button(Obj(inv.PrefabUI, "BtnInfo"), s, "BtnToolTip");
-			inv.PrefabRealUI = new GameObject("ui_inven_realitem");
-			var r = Get<ui_inven_realitem>(inv.PrefabRealUI);
-			Button(inv.PrefabRealUI, r, "SelectItem");
-			r.iTemIcon = Add<Image>(inv.PrefabRealUI, "Icon"); r.iTemName = Add<Text>(inv.PrefabRealUI, "Name"); r.iTemCount = Add<Text>(inv.PrefabRealUI, "Count");
-			r.stNot = Obj(inv.PrefabRealUI, "Not");
-			r.stDisTimeTag = Obj(inv.PrefabRealUI, "DisTime"); r.szDisTime = Add<Text>(inv.PrefabRealUI, "DisTime/Text");
-			r.stDeliveryTag = Button(Obj(inv.PrefabRealUI, "BtnDelivery"), r, "OnBtnDelivery").gameObject;
-			FillBlanks(inv.PrefabUI); FillBlanks(inv.PrefabRealUI);
-		}
-		finally { Engine.AssetMode = false; }
+			var s = Get<ui_inven_item>(item);
+			Button(item, s, "SelectItem");
+			s.iTemIcon = Add<Image>(item, "Icon"); s.iTemName = Add<Text>(item, "Name"); s.iTemCount = Add<Text>(item, "Count");
+			s.stNot = Obj(item, "Not");
+			s.stBtnDelete = Button(Obj(item, "BtnDelete"), s, "DeleteItem").gameObject;
+			s.stDisTimeTag = Obj(item, "DisTime"); s.szDisTime = Add<Text>(item, "DisTime/Text");
+			Button(Obj(item, "BtnInfo"), s, "BtnToolTip");
+		});
+		inv.PrefabRealUI = Asset("ui_inven_realitem", item =>
+		{
+			var r = Get<ui_inven_realitem>(item);
+			Button(item, r, "SelectItem");
+			r.iTemIcon = Add<Image>(item, "Icon"); r.iTemName = Add<Text>(item, "Name"); r.iTemCount = Add<Text>(item, "Count");
+			r.stNot = Obj(item, "Not");
+			r.stDisTimeTag = Obj(item, "DisTime"); r.szDisTime = Add<Text>(item, "DisTime/Text");
+			r.stDeliveryTag = Button(Obj(item, "BtnDelivery"), r, "OnBtnDelivery").gameObject;
+		});
 
 		// the buff-time popup the buff gift (and the bell tower) sends "ReadyToBuffTime" to
 		var fx = Add<EffectUI>("SceneManager/UI/Panel_Effect");

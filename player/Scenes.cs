@@ -36,11 +36,18 @@ public static partial class Scenes
 	/// <summary>A prefab that Resources.Load gives for path: built outside the scene, its fields filled as a scene's are.</summary>
 	public static GameObject Prefab(string path, Action<GameObject> build)
 	{
+		var root = Asset(path.Substring(path.LastIndexOf('/') + 1), build);
+		Resources.Register(path, root);
+		return root;
+	}
+
+	/// <summary>A prefab set in the Inspector (not under Resources): built outside the scene, its fields filled as a scene's are.</summary>
+	public static GameObject Asset(string name, Action<GameObject> build)
+	{
 		Engine.AssetMode = true;
-		var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		var root = new GameObject(name);
 		try { build(root); FillBlanks(root); }
 		finally { Engine.AssetMode = false; }
-		Resources.Register(path, root);
 		return root;
 	}
 
