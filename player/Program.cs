@@ -1,6 +1,6 @@
 // The start: the game server stand-in (unless GAME_SERVER names one already running), the engine with
 // the game's scenes and "intro" loaded, then the device's commands, one a line, from standard input
-// or from the file given as the first argument.
+// or from the file given as the first argument. GAME_STORE=naver starts the game's Naver store build (Scenes.NaverBuild).
 using System;
 using System.IO;
 using StandIn;
@@ -12,6 +12,7 @@ public static class Program
 	{
 		Engine.Reset(persistentDataPath);
 		Scenes.RegisterAll();
+		if (Environment.GetEnvironmentVariable("GAME_STORE") == "naver") Scenes.NaverBuild();
 		Engine.LoadSceneNow("intro");
 		Engine.Frame();
 	}

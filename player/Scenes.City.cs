@@ -2,12 +2,15 @@
 // TownUI[14] AllPanel_Transporter (ui_Pros_Transporter): a button a vehicle (its number is the loading screen
 // SectorLoadingType0..5) that leaves for the city. Scene "BackToFarm", the trip both ways (TransportManager reads
 // DataManager.toWhere): UI/Transport (TransportManager) with the Slider and Panels/SectorLoadingType0..5, GameLoading
-// (its CanvasGroups, the last the game loading), UI/Loader (TransportLoader, OverDelay). LoadingPanelManager has no
-// place: nothing calls it. Scene "SceneCityMain": CityManager (CityMain, the stores it makes from Prefab/Store_),
-// the world-space canvases (1/72 unit a pixel, at the camera's centre): Canvas-Scene (UILoader) /UIZoom (CanvasZoom)
-// /MapBoard (MAPLoader MAP 1, CanvasMove), Canvas-Menu (UILoader) /MenuBoard (MAPLoader, CanvasMove); the pages
-// UI/Panel_City/DefaultUI (DefaultUIManager: TownPopup, Option), ProductUI (CityProductList), AdvertisingUI, MyShopUI,
-// OrderPaymentUI (CityMain finds them: active at load), Popup_Event (CityEventPopup), Popup_Message, BtnBack.
+// (its CanvasGroups, the last the game loading), UI/Loader (TransportLoader, OverDelay). No place, nothing reaches them:
+// LoadingPanelManager and OnGameLoading (no call, SendMessage or Invoke by any name; vehicles are 0..5, GameLoading 6);
+// BuildingControl/BuildingCollider (the 3D sector city: no scene, nothing reads SectorInfo.BuildingsInfo or sends
+// OnRecieveBuildingInfo; StoreManager does its Store job here); UI_Driver (no listener, no button names it).
+// Scene "SceneCityMain": CityManager (CityMain, the stores it makes from Prefab/Store_), the world-space canvases
+// (1/72 unit a pixel, at the camera's centre): Canvas-Scene (UILoader) /UIZoom (CanvasZoom) /MapBoard (MAPLoader MAP 1,
+// CanvasMove), Canvas-Menu (UILoader) /MenuBoard (MAPLoader, CanvasMove); the pages UI/Panel_City/DefaultUI
+// (DefaultUIManager: TownPopup, Option), ProductUI (CityProductList), AdvertisingUI, MyShopUI, OrderPaymentUI (CityMain
+// finds them: active at load), Popup_Event (CityEventPopup), Popup_Message, BtnBack.
 using System;
 using StandIn;
 using UnityEngine;

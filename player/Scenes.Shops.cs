@@ -161,6 +161,7 @@ public static partial class Scenes
 	/// <summary>
 	/// The game's Naver store build (the player's is the Google one): its networkCheck scene carries DeviceChecker.AppVersion
 	/// 2048 (GameManager.Start then picks InAppType.naver) and a DataManager with the Naver public key set in the Inspector.
+	/// Started by the setting GAME_STORE=naver (Program.Boot).
 	/// </summary>
 	public static void NaverBuild()
 	{

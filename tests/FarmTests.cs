@@ -133,14 +133,15 @@ public class FarmTests
 	[Fact]
 	public void J12_a_decoration_is_bought_with_hearts_or_given_then_moved_and_removed()
 	{
-		using var play = new Play();
+		// CtrlBuilding names builds and decorations by SlotNo under one parent: the tree gets a slot of its own.
+		using var play = new Play(ServerData.With(Data("GetUserInfo.top.json", j => j["User_Inven_Deco_Info"]["Row0"]["SlotNo"] = "5")));
 		var placed = play.Do(Play.InTown + PlaceFence + "\nscreen");
 		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"Deco_ID\":\"100006002\",\"Buy_Condition\":3,\"Sub_Pos_Map_ID\":\"0:-3.84:0\",\"Ver\":100}" }, Sent(play, "Deco_Thing"));
 		Assert.Contains("6 <fence>", placed);
 		Assert.Contains("Heart\n            Text \"8\"", placed);
 
-		play.Do("hold " + B + "6 1.5\ntap " + B + "6/MenuSelect/Move\ntap " + B + "6/MenuMove/Ok\nwait 1");
-		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":6,\"Sub_Pos_Map_ID\":\"0:-3.84:0\",\"Ver\":100}" }, Sent(play, "Move_Deco"));
+		play.Do("hold " + B + "5 1.5\ntap " + B + "5/MenuSelect/Move\ntap " + B + "5/MenuMove/Ok\nwait 1");
+		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":5,\"Sub_Pos_Map_ID\":\"2.56:-2.56:0\",\"Ver\":100}" }, Sent(play, "Move_Deco"));
 		var removed = play.Do("hold " + B + "6 1.5\ntap " + B + "6/MenuSelect/Delete\ntap " + Box + "Default/BtnYes\nwait 1\nscreen");
 		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":6,\"Ver\":100}" }, Sent(play, "Remove_Deco"));
 		Assert.Contains("[Log] Toast: 울타리을(를) 삭제하였습니다.", removed);

@@ -15,6 +15,14 @@ public class ShopsTests
 
 	static int Count(Play play, string key) { return play.Server.Requests.Count(r => r.Key == key); }
 
+	/// <summary>The Naver build, started as a person starts it: with the setting GAME_STORE=naver.</summary>
+	static Play Naver(string data = null)
+	{
+		System.Environment.SetEnvironmentVariable("GAME_STORE", "naver");
+		try { return new Play(data); }
+		finally { System.Environment.SetEnvironmentVariable("GAME_STORE", null); }
+	}
+
 	/// <summary>A data folder whose GetUserInfo's user and base tables are edited.</summary>
 	static string Data(System.Action<JsonObject> user, params (string file, string json)[] more)
 	{
@@ -79,8 +87,7 @@ public class ShopsTests
 	[Fact]
 	public void J18_the_Naver_build_keys_its_store_from_GetPayKey_and_a_Naver_pack_ends_unpaid()
 	{
-		using var play = new Play();
-		Scenes.NaverBuild();
+		using var play = Naver();
 		var shop = play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1\nscreen");
 		Assert.Contains("[Log] NIAPNativeExtension.initialize", shop);
 		Assert.Equal("PREKEY0001naver-public-key-of-the-appPOSTKEY001", NIAPNativeExtension.Instance.publicKey);
@@ -98,9 +105,8 @@ public class ShopsTests
 	public void A_purchase_the_tests_own_call_pays_is_confirmed_consumed_and_the_money_reloaded()
 	{
 		var data = ServerData.With(("GetUserMiniInfo.json", "{\"Coin\":\"5000\",\"Cash\":\"60\",\"Heart\":\"10\"}"));
-		using (var play = new Play(data))
+		using (var play = Naver(data))
 		{
-			Scenes.NaverBuild();
 			play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1");
 			NIAPNativeExtension.TestNextPurchasePaid = true;
 			var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");

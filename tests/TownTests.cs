@@ -42,7 +42,7 @@ public class TownTests
 		var builds = Engine.FindAny("SceneManager/Scene_Town/GameObjects/Builds").transform;
 		var placed = DataManager.Instance.List_Tbl_User_Inven_Build_Info.Select(b => b.SlotNo + ":" + b.Build_ID).Concat(DataManager.Instance.List_Tbl_User_Inven_Deco_Info.Select(d => d.SlotNo + ":" + d.Item_ID));
 		Assert.Contains("3:100002401", placed);
-		Assert.Contains("1:100006000", placed);
+		Assert.Contains("8:100006000", placed);
 		Assert.Equal(placed.OrderBy(p => p), Enumerable.Range(0, builds.childCount).Select(i => builds.GetChild(i)).Where(t => t.tag.StartsWith("1000")).Select(t => t.name + ":" + t.tag).OrderBy(p => p));
 		Assert.Equal(ChunkModifier.Seasons.spring, GameObject.Find("MapTiles").GetComponent<ChunkModifier>().currSeason);
 		Assert.Equal("SpringTiles", GameObject.Find("MapTiles/Default").GetComponent<tk2dTileMap>().SpriteCollectionInst.materials[0].mainTexture.name);
