@@ -16,7 +16,7 @@ public static partial class Scenes
 	{
 		("Default", typeof(ui_default)), ("AllPanel_AddCash", typeof(ui_allpanel_chargeShop)), ("AllPanel_Farmer", typeof(ui_Pros_Farmer)),
 		("AllPanel_Engineer", typeof(ui_Pros_Engineer)), ("AllPanel_Adventure", typeof(ui_allpanel_adventurer)), ("AllPanel_Dealer", typeof(ui_Pros_Dealer)),
-		("MsgBox", typeof(ui_MessageBox_type)), ("LevelUp", null), ("AllPanel_Option", typeof(ui_option_popup)),
+		("MsgBox", typeof(ui_MessageBox_type)), ("LevelUp", typeof(ui_levelup)), ("AllPanel_Option", typeof(ui_option_popup)),
 		("AllPanel_StoreDeco", typeof(ui_store_deco)), ("AllPanel_StoreItem", typeof(ui_store_item)), ("AllPanel_Inventory", typeof(ui_allpanel_inventory)),
 		("CropBuild_Info", typeof(ui_CropBuild_info)), ("AllPanel_Factory", typeof(ui_allpanel_factory)), ("AllPanel_Transporter", null),
 		("Popup_Adventure", typeof(ui_popup_adventure)), ("Popup_Adventure_Pay", typeof(ui_popup_adventure_pay)), ("Popup_Adventure_Reward", typeof(ui_popup_adventure_reward)),
@@ -227,9 +227,18 @@ public static partial class Scenes
 		}
 		box.szCash = Label(box.type[1], "TextCash");
 
-		var levelUp = sm.TownUI[7];
-		Label(levelUp, "Title", "LEVEL UP!");
-		Button(Obj(levelUp, "BtnOk"), sm, "SetCloseUI");
+		var levelUp = sm.TownUI[7].GetComponent<ui_levelup>();
+		Label(levelUp.gameObject, "Title", "LEVEL UP!");
+		levelUp.szLevel = Label(levelUp.gameObject, "Level");
+		levelUp.szMaxFatigue = Label(levelUp.gameObject, "MaxFatigue");
+		levelUp.Unlock = new GameObject[9];
+		for (var i = 0; i < levelUp.Unlock.Length; i++)
+		{
+			levelUp.Unlock[i] = Obj(levelUp.gameObject, "Unlocks/Unlock" + i);
+			Add<Image>(levelUp.Unlock[i], "Icon");
+			Label(levelUp.Unlock[i], "Count");
+		}
+		Button(Obj(levelUp.gameObject, "BtnOk"), levelUp, "SetCloseUI");
 
 		var notice = sm.TownUI[18].GetComponent<ui_start_notice>();
 		notice.notShowTodayToggle = Add<Toggle>(notice.gameObject, "NotShowToday");

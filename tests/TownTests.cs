@@ -75,6 +75,8 @@ public class TownTests
 		Assert.Contains("Text \"exp +100\"", levelUp);
 		Assert.Contains("Num2 <num_3>", levelUp);
 		Assert.Contains("LevelUp\n        Title \"LEVEL UP!\"", levelUp);
+		Assert.Contains("Level \"3\"\n        MaxFatigue \"35\"\n        Unlocks\n          Unlock0\n            Icon <100006002>\n            Count \"1\"\n          Unlock1\n            Icon <100005950>\n            Count \"300\"\n        BtnOk", levelUp);
+		Assert.DoesNotContain("SendMessage Init has no receiver", levelUp);
 		var after = play.Do("tap " + Panels + "LevelUp/BtnOk\nwait 1\nscreen");
 		Assert.DoesNotContain("LEVEL UP!", after);
 		Assert.Contains("Exp [slider 0.05]", after);
