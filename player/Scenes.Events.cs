@@ -36,9 +36,9 @@ public static partial class Scenes
 		ev.Obj_GiftBox_End = Off(Look(At(go, "GiftBox/End", -3.5f, 2.2f).gameObject, "giftbox_open").gameObject);
 		ev.transDropPos1 = At(go, "GiftBox/Drop1", -4.5f, 2f); ev.transDropPos2 = At(go, "GiftBox/Drop2", -4f, 1.7f); ev.transDropPos3 = At(go, "GiftBox/Drop3", -3.5f, 1.5f);
 		ev.transDropPos4 = At(go, "GiftBox/Drop4", -3f, 1.7f); ev.transDropPos5 = At(go, "GiftBox/Drop5", -2.5f, 2f);
-		ev.ui_stGarsalioCallBubble = Off(QuestImage(go, "Canvas/CallBubble", "bubble_call").gameObject);
-		ev.ui_stMonsterBubble = QuestImage(go, "Canvas/MonsterBubble", "bubble_monster").gameObject;
-		ev.ui_stGiftboxBubble = QuestImage(go, "Canvas/GiftboxBubble", "bubble_giftbox").gameObject;
+		ev.ui_stGarsalioCallBubble = Off(Picture(go, "Canvas/CallBubble", "bubble_call").gameObject);
+		ev.ui_stMonsterBubble = Picture(go, "Canvas/MonsterBubble", "bubble_monster").gameObject;
+		ev.ui_stGiftboxBubble = Picture(go, "Canvas/GiftboxBubble", "bubble_giftbox").gameObject;
 		ev._cam = sm.TownCamera.GetComponent<Camera>();
 		ev.ui_default = sm.TownUI[0];
 		ev.transStartMon1 = At(go, "Monsters/Start1", -8f, 5f); ev.transStartMon2 = At(go, "Monsters/Start2", -8f, 4f); ev.transStartMon3 = At(go, "Monsters/Start3", -8f, 3f);

@@ -11,7 +11,7 @@ public static partial class Scenes
 		Add<QuestManager>("QuestManager");
 		var dc = Add<DeviceChecker>("DeviceChecker");
 		dc.AppVersion = 100;
-		dc.stMainTitleLogo = NcImage("Canvas/Title", "title_logo");
+		dc.stMainTitleLogo = Picture("Canvas/Title", "title_logo").gameObject;
 		dc.szNanum = Add<Text>("Canvas/Nanum");
 		dc.dnSlider = Add<Slider>("Canvas/Download");
 		dc.szSliderCount = Add<Text>("Canvas/Download/Count");
@@ -20,7 +20,7 @@ public static partial class Scenes
 		dc.szLoadingCount = Add<Text>("Canvas/Loading/Count");
 		dc.UiSwitchLanguage = Obj("Canvas/Language");
 		foreach (var lang in new[] { 1, 2, 4 }) Button(Obj("Canvas/Language/Lang" + lang), dc, "SetLanguageType", lang);
-		dc.UiSwitchCheckUpTime = NcImage("Canvas/CheckUpTime", "checkuptime");
+		dc.UiSwitchCheckUpTime = Picture("Canvas/CheckUpTime", "checkuptime").gameObject;
 		dc.UiSwitchCheckUpTNaverCafe = Button(Obj("Canvas/CheckUpTime/BtnNaverCafe"), dc, "BtnMoveToNaverCafe").gameObject;
 
 		// log-in: the panel, the Garsalio ID form, the "secret" form (Korean) and the guest notice
@@ -98,12 +98,6 @@ public static partial class Scenes
 		nick.btnChangeNick = Button(Obj("Canvas/Nickname/BtnOk"), nick, "OnClickConfirm");
 	}
 
-	static GameObject NcImage(string path, string sprite)
-	{
-		Add<Image>(path).sprite = new Sprite { name = sprite };
-		return Obj(path);
-	}
-
 	static InputField NcInput(string path, Component target, string onChange)
 	{
 		var field = Add<InputField>(path);
@@ -136,6 +130,6 @@ public static partial class Scenes
 	static void Error()
 	{
 		Add<Camera>("Main Camera").tag = "MainCamera";
-		NcImage("Canvas/Error", "error");
+		Picture("Canvas/Error", "error");
 	}
 }

@@ -14,10 +14,10 @@ public static partial class Scenes
 	{
 		var sm = Obj("SceneManager").GetComponent<SceneManager>();
 		var board = Obj("SceneManager/Scene_Town/GameObjects/QuestBoard");
-		Button(QuestImage(board, "Canvas/BtnQuest", "quest_board").gameObject, board.AddComponent<WorldSpaceUis>(), "OnQuestBoard");
+		Button(Picture(board, "Canvas/BtnQuest", "quest_board").gameObject, board.AddComponent<WorldSpaceUis>(), "OnQuestBoard");
 		Obj("GameManager").GetComponent<GameManager>().stTempQuestBoardUI = board;
 		var menu = sm.TownUI[0].GetComponentInChildren<ui_default_bottomMenu>(true);
-		menu.newQuestMark = QuestImage(menu.gameObject, "NewQuestMark", "new_quest").gameObject;
+		menu.newQuestMark = Picture(menu.gameObject, "NewQuestMark", "new_quest").gameObject;
 		menu.newQuestMark.SetActive(false);
 
 		var list = sm.TownUI[34].GetComponent<ui_allpanel_Quest>();
@@ -27,8 +27,8 @@ public static partial class Scenes
 			var row = go.AddComponent<ui_questContent>();
 			row.title = Label(go, "Title");
 			row.FrosImage = Add<Image>(go, "Fros");
-			row.completeMark = QuestImage(go, "CompleteMark", "quest_complete").gameObject;
-			row.newMark = QuestImage(go, "NewMark", "quest_new").gameObject;
+			row.completeMark = Picture(go, "CompleteMark", "quest_complete").gameObject;
+			row.newMark = Picture(go, "NewMark", "quest_new").gameObject;
 			for (var i = 1; i <= 3; i++)
 				row.missionContents.Add(QuestMission(Add<ui_QuestContent_missionContent>(go, "Mission" + i)));
 			Button(go, row, "OnQuestDetail");
@@ -48,7 +48,7 @@ public static partial class Scenes
 			m.content = Label(m.gameObject, "Content");
 			m.achievement = Label(m.gameObject, "Achievement");
 			m.objectImage = Add<Image>(m.gameObject, "Object");
-			m.checkMark = QuestImage(m.gameObject, "CheckMark", "check").gameObject;
+			m.checkMark = Picture(m.gameObject, "CheckMark", "check").gameObject;
 			m.forceCompleteButton = Button(Obj(m.gameObject, "BtnCash"), detail, "OnBtnForceComplete", i).gameObject;
 			m.completeGemCount = Label(m.forceCompleteButton, "Text");
 			Button(Obj(m.gameObject, "BtnToolTip"), detail, "OnBtnToolTip", i);
@@ -77,21 +77,14 @@ public static partial class Scenes
 		Button(Obj(reward.gameObject, "BtnClose"), reward, "OnBtnClose");
 
 		Add<ActiveTutorial>("SceneManager/UI/Panel_Event/ActiveTutorial").ArrowPrefab = Asset("Canvas_Arrow", go =>
-			Button(QuestImage(go, "Arrow", "tutorial_arrow").gameObject, go.AddComponent<Canvas_Arrow>(), "OnClickCropField"));
+			Button(Picture(go, "Arrow", "tutorial_arrow").gameObject, go.AddComponent<Canvas_Arrow>(), "OnClickCropField"));
 	}
 
 	/// <summary>An Image showing the named sprite at path under root.</summary>
-	static Image QuestImage(GameObject root, string path, string sprite)
-	{
-		var img = Add<Image>(root, path);
-		img.sprite = new Sprite { name = sprite };
-		return img;
-	}
-
 	static ui_QuestContent_missionContent QuestMission(ui_QuestContent_missionContent m)
 	{
 		m.missionImage = Add<Image>(m.gameObject, "Image");
-		m.checkMark = QuestImage(m.gameObject, "CheckMark", "check").gameObject;
+		m.checkMark = Picture(m.gameObject, "CheckMark", "check").gameObject;
 		return m;
 	}
 

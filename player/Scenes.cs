@@ -77,6 +77,11 @@ public static partial class Scenes
 	public static T Add<T>(GameObject root, string path) where T : Component { return Get<T>(Obj(root, path)); }
 	static T Get<T>(GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
 
+	/// <summary>An Image at path showing a sprite of that name (the art itself is a blank placeholder).</summary>
+	public static Image Picture(GameObject root, string path, string sprite) { return Named(Add<Image>(root, path), sprite); }
+	public static Image Picture(string path, string sprite) { return Named(Add<Image>(path), sprite); }
+	static Image Named(Image img, string sprite) { img.sprite = new Sprite { name = sprite }; return img; }
+
 	/// <summary>A button at path wired to target.method(arg), as a listener set in the Inspector.</summary>
 	public static Button Button(GameObject at, Component target, string method, object arg = null)
 	{
