@@ -1,5 +1,5 @@
 // The device stand-in: a person's finger and eyes. Commands, one a line:
-//   tap PATH | tap PATH METHOD [ARG] | hold PATH SECONDS | type PATH TEXT | wait SECONDS | screen | quit
+//   tap PATH | hold PATH SECONDS | drag PATH DX DY | pinch PATH FACTOR | type PATH TEXT | wait SECONDS | screen | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -29,13 +29,23 @@ public class Device
 			case "tap": Tap(rest); break;
 			case "hold":
 				var i = rest.LastIndexOf(' ');
-				Hold(rest.Substring(0, i), float.Parse(rest.Substring(i + 1), CultureInfo.InvariantCulture));
+				Hold(rest.Substring(0, i), Number(rest.Substring(i + 1)));
+				break;
+			case "drag":
+				var d = rest.Split(' ');
+				Drag(d[0], new Vector2(Number(d[1]), Number(d[2])));
+				break;
+			case "pinch":
+				var pn = rest.Split(' ');
+				Pinch(pn[0], Number(pn[1]));
 				break;
 			case "type":
 				var sp = rest.IndexOf(' ');
 				var path = sp < 0 ? rest : rest.Substring(0, sp);
-				var field = Need(path).GetComponent<InputField>();
-				if (field == null) throw new InvalidOperationException("no InputField at " + path);
+				var target = Reach(path);
+				if (target == null) break;
+				var field = target.GetComponent<InputField>();
+				if (field == null) { output.WriteLine("no input field at " + path); break; }
 				field.Type(sp < 0 ? "" : rest.Substring(sp + 1));
 				Engine.Frame();
 				break;
@@ -44,12 +54,22 @@ public class Device
 		return !Engine.QuitRequested;
 	}
 
+	/// <summary>Fingers move over this many frames in a drag or a pinch; a pinch's fingers start this far apart.</summary>
+	const int Steps = 5;
+	const float PinchSpan = 200f;
+
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	static GameObject Find(string path) { return Engine.FindAny(path) ?? GameObject.Find(path); }
-	static GameObject Need(string path)
+
+	/// <summary>The object at path when a finger can use it; else null, after one line saying why.</summary>
+	GameObject Reach(string path)
 	{
 		var go = Find(path);
-		if (go == null) throw new InvalidOperationException("nothing at " + path);
-		return go;
+		var control = go == null ? null : go.GetComponent<Selectable>();
+		var why = go == null ? "nothing at " : !go.activeInHierarchy ? "not active: " : control != null && !control.IsInteractable() ? "not interactable: " : null;
+		if (why == null) return go;
+		output.WriteLine(why + path);
+		return null;
 	}
 
 	/// <summary>The nearest object from go upwards with a handler of type T (as the event system looks).</summary>
@@ -63,20 +83,10 @@ public class Device
 		return null;
 	}
 
-	void Tap(string rest)
+	void Tap(string path)
 	{
-		var words = rest.Split(new[] { ' ' }, 3);
-		var go = Need(words[0]);
-		if (words.Length > 1)
-		{
-			if (!go.activeInHierarchy) throw new InvalidOperationException(words[0] + " is not active");
-			var sent = false;
-			foreach (var c in go.GetComponents<MonoBehaviour>())
-				if (Engine.Call(c, words[1], words.Length > 2 ? words[2] : null, words.Length > 2)) { sent = true; break; }
-			if (!sent) throw new InvalidOperationException("no " + words[1] + " on " + words[0]);
-			Engine.Frame();
-			return;
-		}
+		var go = Reach(path);
+		if (go == null) return;
 		Press(go);
 		Engine.Frame();
 		Release(go, true);
@@ -85,18 +95,50 @@ public class Device
 
 	void Hold(string path, float seconds)
 	{
-		var go = Need(path);
+		var go = Reach(path);
+		if (go == null) return;
 		Press(go);
 		Engine.Run(seconds);
 		Release(go, true);
 		Engine.Frame();
 	}
 
+	/// <summary>One finger pressed on the object, moved by the offset over a few frames, lifted: mouse and one touch.</summary>
+	void Drag(string path, Vector2 by)
+	{
+		var go = Reach(path);
+		if (go == null) return;
+		Vector2 from = go.transform.position;
+		Input.Press(go, from);
+		Engine.Frame();
+		for (var i = 1; i <= Steps; i++) { Input.Move(from + by * i / Steps); Engine.Frame(); }
+		Input.Release();
+		Engine.Frame();
+	}
+
+	/// <summary>Two fingers on the object moving apart (factor above 1) or together over a few frames, lifted: touches only.</summary>
+	void Pinch(string path, float factor)
+	{
+		var go = Reach(path);
+		if (go == null) return;
+		Vector2 centre = go.transform.position, half = new Vector2(PinchSpan / 2f, 0f);
+		Input.PressTwo(centre - half, centre + half);
+		Engine.Frame();
+		for (var i = 1; i <= Steps; i++)
+		{
+			var h = half * (1f + (factor - 1f) * i / Steps);
+			Input.Move(centre - h, centre + h);
+			Engine.Frame();
+		}
+		Input.Release();
+		Engine.Frame();
+		Engine.Frame();	// no finger left
+	}
+
 	static bool IsUi(GameObject go) { return Handler<IPointerDownHandler>(go) != null || Handler<IPointerClickHandler>(go) != null || Handler<IPointerUpHandler>(go) != null; }
 
 	static void Press(GameObject go)
 	{
-		if (!go.activeInHierarchy) throw new InvalidOperationException(go.name + " is not active");
 		var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go };
 		if (IsUi(go)) { Handler<IPointerDownHandler>(go)?.OnPointerDown(data); return; }
 		Input.Press(go, go.transform.position);
@@ -145,7 +187,7 @@ public class Device
 			if (c is Text) return ((Text)c).enabled && ((Text)c).text.Length > 0 ? "\"" + ((Text)c).text.Replace("\n", "\\n") + "\"" : null;
 			if (c is InputField) return "[input: " + ((InputField)c).text + "]";
 			if (c is Toggle) return ((Toggle)c).isOn ? "[x]" : "[ ]";
-			if (c is Button) return ((Button)c).interactable ? "[button]" : "[button off]";
+			if (c is Button) return go.GetComponent<SpriteRenderer>()?.enabled == false ? null : ((Button)c).interactable ? "[button]" : "[button off]";	// a world sign's control shows with its sign
 			if (c is Slider) return "[slider " + ((Slider)c).value.ToString("0.##", CultureInfo.InvariantCulture) + "]";
 			if (c is Image) return ((Image)c).enabled && ((Image)c).sprite != null ? "<" + ((Image)c).sprite.name + ">" : null;
 			if (c is SpriteRenderer) return ((SpriteRenderer)c).enabled && ((SpriteRenderer)c).sprite != null ? "<" + ((SpriteRenderer)c).sprite.name + ">" : null;

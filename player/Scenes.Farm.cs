@@ -68,14 +68,18 @@ public static partial class Scenes
 		return panel;
 	}
 
-	/// <summary>A touchable world object: tagged with its id, its look, the Collider2D TouchCamera hits, the iso check.</summary>
+	/// <summary>A touchable world object: tagged with its id, its look, the Collider2D TouchCamera hits, the iso check: the child
+	/// "Iso", tagged "Iso", whose trigger is the object's footprint, the diamond of one tile of the town's grid (PointerGridCheck).</summary>
 	static BuildIsoCheck Placed(GameObject go, string id, string look)
 	{
 		go.tag = id;
 		Look(go, look);
 		go.AddComponent<BoxCollider2D>();
 		var iso = Add<BuildIsoCheck>(go, "Iso");
+		iso.gameObject.tag = "Iso";
 		iso.Coll = iso.gameObject.AddComponent<PolygonCollider2D>();
+		iso.Coll.isTrigger = true;
+		iso.Coll.points = new[] { new Vector2(-0.64f, 0f), new Vector2(0f, 0.32f), new Vector2(0.64f, 0f), new Vector2(0f, -0.32f) };
 		return iso;
 	}
 
@@ -114,7 +118,9 @@ public static partial class Scenes
 			b.IsoCollider = b.Coll.gameObject;
 			b.rndsort = go.AddComponent<RenderSorting>();
 			b.set_default = Obj(go, "Set_default");
-			Look(Obj(b.set_default, "Sprite_pause"), "pause").enabled = false;
+			var pause = Look(Obj(b.set_default, "Sprite_pause"), "pause");
+			pause.enabled = false;
+			Button(pause.gameObject, b, "OpenProcessUI");	// the waiting factory's sign opens its production scene
 			b.set_work = Off(Look(Obj(go, "Set_work"), "working").gameObject);
 			if (type == CreateObjectType.livestock_100002025) b._aniLiveStock = Add<Animator>(go, "Animals");
 			b._switch = new SwitchGameObject

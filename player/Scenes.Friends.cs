@@ -27,8 +27,7 @@ public static partial class Scenes
 		Button(Obj(bell, "BtnClose"), b, "OnClickCloseButton");
 
 		var tower = Add<BellTowerActive>("SceneManager/Scene_Town/GameObjects/Builds/Tower_Bell");
-		Look(tower.gameObject, "bell_tower").gameObject.AddComponent<BoxCollider2D>();
-		tower.transform.position = new Vector3(2.56f, -1.28f, 0);
+		tower.Coll = Placed(tower.gameObject, "Untagged", "bell_tower");
 		tower.UiPanelMove = Menu(tower.gameObject, "MenuMove", tower, "Ok", "BtnMoveOkay", "Cancel", "BtnMoveCancel");
 	}
 

@@ -93,6 +93,17 @@ public class CityTests
 	}
 
 	[Fact]
+	public void J39_the_city_map_moves_by_a_drag_and_zooms_by_a_pinch()
+	{
+		using var play = new Play();
+		play.Do(InCity + "\ndrag Canvas-Scene/UIZoom/MapBoard 100 50\nwait 1");
+		var map = Engine.FindAny("Canvas-Scene/UIZoom/MapBoard").GetComponent<RectTransform>();
+		Assert.Equal((153.85, 76.92), (System.Math.Round(map.anchoredPosition.x, 2), System.Math.Round(map.anchoredPosition.y, 2)));	// by the finger, at the zoom 0.65
+		play.Do("pinch Canvas-Scene/UIZoom/MapBoard 1.5\nwait 1");
+		Assert.Equal(0.75f, Engine.FindAny("Canvas-Scene/UIZoom").transform.localScale.x, 3);
+	}
+
+	[Fact]
 	public void ClickManager_runs_each_command_of_a_script_and_nothing_after_a_leading_null()
 	{
 		const string Page = "{\"Code\":\"1\",\"Width\":\"1280\",\"Height\":\"720\"}";

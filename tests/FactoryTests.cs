@@ -86,7 +86,7 @@ public class FactoryTests
 		using var play = new Play(ServerData.With(("BaseIPInfo.json", ip),
 			("GetUserInfo.top.json", ServerData.UserInfo("\"Build_Produce_State\":\"0\",\"Build_Produce_ID\":\"0\",\"Build_Produce_Count\":\"0\",\"Build_Produce_Max_Count\":\"3\"", "\"Build_Produce_State\":\"4\",\"Build_Produce_ID\":\"100004001\",\"Build_Produce_Count\":\"1\",\"Build_Produce_Max_Count\":\"3\""))));
 		const string P = Panels + "Producing_Process/Contents/BlackBellFlower(Clone)/Panel_BlackBellFlower_";
-		var first = play.Do(Play.InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3 OpenProcessUI\nwait 1\nscreen");
+		var first = play.Do(Play.InTown + "\ntap SceneManager/Scene_Town/GameObjects/Builds/3/Set_default/Sprite_pause\nwait 1\nscreen");
 		Assert.Contains("Text_Title \"Panel_BlackBellFlower_1\"\n              Slider [slider 0]", first);
 
 		var steps = "tap " + P + "1/Container_bg/Image_BellFlower\nwait 1.1" + string.Concat(Enumerable.Repeat("\ntap " + P + "1/Container_bg/Image_Bowl\nwait 0.8", 5)) + "\nwait 5\nscreen"

@@ -43,8 +43,9 @@ public class FarmTests
 		var placing = play.Do("tap " + Panels + "AllPanel_Engineer/Right/BtnBuild\ntap " + Box + "Default/BtnYes\nwait 1\nscreen");
 		Assert.Contains("100002401 <build_100002401>\n          MenuCreate\n            Ok [button]", placing);
 		Assert.Contains("GridData <grid>", placing);
-		var building = play.Do("tap " + B + "100002401/MenuCreate/Ok\nwait 1\ntap " + B + "5\nwait 1\nscreen");
-		Assert.Matches("\"Buy_Condition\":2,.*\"Build_ID\":\"100002401\"", Sent(play, "Build_Thing")[0]);
+		var building = play.Do("drag " + B + "100002401 0 -1.28\ntap " + B + "100002401/MenuCreate/Ok\nwait 1\ntap " + B + "5\nwait 1\nscreen");
+		Assert.Matches("\"Buy_Condition\":2,.*\"Build_ID\":\"100002401\",\"Build_Sub_Pos_Map_ID\":\"0:-5.12:0\"", Sent(play, "Build_Thing")[0]);
+		Assert.Equal("0:-5.12:0", Play.Spot(B + "5"));
 		Assert.Equal("GetUserMiniInfo", play.Server.Requests.Last().Key);
 		Assert.Contains("FestBuild_Info\n        Name \"과자 공장\"", building);
 
@@ -112,13 +113,27 @@ public class FarmTests
 	}
 
 	[Fact]
+	public void A_building_dropped_on_a_taken_spot_is_refused_with_the_message_and_sends_nothing_until_it_leaves()
+	{
+		using var play = new Play();
+		play.Do(Play.InTown + Engineer + "\ntap " + Panels + "AllPanel_Engineer/Right/BtnBuild\ntap " + Box + "Default/BtnYes\nwait 1");
+		var refused = play.Do("drag " + B + "100002401 -1.28 0\ntap " + B + "100002401/MenuCreate/Ok\nwait 1\nscreen");
+		Assert.Contains("Text \"이곳에는 설치할 수 없습니다.\"", refused);
+		Assert.Contains("100002401 <build_100002401>\n          MenuCreate\n            Ok [button]", refused);
+		Assert.Empty(Sent(play, "Build_Thing"));
+		play.Do("drag " + B + "100002401 1.28 -1.28\ntap " + B + "100002401/MenuCreate/Ok\nwait 1");
+		Assert.Contains("\"Build_Sub_Pos_Map_ID\":\"0:-5.12:0\"", Sent(play, "Build_Thing").Single());
+	}
+
+	[Fact]
 	public void J12_a_long_press_opens_a_buildings_menu_to_move_it_or_remove_it_after_the_confirm_box()
 	{
 		using var play = new Play();
 		var menu = play.Do(Play.InTown + "\nhold " + B + "2 1.5\nscreen");
 		Assert.Contains("UiCanvas\n            Menu\n              Add [button]\n              Move [button]\n              Delete [button]", menu);
-		var moved = play.Do("tap " + B + "2/UiCanvas/Menu/Move\ntap " + B + "2/UiCanvas/Move/Ok\nwait 1\nscreen");
-		Assert.Equal(new[] { "{\"SlotNo\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Build_Sub_Pos_Map_ID\":\"1.28:-3.84:0\"}" }, Sent(play, "Move_Build"));
+		var moved = play.Do("tap " + B + "2/UiCanvas/Menu/Move\ndrag " + B + "2 1.28 0\ntap " + B + "2/UiCanvas/Move/Ok\nwait 1\nscreen");
+		Assert.Equal(new[] { "{\"SlotNo\":2,\"Ver\":100,\"User_ID\":\"tester\",\"Build_Sub_Pos_Map_ID\":\"2.56:-4.16:0\"}" }, Sent(play, "Move_Build"));
+		Assert.Equal("2.56:-4.16:0", Play.Spot(B + "2"));
 		Assert.DoesNotContain("UiCanvas", moved);
 
 		var ask = play.Do("hold " + B + "3 1.5\ntap " + B + "3/MenuSelect/Delete\nscreen");
@@ -140,8 +155,9 @@ public class FarmTests
 		Assert.Contains("6 <fence>", placed);
 		Assert.Contains("Heart\n            Text \"8\"", placed);
 
-		play.Do("hold " + B + "5 1.5\ntap " + B + "5/MenuSelect/Move\ntap " + B + "5/MenuMove/Ok\nwait 1");
-		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":5,\"Sub_Pos_Map_ID\":\"2.56:-2.56:0\",\"Ver\":100}" }, Sent(play, "Move_Deco"));
+		play.Do("hold " + B + "5 1.5\ntap " + B + "5/MenuSelect/Move\ndrag " + B + "5 1.28 0\ntap " + B + "5/MenuMove/Ok\nwait 1");
+		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":5,\"Sub_Pos_Map_ID\":\"3.84:-2.56:0\",\"Ver\":100}" }, Sent(play, "Move_Deco"));
+		Assert.Equal("3.84:-2.56:0", Play.Spot(B + "5"));
 		var removed = play.Do("hold " + B + "6 1.5\ntap " + B + "6/MenuSelect/Delete\ntap " + Box + "Default/BtnYes\nwait 1\nscreen");
 		Assert.Equal(new[] { "{\"User_ID\":\"tester\",\"SlotNo\":6,\"Ver\":100}" }, Sent(play, "Remove_Deco"));
 		Assert.Contains("[Log] Toast: 울타리을(를) 삭제하였습니다.", removed);

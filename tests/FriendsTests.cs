@@ -89,7 +89,7 @@ public class FriendsTests
 		Assert.Contains("TextMemo \"종탑이 아직 없습니다. 종탑을 놓으시겠습니까?\"", play.Do(OpenFriends + "\nscreen"));
 		Assert.Contains("Tower_Bell <bell_tower>\n          MenuMove\n            Ok [button]", play.Do("tap " + Yes + "\nwait 1\nscreen"));
 		play.Do("tap " + Tower + "/MenuMove/Ok\nwait 1");
-		Assert.Equal("Move_Bell_Tower {\"User_ID\":\"tester\",\"Bell_Tower_Pos\":\"2.56:-1.28:0\"}", Sent(play, "Move_Bell_Tower").Single());
+		Assert.Equal("Move_Bell_Tower {\"User_ID\":\"tester\",\"Bell_Tower_Pos\":\"0:-3.84:0\"}", Sent(play, "Move_Bell_Tower").Single());
 		Assert.False(DataManager.Instance.isBellTowerInit);
 
 		var panel = play.Do("tap " + Tower + "\nwait 1\nscreen");
@@ -105,8 +105,9 @@ public class FriendsTests
 		Assert.Equal(("20170315094200", "20170315094200"), (field.Build_Mid_Date, field.Build_End_Date));
 
 		Assert.Contains("MenuMove\n            Ok [button]", play.Do("hold " + Tower + " 1.5\nscreen"));
-		Assert.DoesNotContain("AllPanel_BellTower", play.Do("tap " + Tower + "/MenuMove/Ok\nwait 1\nscreen"));
-		Assert.Equal(2, Sent(play, "Move_Bell_Tower").Length);
+		Assert.DoesNotContain("AllPanel_BellTower", play.Do("drag " + Tower + " 0 -1.28\ntap " + Tower + "/MenuMove/Ok\nwait 1\nscreen"));
+		Assert.Equal("Move_Bell_Tower {\"User_ID\":\"tester\",\"Bell_Tower_Pos\":\"0:-5.12:0\"}", Sent(play, "Move_Bell_Tower")[1]);
+		Assert.Equal("0:-5.12:0", Play.Spot(Tower));
 	}
 
 	[Fact]

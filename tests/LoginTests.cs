@@ -1,4 +1,5 @@
 using System.Linq;
+using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -51,7 +52,9 @@ public class LoginTests
 	public void J4_guest_log_in_after_the_notice_loads_run_for_the_device()
 	{
 		using var play = new Play();
-		var notice = play.Do("wait 5\ntap Canvas/Login DrawGuestLoginNotice\nscreen");
+		play.Do("wait 5");
+		Engine.FindAny("Canvas/Login").GetComponent<ui_login>().DrawGuestLoginNotice();	// the game hides its guest button (DeviceChecker.CheckAutoLogin)
+		var notice = play.Do("screen");
 		Assert.Contains("Text \"게스트 데이터는 이 기기에만 저장됩니다.\"", notice);
 		play.Do("tap Canvas/Login/GuestNotice/BtnOk\nwait 3");
 		Assert.Contains("\"ID\":\"standin-device-0001\"", play.Payload("Guest_Login"));

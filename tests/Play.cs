@@ -37,6 +37,9 @@ public sealed class Play : IDisposable
 	/// <summary>The payload of the last request with that key.</summary>
 	public string Payload(string key) { return Server.Requests.Last(r => r.Key == key).Value; }
 
+	/// <summary>Where the object at path stands, written as the game writes a position ("x:y:z").</summary>
+	public static string Spot(string path) { var p = UnityEngine.GameObject.Find(path).transform.position; return p.x + ":" + p.y + ":" + p.z; }
+
 	/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
 	public string Do(string commands)
 	{

@@ -170,7 +170,7 @@ public class QuestsTests
 
 		File.WriteAllText(Path.Combine(data, "Build_Thing.json"), File.ReadAllText(Path.Combine(data, "Build_Thing.json")).Replace("\"SlotNo\":\"5\",\"Build_Type\":\"1\"", "\"SlotNo\":\"6\",\"Build_Type\":\"2\""));
 		var built = play.Do("tap " + Panels + "Default/BottomSlideMenu/BtnToggle\nwait 1\ntap " + Panels + "Default/BottomSlideMenu/stUiIcon_Engineer\nwait 2\ntap " + Panels
-			+ "AllPanel_Engineer/Right/BtnBuild\ntap " + Panels + "MsgBox/Backboard/Default/BtnYes\nwait 1\ntap " + B + "100002401/MenuCreate/Ok\nwait 2\nscreen");
+			+ "AllPanel_Engineer/Right/BtnBuild\ntap " + Panels + "MsgBox/Backboard/Default/BtnYes\nwait 1\ndrag " + B + "100002401 0 -1.28\ntap " + B + "100002401/MenuCreate/Ok\nwait 2\nscreen");
 		Assert.Contains("6 <build_100002401>\n          EffectCreator <construction>\n          Canvas_Arrow(Clone)", built);
 		play.Do(Arrow);
 		Assert.Equal("{\"SlotNo\":6,\"Ver\":100,\"User_ID\":\"tester\",\"Build_ID\":\"100002401\"}", play.Payload("Finish_Build"));

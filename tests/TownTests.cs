@@ -55,6 +55,20 @@ public class TownTests
 	}
 
 	[Fact]
+	public void J8_a_pinch_zooms_the_town_camera_and_selects_no_building()
+	{
+		using var play = new Play();
+		const string Field = "SceneManager/Scene_Town/GameObjects/Builds/2";
+		var zoomed = play.Do(InTown + "\npinch " + Field + " 1.5\nwait 1\nscreen");
+		Assert.Equal(4f, Camera.main.orthographicSize, 3);
+		Assert.DoesNotContain("CropBuild_Info", zoomed);
+		Assert.Equal(SceneUI.Town_Default, SceneManager.Instance().GetNowGUI());
+		play.Do("pinch " + Field + " 0.5");
+		Assert.Equal(5f, Camera.main.orthographicSize, 3);
+		Assert.Contains("CropBuild_Info", play.Do("tap " + Field + "\nwait 1\nscreen"));
+	}
+
+	[Fact]
 	public void J8_a_session_check_error_stops_and_quits_the_game()
 	{
 		using var play = new Play(ServerData.With(("Check_OTP.json", "{\"Error\":\"0\"}")));

@@ -1,6 +1,6 @@
 // Engine stand-in (not Unity): the player loop. It keeps the scene's objects, runs the MonoBehaviour
-// life cycle in Unity's order, SendMessage, Invoke, coroutines, destruction, Instantiate's deep copy
-// and scene loading through the builders the player registers, on a simulated clock.
+// life cycle in Unity's order, SendMessage, Invoke, coroutines, 2D trigger messages, destruction,
+// Instantiate's deep copy and scene loading through the builders the player registers, on a simulated clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,6 +49,7 @@ namespace StandIn
 			coroutines = new List<Coroutine>();
 			invokes = new List<InvokeEntry>();
 			destroyQueue = new List<KeyValuePair<float, Object>>();
+			touching.Clear(); collidersVersion = -1;
 			scenes.Clear(); sceneOrder.Clear();
 			pendingScene = null; pendingAsync = null; AssetMode = false; QuitRequested = false;
 			LogLines.Clear();
@@ -397,6 +398,8 @@ namespace StandIn
 			if (go == null && obj is Transform) go = ((Transform)obj).gameObject;
 			if (go != null)
 			{
+				// as Unity: OnDisable on the whole hierarchy first, with the children still in place
+				foreach (var t in go.transform.SelfAndDescendants().ToList()) foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList()) Deactivate(mb);
 				foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) DestroyComponent(mb);
 				foreach (var c in go.components.ToList()) c.destroyed = true;
@@ -534,6 +537,7 @@ namespace StandIn
 			Time.Advance();
 			Input.BeginFrame();
 			StartPending();
+			RunTriggers();
 			SendMouseUp();
 			foreach (var mb in Live().Where(m => m.started && Has(mb: m, name: "Update")).ToList())
 				if (!mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
@@ -555,6 +559,36 @@ namespace StandIn
 				LoadSceneNow(name);
 				if (op != null) op.Complete();
 			}
+		}
+
+		// ---- 2D triggers ----
+		static List<Collider2D> colliders2D;
+		static int collidersVersion = -1;
+		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
+
+		/// <summary>As the 2D physics step reports them, once a frame: each pair of enabled 2D colliders on active objects, at least one
+		/// a trigger, whose world bounds overlap gets OnTriggerEnter2D on the first frame, OnTriggerStay2D while they overlap, OnTriggerExit2D when they part.</summary>
+		static void RunTriggers()
+		{
+			if (collidersVersion != version) { colliders2D = SceneObjects().SelectMany(g => g.components.OfType<Collider2D>()).OrderBy(c => c.GetInstanceID()).ToList(); collidersVersion = version; }
+			var on = colliders2D.Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
+			var box = on.Select(c => c.bounds).ToList();
+			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
+			for (var i = 0; i < on.Count; i++)
+				for (var j = i + 1; j < on.Count; j++)
+				{
+					Bounds a = box[i], b = box[j];
+					if ((on[i].isTrigger || on[j].isTrigger) && a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y) now.Add(Tuple.Create(on[i], on[j]));
+				}
+			foreach (var pair in now) Trigger(pair, touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList()) Trigger(pair, "OnTriggerExit2D");
+			touching = now;
+		}
+
+		static void Trigger(Tuple<Collider2D, Collider2D> pair, string message)
+		{
+			SendMessage(pair.Item1.gameObject, message, pair.Item2, true, SendMessageOptions.DontRequireReceiver);
+			SendMessage(pair.Item2.gameObject, message, pair.Item1, true, SendMessageOptions.DontRequireReceiver);
 		}
 
 		/// <summary>As Unity does before Update: OnMouseUp to the touched object when it has an enabled collider.</summary>

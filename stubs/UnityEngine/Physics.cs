@@ -1,6 +1,7 @@
 // Engine stand-in (not Unity): colliders, 2D physics queries and the navigation agent. No physics
-// runs: shapes keep their values. A 2D query hits only what the simulated finger touches: the touched
-// object's first enabled Collider2D, when the query point is the finger's point.
+// runs: shapes keep their values, and 2D triggers meet by their world bounds (the engine's frame sends the
+// messages). A 2D query hits only what the simulated finger touches: the touched object's first enabled
+// Collider2D, when the query point is the finger's point.
 using System.Linq;
 
 namespace UnityEngine
@@ -11,9 +12,30 @@ namespace UnityEngine
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
-	public class Collider2D : Behaviour { }
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		/// <summary>The shape's corners around the object, before its scale (a unit square unless the shape says otherwise).</summary>
+		internal virtual Vector2[] Corners { get { return new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, 0.5f) }; } }
+		/// <summary>The shape's world bounds (the object's rotation aside).</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 p = transform.position, s = transform.lossyScale;
+				var cs = Corners;
+				var b = new Bounds(p + new Vector3(cs[0].x * s.x, cs[0].y * s.y, 0f), Vector3.zero);
+				foreach (var c in cs) b.Encapsulate(p + new Vector3(c.x * s.x, c.y * s.y, 0f));
+				return b;
+			}
+		}
+	}
 	public class BoxCollider2D : Collider2D { }
-	public class PolygonCollider2D : Collider2D { }
+	public class PolygonCollider2D : Collider2D
+	{
+		public Vector2[] points;
+		internal override Vector2[] Corners { get { return points ?? base.Corners; } }
+	}
 	public class CircleCollider2D : Collider2D { }
 
 	public struct RaycastHit2D

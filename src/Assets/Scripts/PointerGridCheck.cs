@@ -21,20 +21,18 @@ public class PointerGridCheck : MonoBehaviour
 	const float TILE_W = 0.64f;
 	const float TILE_H = 0.32f;
 
-	[HideInInspector]
-	public Vector2 RePos = Vector2.zero;
-
-	void Update()
+	//! 읽을 때 손가락 위치로 계산한다 (이 프레임의 위치: 따라가는 오브젝트의 Update 순서와 상관없이)
+	public Vector2 RePos
 	{
-		if ( !Input.GetMouseButton( 0 ) || Camera.main == null )
-			return;
+		get
+		{
+			Vector3 pos = Camera.main.ScreenToWorldPoint( Input.mousePosition );
 
-		Vector3 pos = Camera.main.ScreenToWorldPoint( Input.mousePosition );
+			// 아이소 좌표 (열, 행) 로 바꿔 가까운 타일로 맞춘다
+			float col = Mathf.Round( ( pos.x / TILE_W + pos.y / TILE_H ) * 0.5f );
+			float row = Mathf.Round( ( pos.x / TILE_W - pos.y / TILE_H ) * 0.5f );
 
-		// 아이소 좌표 (열, 행) 로 바꿔 가까운 타일로 맞춘다
-		float col = Mathf.Round( ( pos.x / TILE_W + pos.y / TILE_H ) * 0.5f );
-		float row = Mathf.Round( ( pos.x / TILE_W - pos.y / TILE_H ) * 0.5f );
-
-		RePos = new Vector2( ( col + row ) * TILE_W, ( col - row ) * TILE_H );
+			return new Vector2( ( col + row ) * TILE_W, ( col - row ) * TILE_H );
+		}
 	}
 }
