@@ -142,7 +142,6 @@ namespace UnityEngine
 		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
 		public float orthographicSize { get; set; } = 5f;
 		public bool orthographic { get; set; } = true;
-		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
@@ -161,13 +160,5 @@ namespace UnityEngine
 		public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return WorldToViewportPoint(p); }
 		public Vector3 ViewportToScreenPoint(Vector3 p) { return ViewportToWorldPoint(p); }
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -1000f), Vector3.forward); }
-	}
-
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 }

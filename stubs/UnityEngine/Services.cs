@@ -48,23 +48,17 @@ namespace UnityEngine
 		public static string version { get; set; } = "1.0";
 		public static string bundleIdentifier { get; set; } = "com.garsalio.society";
 		public static string unityVersion { get { return "5.3.4f1"; } }
-		public static int targetFrameRate { get; set; } = 30;
 		public static bool runInBackground { get; set; }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		/// <summary>What OpenURL was last asked to open (nothing is opened).</summary>
-		public static string lastOpenedURL { get; private set; }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, null); }
 		public static void LoadLevel(int index) { LoadLevel(Engine.SceneName(index) ?? index.ToString()); }
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Engine.RequestLoad(name, op); return op; }
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Engine.SceneName(index) ?? index.ToString()); }
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.Quit(); }
-		public static void OpenURL(string url) { lastOpenedURL = url; Debug.Log("OpenURL " + url); }
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void ExternalCall(string functionName, params object[] args) { Debug.Log("ExternalCall " + functionName); }
 		public static void CaptureScreenshot(string filename) { }
 	}
-
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -223,15 +217,12 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
 		public static float dpi { get { return 160f; } }
-		public static int sleepTimeout { get; set; }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Landscape;
 		public static bool fullScreen { get; set; }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	/// <summary>No phone: a vibration is only logged.</summary>
 	public static class Handheld { public static void Vibrate() { Debug.Log("Handheld.Vibrate"); } }

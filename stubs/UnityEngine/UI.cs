@@ -390,47 +390,14 @@ namespace UnityEngine.UI
 		public void Type(string value) { ActivateInputField(); text = value; DeactivateInputField(); onEndEdit.Invoke(m_Text); }
 	}
 
-	public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
 	public class RectMask2D : UIBehaviour { }
 	public class Shadow : UIBehaviour { public Color effectColor; public Vector2 effectDistance; }
 	public class Outline : Shadow { }
 	public class LayoutElement : UIBehaviour { public float minWidth, minHeight, preferredWidth, preferredHeight, flexibleWidth, flexibleHeight; public bool ignoreLayout; }
-	public class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
-	public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childForceExpandWidth = true, childForceExpandHeight = true; }
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class GridLayoutGroup : LayoutGroup
-	{
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-		public Vector2 cellSize = new Vector2(100f, 100f), spacing;
-		public Constraint constraint;
-		public int constraintCount = 2;
-	}
 	public class ContentSizeFitter : UIBehaviour
 	{
 		public enum FitMode { Unconstrained, MinSize, PreferredSize }
 		public FitMode horizontalFit, verticalFit;
 	}
-	public class CanvasScaler : UIBehaviour
-	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public ScaleMode uiScaleMode;
-		public Vector2 referenceResolution = new Vector2(800f, 600f);
-		public float matchWidthOrHeight;
-	}
 	public class GraphicRaycaster : UIBehaviour { }
-	public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { } public static void MarkLayoutForRebuild(RectTransform rect) { } }
-}
-
-namespace UnityEngine
-{
-	[Serializable]
-	public class RectOffset
-	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
-	}
 }

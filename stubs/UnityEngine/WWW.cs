@@ -1,4 +1,4 @@
-// Engine stand-in (not Unity): WWW and WWWForm. Really fetches over HTTP and file://. Every HTTP
+// Engine stand-in (not Unity): WWW. Really fetches over HTTP and file://. Every HTTP
 // request goes to the game server stand-in on this machine, whatever host the script names: the
 // setting GAME_SERVER (default http://127.0.0.1:5080) replaces the scheme, host and port.
 using System;
@@ -29,7 +29,6 @@ namespace UnityEngine
 		public Texture2D texture { get { if (tex == null) { tex = new Texture2D(2, 2); tex.LoadImage(data); tex.name = url; } return tex; } }
 		public Texture2D textureNonReadable { get { return texture; } }
 		public AudioClip GetAudioClip(bool threeD) { return new AudioClip { name = url }; }
-		public AssetBundle assetBundle { get { return new AssetBundle { name = url }; } }
 
 		/// <summary>Where every HTTP request goes: the game server stand-in on this machine.</summary>
 		public static string ServerBase { get { return (Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:5080").TrimEnd('/'); } }
@@ -38,7 +37,6 @@ namespace UnityEngine
 
 		public WWW(string url) { Fetch(url, null, null); }
 		public WWW(string url, byte[] postData) { Fetch(url, postData, null); }
-		public WWW(string url, WWWForm form) { Fetch(url, form.data, form.headers); }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) { Fetch(url, postData, headers); }
 		public WWW(string url, byte[] postData, System.Collections.Hashtable headers) { Fetch(url, postData, headers?.Cast<System.Collections.DictionaryEntry>().ToDictionary(e => e.Key.ToString(), e => e.Value.ToString())); }
 
@@ -93,25 +91,5 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
 		public static string EscapeURL(string s, Encoding e) { return EscapeURL(s); }
 		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
-	}
-
-	public class WWWForm
-	{
-		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		public Dictionary<string, string> headers { get; } = new Dictionary<string, string>();
-		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, string value, Encoding e) { AddField(fieldName, value); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents)); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { AddBinaryData(fieldName, contents); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); } }
-	}
-
-	public class AssetBundle : Object
-	{
-		public Object mainAsset { get { return null; } }
-		public Object Load(string name) { return Resources.Load(name); }
-		public Object LoadAsset(string name) { return Resources.Load(name); }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }
