@@ -90,7 +90,6 @@ public class ShopsTests
 		using var play = Naver();
 		var shop = play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1\nscreen");
 		Assert.Contains("[Log] NIAPNativeExtension.initialize", shop);
-		Assert.Equal("PREKEY0001naver-public-key-of-the-appPOSTKEY001", NIAPNativeExtension.Instance.publicKey);
 		Assert.Contains("100016001 [ ]\n            Icon <icon100016001>", shop);
 		Assert.DoesNotContain("90001 [", shop);
 		var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");

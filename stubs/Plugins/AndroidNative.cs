@@ -1,5 +1,5 @@
-// Plug-in stand-in (not the Android Native plug-in): no Android device here. Its services keep what
-// they are given and log; results come back plainly: the app's package info is the engine's version
+// Plug-in stand-in (not the Android Native plug-in): no Android device here. Its services only
+// log; results come back plainly: the app's package info is the engine's version
 // with version code 0 (no installed package), a package check says not installed, and no cloud
 // message registration happens.
 using System;
@@ -77,10 +77,8 @@ public static class AndroidSocialGate
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
 {
-	public readonly List<string> scheduled = new List<string>();
 	public void ScheduleLocalNotification(string title, string message, int seconds)
 	{
-		scheduled.Add(title + ": " + message);
 		Debug.Log("AndroidNotificationManager.ScheduleLocalNotification in " + seconds + " s: " + title + ": " + message);
 	}
 }

@@ -8,5 +8,4 @@ public class GooglePlayDownloader
 	public static string GetExpansionFilePath() { return null; }
 	public static string GetMainOBBPath(string expansionFilePath) { return null; }
 	public static string GetPatchOBBPath(string expansionFilePath) { return null; }
-	public static void FetchOBB() { Debug.Log("GooglePlayDownloader.FetchOBB"); }
 }

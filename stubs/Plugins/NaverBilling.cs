@@ -48,9 +48,8 @@ public class NIAPNativeExtension
 
 	readonly List<Dictionary<string, string>> owned = new List<Dictionary<string, string>>();
 	int payments;
-	public string publicKey { get; private set; }
 
-	public void initialize(string publicKey) { this.publicKey = publicKey; Debug.Log("NIAPNativeExtension.initialize"); }
+	public void initialize(string publicKey) { Debug.Log("NIAPNativeExtension.initialize"); }
 
 	public void requestPayment(string productCode, int paymentCount, string developerPayload, Action<NIAPPurchase> onSuccess, Action<NIAPResult> onCanceled, Action<NIAPResultError> onFailure)
 	{

@@ -17,12 +17,9 @@ public class UniWebView : MonoBehaviour
 
 	public UniWebViewEdgeInsets insets;
 	public bool zoomEnable;
-	public bool useWideViewPort { get; private set; }
 	public string url { get; private set; }
-	public bool isShowing { get; private set; }
-	public bool toolBarShowing { get; private set; }
 
-	public void SetUseWideViewPort(bool use) { useWideViewPort = use; }
+	public void SetUseWideViewPort(bool use) { }
 	public void Load(string url)
 	{
 		this.url = url;
@@ -34,10 +31,10 @@ public class UniWebView : MonoBehaviour
 		yield return null;
 		if (OnLoadComplete != null) OnLoadComplete(this, true, null);
 	}
-	public void Show(bool fade, UniWebViewTransitionEdge direction, float duration, Action finishAction) { isShowing = true; Debug.Log("UniWebView.Show " + url); if (finishAction != null) finishAction(); }
-	public void Hide(bool fade, UniWebViewTransitionEdge direction, float duration, Action finishAction) { isShowing = false; Debug.Log("UniWebView.Hide " + url); if (finishAction != null) finishAction(); }
-	public void ShowToolBar(bool animate) { toolBarShowing = true; }
-	public void HideToolBar(bool animate) { toolBarShowing = false; }
+	public void Show(bool fade, UniWebViewTransitionEdge direction, float duration, Action finishAction) { Debug.Log("UniWebView.Show " + url); if (finishAction != null) finishAction(); }
+	public void Hide(bool fade, UniWebViewTransitionEdge direction, float duration, Action finishAction) { Debug.Log("UniWebView.Hide " + url); if (finishAction != null) finishAction(); }
+	public void ShowToolBar(bool animate) { }
+	public void HideToolBar(bool animate) { }
 }
 
 public class UniWebViewEdgeInsets

@@ -27,12 +27,6 @@ public class iTween : MonoBehaviour
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale); }
 	public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args, Kind.RotateBy); }
 	public static void Stop(GameObject target) { foreach (var t in target.GetComponents<iTween>()) Destroy(t); }
-	public static Hashtable Hash(params object[] args)
-	{
-		var h = new Hashtable();
-		for (var i = 0; i + 1 < args.Length; i += 2) h[args[i]] = args[i + 1];
-		return h;
-	}
 
 	static void Launch(GameObject target, Hashtable raw, Kind kind)
 	{
