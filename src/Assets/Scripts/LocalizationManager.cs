@@ -1,7 +1,4 @@
-using UnityEngine;
-using System.Collections.Generic;
-
-// The texts that ship with the build, in the device's language: Resources "Localization/<SystemLanguage>", one "key=value" a line.
+// The texts that ship with the build: NetworkManager calls Load, and no script reads a text, so it loads none.
 public class LocalizationManager
 {
 	private static LocalizationManager s_Instance = null;
@@ -18,22 +15,7 @@ public class LocalizationManager
 		}
 	}
 
-	private Dictionary<string, string> texts = new Dictionary<string, string>();
-
 	public void Load()
 	{
-		texts.Clear();
-
-		TextAsset asset = Resources.Load("Localization/" + Application.systemLanguage.ToString()) as TextAsset;
-		if (asset == null) return;
-
-		foreach (string line in asset.text.Split('\n'))
-		{
-			int n = line.IndexOf('=');
-			if (n > 0)
-			{
-				texts[line.Substring(0, n)] = line.Substring(n + 1).TrimEnd('\r');
-			}
-		}
 	}
 }
