@@ -105,7 +105,7 @@ public class CityTests
 
 		var twice = play.Do("tap " + Board + "Image_1_2\ntap " + Board + "Image_1_2\nwait 1");
 		Assert.Single(play.Server.Requests, r => r.Key == "Get_Store_URL");
-		Assert.Contains("Toast: " + DataManager.Instance.GetLangString("200000650"), twice);
+		Assert.Contains("Toast: 유료광고 진행 중에는 선택이 불가능합니다.", twice);
 
 		var menu = play.Do("tap " + Board + "Image_1_3\nwait 1\nscreen");
 		Assert.Contains("MenuBoard\n    Image_3_31 [button]", menu);
@@ -123,13 +123,13 @@ public class CityTests
 		using (var play = new Play(ServerData.With(("CityCheckUpTime.json", "1"))))
 		{
 			var refused = play.Do(Transporter + "\nscreen");
-			Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000662") + "\"", refused);
+			Assert.Contains("TextMemo \"지금은 도시를 점검 중입니다. 잠시 후 다시 시도해 주세요.\"", refused);
 			Assert.DoesNotContain("AllPanel_Transporter", refused);
 		}
 		using (var play = new Play(ServerData.With(("CityCheckUpTime.json", "2"))))
 		{
 			var warned = play.Do(Transporter + "\nscreen");
-			Assert.Contains("SystemMessage:  " + DataManager.Instance.GetLangString("200000662"), warned);
+			Assert.Contains("SystemMessage:  지금은 도시를 점검 중입니다. 잠시 후 다시 시도해 주세요.", warned);
 			Assert.Contains("AllPanel_Transporter", warned);
 		}
 	}

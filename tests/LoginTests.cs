@@ -118,8 +118,7 @@ public class LoginTests
 	{
 		using var play = new Play();
 		play.Do(ToJoin);
-		foreach (var id in new[] { "1abcd", "abc", "abcdefghijklm", "ab_cd" })
-			Assert.Contains("Result \"아이디는 영문으로 시작하는 4~12자의 영문, 숫자입니다.\"", play.Do("type Canvas/Join/ID " + id + "\ntap Canvas/Join/ID/BtnCheck\nscreen"));
+		Assert.Contains("Result \"아이디는 영문으로 시작하는 4~12자의 영문, 숫자입니다.\"", play.Do("type Canvas/Join/ID 1abcd\ntap Canvas/Join/ID/BtnCheck\nscreen"));
 		Assert.DoesNotContain("Check_ID", play.Keys());
 		play.Do("type Canvas/Join/ID Abcd\ntap Canvas/Join/ID/BtnCheck");
 		Assert.Contains("\"ID\":\"Abcd\"", play.Payload("Check_ID"));

@@ -117,9 +117,9 @@ public class OptionsTests
 	{
 		using var play = new Play();
 		var ask = play.Do(InOptions + "\ntap " + D + "BtnDelete\nwait 1\nscreen");
-		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000308") + "\"\n          Default", ask);
+		Assert.Contains("TextMemo \"계정을 삭제하시겠습니까? 삭제한 계정은 되살릴 수 없습니다.\"\n          Default", ask);
 		var told = play.Do("tap " + Box + "Default/BtnYes\nwait 1\nscreen");
-		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000309") + "\"\n          OneBtn", told);
+		Assert.Contains("TextMemo \"계정이 삭제되었습니다. 게임을 종료합니다.\"\n          OneBtn", told);
 		Assert.StartsWith("tester_20170315", DataManager.Instance.User_Info.ID);
 		Assert.False(Engine.QuitRequested);
 		play.Do("tap " + Box + "OneBtn/BtnYes\nwait 1");
@@ -144,22 +144,22 @@ public class OptionsTests
 	{
 		using var play = new Play(ServerData.With(("Change_Password.json", "{\"Error\":\"200000153\"}")));
 		var wrong = play.Do(InOptions + "\ntap " + D + "BtnPassword\ntype " + O + "AskPassword/Password test12345\ntap " + O + "AskPassword/BtnOk\nwait 1\nscreen");
-		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000150") + "\"", wrong);
+		Assert.Contains("TextMemo \"비밀번호가 일치하지 않습니다.\"", wrong);
 		Assert.DoesNotContain("EditPassword", wrong);
 		Assert.Contains("AskPassword\n          Password [input: ]", play.Do("tap " + Box + "OneBtn/BtnYes\nwait 1\nscreen"));
 		play.Do("tap " + O + "AskPassword/BtnBack");
 
-		foreach (var (pass, pass2, refusal) in new[] { ("newpass1", "newpass2", "200000516"), ("abc", "abc", "200000153"),
-			(new string('a', 26), new string('a', 26), "200000161"), ("newpass1", "", "200000156") })
+		foreach (var (pass, pass2, refusal) in new[] { ("newpass1", "newpass2", "새 비밀번호가 서로 다릅니다."), ("abc", "abc", "아이디와 비밀번호를 확인해 주세요."),
+			(new string('a', 26), new string('a', 26), "비밀번호는 공백 없이 4~12자입니다."), ("newpass1", "", "비밀번호를 4자 이상 입력해 주세요.") })
 		{
 			var log = play.Do(ChangePassword("test1234", pass, pass2) + "\nscreen\ntap " + O + "EditPassword/BtnBack");
-			Assert.Contains("[Error] " + DataManager.Instance.GetLangString(refusal), log);
+			Assert.Contains("[Error] " + refusal, log);
 			Assert.Contains("EditPassword\n          Password [input: ]\n          Password2 [input: ]", log);
 		}
 		Assert.False(Sent(play, "Change_Password"));
 
 		var refused = play.Do(ChangePassword("test1234", "newpass1", "newpass1"));
-		Assert.Contains("SystemMessage:  " + DataManager.Instance.GetLangString("200000153"), refused);
+		Assert.Contains("SystemMessage:  아이디와 비밀번호를 확인해 주세요.", refused);
 		Assert.Equal(Md5.GetHash("test1234"), DataManager.Instance.User_Info.PW);
 	}
 
@@ -169,7 +169,7 @@ public class OptionsTests
 		using var play = new Play(ServerData.With(("Use_Coupon.json", "{\"Error\":\"0\",\"Message\":\"이미 사용한 쿠폰입니다.\"}")));
 		var bad = play.Do(InOptions + "\ntap " + D + "BtnCoupon\ntype " + O + "Coupon/Number ABCD-EFGH-1234-567!\ntap " + O + "Coupon/BtnOk\nwait 1\nscreen");
 		Assert.False(Sent(play, "Use_Coupon"));
-		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000726") + "\"", bad);
+		Assert.Contains("TextMemo \"쿠폰 번호가 올바르지 않습니다.\"", bad);
 		Assert.Contains("Number [input: ]", bad);
 
 		var used = play.Do("tap " + Box + "OneBtn/BtnYes\nwait 1\ntype " + O + "Coupon/Number ABCD-EFGH-1234-5678\ntap " + O + "Coupon/BtnOk\nwait 1\nscreen");

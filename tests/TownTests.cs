@@ -60,7 +60,7 @@ public class TownTests
 		using var play = new Play(ServerData.With(("Check_OTP.json", "{\"Error\":\"0\"}")));
 		play.Do(LogIn);
 		Assert.False(Engine.QuitRequested);
-		Assert.Contains("SystemMessage:  " + DataManager.Instance.GetLangString("200000162"), play.Do("wait 61"));
+		Assert.Contains("SystemMessage:  다른 기기에서 접속하여 게임을 종료합니다.", play.Do("wait 61"));
 		Assert.True(Engine.QuitRequested);
 		Assert.Equal(0f, Time.timeScale);
 	}
@@ -170,7 +170,7 @@ public class TownTests
 		var free = sm.GetInventoryMaxCount() - used;
 		Assert.False(sm.AddInventoryItem("100005400", InventoryItemType.mp, 99 * free + 1));
 		Assert.Equal(used, DataManager.Instance.List_Tbl_User_Inven_Warehouse_Info.Count);
-		Assert.Contains("TextMemo \"" + DataManager.Instance.GetLangString("200000034") + "\"", play.Do("screen"));
+		Assert.Contains("TextMemo \"창고 공간이 부족합니다.\"", play.Do("screen"));
 		Assert.True(sm.AddInventoryItem("100005400", InventoryItemType.event_mp, 99 * free + 1));
 		Assert.Equal(free + 1, Stacks("100005400").Length);
 
