@@ -46,6 +46,7 @@ namespace UnityEngine
 		/// <summary>The URL as sent: an http(s) URL keeps its path and query on the server stand-in.</summary>
 		public static string Redirect(string url)
 		{
+			url = url.Trim();
 			if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) return url;
 			var rest = url.Substring(url.IndexOf("//", StringComparison.Ordinal) + 2);
 			var slash = rest.IndexOf('/');
