@@ -5,6 +5,7 @@
 // view, the language's contents chosen by DrawGUI's "Init"). CreditsAct has no place here: on the same panel its
 // roll's onupdate "MovedUpdate" (a Vector3) would also reach ui_credits.MovedUpdate(float), and nothing else starts it.
 // TownUI[28] ProfileEdit: ui_profile_edit (Animator, Group/Toggle_<Char_ID> per Base_Character_Info row).
+// TownUI[30] Help: ui_help (the Base_Help_Info entries in one text, its close button).
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,6 +26,10 @@ public static partial class Scenes
 			ToggleAt(group.gameObject, "Toggle_" + id, null, null, false, group).onValueChanged.AddPersistentListener(edit, "OnSelectPros", id);
 		Button(Obj(edit.gameObject, "BtnOk"), edit, "OnClickConfirm");
 		Button(Obj(edit.gameObject, "BtnCancel"), edit, "OnClickCancel");
+
+		var help = sm.TownUI[30].GetComponent<ui_help>();
+		help.szHelp = Label(help.gameObject, "Text");
+		Button(Obj(help.gameObject, "BtnClose"), help, "SetCloseUI");
 	}
 
 	static void OptionPanel(GameObject p)

@@ -24,7 +24,7 @@ public static partial class Scenes
 		("FestBuild_Info", typeof(ui_FestBuild_info)), ("AllPanel_FrosInven", typeof(ui_allpanel_frosinven)), ("Producing_Process", null),
 		("Credits", typeof(ui_credits)), ("GarsalioMan_Monster", typeof(ui_wonkiman_monster)), ("Disposable_Compensation", typeof(Disposable_Compensation)),
 		("AllPanel_BellTower", typeof(UI_AllPanel_BellTower)), ("ProfileEdit", typeof(ui_profile_edit)), ("GarsalioMan_MsgBox", null),
-		("Help", null), ("AttendancePanel", typeof(ui_attendance)), ("BuyMapExtra", typeof(ui_buyMapExtra)),
+		("Help", typeof(ui_help)), ("AttendancePanel", typeof(ui_attendance)), ("BuyMapExtra", typeof(ui_buyMapExtra)),
 		("Store_Livestock", null), ("AllPanel_Quest", typeof(ui_allpanel_Quest)), ("AllPanel_QuestDetail", typeof(ui_allpanel_QuestDetail)),
 		("QuestRewardMsgBox", typeof(QuestRewardMessageBox)),
 	};

@@ -79,6 +79,9 @@ public class OptionsTests
 		Assert.Equal(SceneUI.Town_Help, SceneManager.Instance().GetNowGUI());
 		Assert.True(SceneManager.Instance().TownUI[30].activeSelf);
 		Assert.False(SceneManager.Instance().TownUI[8].activeSelf);
+		Assert.Contains("Help\n        Text \"다 자란 밭을 누르면 작물을 거둡니다.\\n공장에서 재료로 과자를 만들어 보세요.\"\n        BtnClose [button]", play.Do("screen"));
+		play.Do("tap " + P + "Help/BtnClose\nwait 1");
+		Assert.Equal(SceneUI.Town_Default, SceneManager.Instance().GetNowGUI());
 	}
 
 	[Fact]
