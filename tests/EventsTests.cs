@@ -37,7 +37,7 @@ public class EventsTests
 		Assert.Contains("100024005:3\n          Ani <mon_100024005>", town);
 
 		var board = play.Do("tap " + Hud + "Jehai\nscreen");
-		Assert.Contains("JehaiBoard\n          BtnSend [button]\n          BtnStore [button]", board);
+		Assert.Contains("JehaiBoard\n          Name \"까마귀\"\n          BtnSend [button]\n          BtnStore [button]", board);
 		Assert.Equal(SceneUI.Town_Event_System, SceneManager.Instance().GetNowGUI());
 
 		play.Do("tap " + Board + "BtnSend");

@@ -544,6 +544,7 @@ public class DeviceChecker : MonoBehaviour
 		requestModules.Add("Base_MainProcess_info", string.Empty);
 		requestModules.Add("Base_SubProcess_info", string.Empty);
 		requestModules.Add("BaseDisasterMonInfo", string.Empty);
+		requestModules.Add("BaseDisasterInfo", string.Empty);
 		requestModules.Add("RCityMove", string.Empty);
 		requestModules.Add("BaseRealRecipeInfo", RTime);
 		requestModules.Add ("GetPngUrl", string.Empty);
@@ -1414,6 +1415,10 @@ public class DeviceChecker : MonoBehaviour
 			{
                 print(JsonMapper.ToJson(item.Value));
 				DataManager.Instance.InitBaseDisasterMonInfo(item.Value);
+			}
+			if(item.Key.CompareTo("BaseDisasterInfo") == 0) 			//재난 정보
+			{
+				DataManager.Instance.InitBaseDisasterInfo(item.Value);
 			}
 			if(item.Key.CompareTo("RCityMove") == 0) 			//도시 이동 비용 정보
 			{
