@@ -2,8 +2,8 @@
 // Adventure: the bottom button's state (ui_bottom_adventurer on Bottom/BtnAdven), TownUI[4] the order panel (ui_allpanel_adventurer,
 // the Pros list ui_scrollProsManager of ui_prosInfoControl items, ui_ProsSlot), TownUI[15..17] the popups, and the data assets
 // GameData/Adventure (AdventureInfo) and GameData/Pros (ProsInfo). Townspeople: TownUI[5]'s Pros page (ui_Pros_Dealer_Step2),
-// TownUI[22] the mini-Pros inventory (ui_allpanel_frosinven, its item template), the mini-Pros walker under ProsesAction
-// (ProsesAction.pros), the quest Pros' looks and the grid the Pros walk on (Zone/No1 _GridPos).
+// TownUI[22] the mini-Pros inventory (ui_allpanel_frosinven, its item template), a walker per mini-Pros of the table under
+// ProsesAction (ProsesAction.pros), the quest Pros' looks and the grid the Pros walk on (Zone/No1 _GridPos).
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,13 +39,18 @@ public static partial class Scenes
 		}
 
 		FrosInven(sm, sm.TownUI[22].GetComponent<ui_allpanel_frosinven>());
-		var walker = Add<ProsMovedCtrl>(town, "ProsesAction/100007001");
-		walker._ctrl = Add<ProsAniCtrl>(walker.gameObject, "Ani");
-		walker.ObjAni = walker._ctrl.gameObject;
-		walker.ObjAni.AddComponent<Animator>();
-		Look(walker.ObjAni, "minipros_100007001");
-		walker.gameObject.SetActive(false);
-		Obj(town, "ProsesAction").GetComponent<ProsesAction>().pros = new[] { walker };
+		var minis = new[] { "100007001", "100007002" };
+		var walkers = new ProsMovedCtrl[minis.Length];
+		for (var i = 0; i < minis.Length; i++)
+		{
+			var walker = walkers[i] = Add<ProsMovedCtrl>(town, "ProsesAction/" + minis[i]);
+			walker._ctrl = Add<ProsAniCtrl>(walker.gameObject, "Ani");
+			walker.ObjAni = walker._ctrl.gameObject;
+			walker.ObjAni.AddComponent<Animator>();
+			Look(walker.ObjAni, "minipros_" + minis[i]);
+			walker.gameObject.SetActive(false);
+		}
+		Obj(town, "ProsesAction").GetComponent<ProsesAction>().pros = walkers;
 		foreach (var id in new[] { "100024000", "100024001" }) Look(Obj(town, "ProsesAction/" + id + "/Ani"), "pros_" + id);
 		var grid = new Vector3[9];
 		for (var i = 0; i < grid.Length; i++) grid[i] = new Vector3((i % 3 - 1) * 1.28f, (i / 3 - 1) * 1.28f, 0f);

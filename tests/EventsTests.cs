@@ -50,6 +50,11 @@ public class EventsTests
 		Assert.Equal(4, Stock("100005001"));
 		Assert.Equal("0", DataManager.Instance.List_Tbl_User_Inven_Build_Info.First(b => b.SlotNo == 3).Build_Disaster_State);
 		Assert.Equal(SceneUI.Town_Default, SceneManager.Instance().GetNowGUI());
+
+		using var cook = new Play(ServerData.With(("Timer_Disaster.json", Disasters("3:100024005")), ("GetUserInfo.top.json", ServerData.UserInfo("\"100007001\",\"MiniPros_Have_Count\":\"1\",\"MiniPros_Use_Start_Time\":\"\"", "\"100007002\",\"MiniPros_Have_Count\":\"1\"," + Placed))));
+		cook.Do(Play.InTown + "\ntap " + Hud + "Jehai\ntap " + Board + "BtnSend");
+		Assert.DoesNotContain("100024005:3", After(cook, "Clear_Disaster"));
+		Assert.EndsWith("\"MiniPros_ID\":\"100007002\"}", cook.Payload("Clear_Disaster"));
 	}
 
 	[Fact]
