@@ -25,6 +25,7 @@ public static partial class Scenes
 		var store = Store(sm, sm.TownUI[10]);
 		store.storeItem = item;
 		store.ProsCategory = 1;
+		store.ProsTab = Add<Toggle>(sm.TownUI[10], "Tabs/Tab1");
 	}
 
 	/// <summary>A store panel: ui_allpanel_store with a tab per list, and a close button.</summary>
