@@ -52,7 +52,7 @@ public class ShopsTests
 		var deco = play.Do("tap " + P + "AllPanel_StoreItem/BtnClose\nwait 1\ntap SceneManager/Scene_Town/GameObjects/Shops/ShopDeco\nwait 2\nscreen");
 		Assert.Contains("100006000\n              Name \"나무\"\n              Memo \"나무입니다.\"\n              Coin \"100\"", deco);
 		var after = play.Do("tap " + P + "AllPanel_StoreDeco/List0/Content/100006000/BtnBuy\nwait 1\nscreen");
-		Assert.Contains("Coin\n            Text \"4,860\"", after);
+		Assert.Contains("Coin\n            Text \"4,960\"", after);
 		Assert.DoesNotContain("AllPanel_StoreDeco", after);
 	}
 

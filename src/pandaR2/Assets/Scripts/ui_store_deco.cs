@@ -129,9 +129,6 @@ public class ui_store_deco : MonoBehaviour
 
                 if (myCoin >= buyCoin)
                 {
-                    myCoin -= buyCoin;
-                    DataManager.Instance.User_Info.Coin = myCoin.ToString();
-
                     SceneManager.Instance().DrawDefaultGUI();
                     GameManager.Instance()._BuildingCtrl.CreateDeco(deco_id);
                 }
