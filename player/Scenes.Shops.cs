@@ -91,7 +91,7 @@ public static partial class Scenes
 		shop.ContentRect = Add<ToggleGroup>(panel, "Products").GetComponent<RectTransform>();
 		Button(Obj(panel, "BtnClose"), sm, "DrawDefaultGUI");
 		// product icons: the coin and Google packs by id, the Naver packs from the seventh on
-		shop.itemsInfo = new[] { "100015001", "90001", "", "", "", "", "100016001" }.Select(id => new ChargeItemInfo { id = id, icon = new Sprite { name = "icon" + id } }).ToArray();
+		shop.itemsInfo = new[] { "100015001", "90001", "", "", "", "", "100016001", "100016002" }.Select(id => new ChargeItemInfo { id = id, icon = new Sprite { name = "icon" + id } }).ToArray();
 		shop.PrefabUI = Asset("ui_allpanel_chargeShop_item", p =>
 		{
 			var it = p.AddComponent<ui_allpanel_chargeShop_item>();

@@ -92,6 +92,7 @@ public class ShopsTests
 		Assert.Contains("[Log] NIAPNativeExtension.initialize", shop);
 		Assert.Equal("PREKEY0001naver-public-key-of-the-appPOSTKEY001", NIAPNativeExtension.Instance.publicKey);
 		Assert.Contains("100016001 [ ]\n            Icon <icon100016001>", shop);
+		Assert.Contains("100016002 [ ]\n            Icon <icon100016002>\n            Name \"보석 50개\"", shop);
 		Assert.DoesNotContain("90001 [", shop);
 		var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");
 		Assert.Contains("\"Item_ID\":\"100016001\"", play.Payload("GetPayLoad"));
