@@ -8,7 +8,8 @@
 // OnRecieveBuildingInfo; StoreManager does its Store job here); UI_Driver (no listener, no button names it).
 // Scene "SceneCityMain": CityManager (CityMain, the stores it makes from Prefab/Store_), the world-space canvases
 // (1/72 unit a pixel, at the camera's centre): Canvas-Scene (UILoader) /UIZoom (CanvasZoom) /MapBoard (MAPLoader MAP 1,
-// CanvasMove), Canvas-Menu (UILoader) /MenuBoard (MAPLoader, CanvasMove); the pages UI/Panel_City/DefaultUI
+// CanvasMove), Canvas-Menu (UILoader) /MenuBoard (MAPLoader disabled: it draws only what LoadMenu opens, its Start would
+// draw the cached first MAP over the map; CanvasMove); the pages UI/Panel_City/DefaultUI
 // (DefaultUIManager: TownPopup, Option), ProductUI (CityProductList), AdvertisingUI, MyShopUI, OrderPaymentUI (CityMain
 // finds them: active at load), Popup_Event (CityEventPopup), Popup_Message, BtnBack.
 using System;
@@ -87,7 +88,7 @@ public static partial class Scenes
 		Add<MAPLoader>("Canvas-Scene/UIZoom/MapBoard").MAP = 1;
 		Add<CanvasMove>("Canvas-Scene/UIZoom/MapBoard");
 		Add<UILoader>("Canvas-Menu");
-		Add<MAPLoader>("Canvas-Menu/MenuBoard");
+		Add<MAPLoader>("Canvas-Menu/MenuBoard").enabled = false;
 		Add<CanvasMove>("Canvas-Menu/MenuBoard");
 
 		var city = Add<CityMain>("CityManager");

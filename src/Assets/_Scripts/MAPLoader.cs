@@ -57,12 +57,11 @@ public class MAPLoader : MonoBehaviour
     private void Awake()
     {
         targetCityManager = GameObject.Find("CityManager");
+        m_CanvasMove = transform.GetComponent<CanvasMove>();
     }
 
     void Start()
 	{
-		m_CanvasMove = transform.GetComponent<CanvasMove>();
-
 		if(DataManager.Instance.user_idx == string.Empty)
 		{
 			Application.LoadLevel("networkCheck");
