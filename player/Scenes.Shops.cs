@@ -25,6 +25,7 @@ public static partial class Scenes
 		var store = Store(sm, sm.TownUI[10]);
 		store.storeItem = item;
 		store.ProsCategory = 1;
+		store.ProsTab = Add<Toggle>(sm.TownUI[10], "Tabs/Tab1");
 	}
 
 	/// <summary>A store panel: ui_allpanel_store with a tab per list, and a close button.</summary>
@@ -90,7 +91,7 @@ public static partial class Scenes
 		shop.ContentRect = Add<ToggleGroup>(panel, "Products").GetComponent<RectTransform>();
 		Button(Obj(panel, "BtnClose"), sm, "DrawDefaultGUI");
 		// product icons: the coin and Google packs by id, the Naver packs from the seventh on
-		shop.itemsInfo = new[] { "100015001", "90001", "", "", "", "", "100016001" }.Select(id => new ChargeItemInfo { id = id, icon = new Sprite { name = "icon" + id } }).ToArray();
+		shop.itemsInfo = new[] { "100015001", "90001", "", "", "", "", "100016001", "100016002" }.Select(id => new ChargeItemInfo { id = id, icon = new Sprite { name = "icon" + id } }).ToArray();
 		shop.PrefabUI = Asset("ui_allpanel_chargeShop_item", p =>
 		{
 			var it = p.AddComponent<ui_allpanel_chargeShop_item>();

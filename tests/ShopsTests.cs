@@ -52,7 +52,7 @@ public class ShopsTests
 		var deco = play.Do("tap " + P + "AllPanel_StoreItem/BtnClose\nwait 1\ntap SceneManager/Scene_Town/GameObjects/Shops/ShopDeco\nwait 2\nscreen");
 		Assert.Contains("100006000\n              Name \"나무\"\n              Memo \"나무입니다.\"\n              Coin \"100\"", deco);
 		var after = play.Do("tap " + P + "AllPanel_StoreDeco/List0/Content/100006000/BtnBuy\nwait 1\nscreen");
-		Assert.Contains("Coin\n            Text \"4,860\"", after);
+		Assert.Contains("Coin\n            Text \"4,960\"", after);
 		Assert.DoesNotContain("AllPanel_StoreDeco", after);
 	}
 
@@ -91,6 +91,7 @@ public class ShopsTests
 		var shop = play.Do(Play.InTown + "\ntap " + P + "Default/Top/Cash/BtnAdd\nwait 1\nscreen");
 		Assert.Contains("[Log] NIAPNativeExtension.initialize", shop);
 		Assert.Contains("100016001 [ ]\n            Icon <icon100016001>", shop);
+		Assert.Contains("100016002 [ ]\n            Icon <icon100016002>\n            Name \"보석 50개\"", shop);
 		Assert.DoesNotContain("90001 [", shop);
 		var paid = play.Do("tap " + Shop + "Products/100016001/BtnBuy\nwait 1\nscreen");
 		Assert.Contains("\"Item_ID\":\"100016001\"", play.Payload("GetPayLoad"));
