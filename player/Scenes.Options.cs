@@ -29,7 +29,7 @@ public static partial class Scenes
 
 		var help = sm.TownUI[30].GetComponent<ui_help>();
 		help.szHelp = Label(help.gameObject, "Text");
-		Button(Obj(help.gameObject, "BtnClose"), help, "SetCloseUI");
+		Button(Obj(help.gameObject, "BtnClose"), sm, "SetCloseUI");
 	}
 
 	static void OptionPanel(GameObject p)

@@ -14,9 +14,4 @@ public class ui_help : MonoBehaviour
 			helps.Add(QuestManager.Instance.InitLangString("Help_Text", (Dictionary<string, object>)item.Value).GetLangString());
 		szHelp.text = string.Join("\n", helps.ToArray());
 	}
-
-	public void SetCloseUI()
-	{
-		SceneManager.Instance().SetCloseUI();
-	}
 }
