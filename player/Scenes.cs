@@ -145,7 +145,7 @@ public static partial class Scenes
 		c.txtProgress = Add<Text>("Canvas/sliderLoadingBar/txtProgress");
 		c.imgProgress = Add<Image>("Canvas/imgProgress");
 		c.imgProgress.sprite = new Sprite { name = "logo" };
-		c.imgProgress.gameObject.AddComponent<IntroAni>().loading = c.LoadingBar;
+		Picture("Canvas/sliderLoadingBar/imgGrow", "loading").gameObject.AddComponent<IntroAni>().loading = c.LoadingBar;
 		c.sliderLoadingBar.SetActive(false);
 	}
 }

@@ -121,8 +121,8 @@ public class FarmTests
 		Assert.Contains("Text \"이곳에는 설치할 수 없습니다.\"", refused);
 		Assert.Contains("100002401 <build_100002401>\n          MenuCreate\n            Ok [button]", refused);
 		Assert.Empty(Sent(play, "Build_Thing"));
-		play.Do("drag " + B + "100002401 1.28 -1.28\ntap " + B + "100002401/MenuCreate/Ok\nwait 1");
-		Assert.Contains("\"Build_Sub_Pos_Map_ID\":\"0:-5.12:0\"", Sent(play, "Build_Thing").Single());
+		play.Do("drag " + B + "100002401 0.64 -0.32\ntap " + B + "100002401/MenuCreate/Ok\nwait 1");
+		Assert.Contains("\"Build_Sub_Pos_Map_ID\":\"-0.64:-4.16:0\"", Sent(play, "Build_Thing").Single());
 	}
 
 	[Fact]

@@ -108,9 +108,6 @@ namespace UnityEngine
 		public void SetWidth(float start, float end) { }
 		public void SetColors(Color start, Color end) { }
 	}
-	public class TrailRenderer : Renderer { public float time { get; set; } }
-	public class ParticleRenderer : Renderer { }
-	public class ParticleSystemRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{

@@ -567,7 +567,7 @@ namespace StandIn
 		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
 		/// <summary>As the 2D physics step reports them, once a frame: each pair of enabled 2D colliders on active objects, at least one
-		/// a trigger, whose world bounds overlap gets OnTriggerEnter2D on the first frame, OnTriggerStay2D while they overlap, OnTriggerExit2D when they part.</summary>
+		/// a trigger, whose world bounds overlap (two polygons: whose shapes overlap) gets OnTriggerEnter2D on the first frame, OnTriggerStay2D while they overlap, OnTriggerExit2D when they part.</summary>
 		static void RunTriggers()
 		{
 			if (collidersVersion != version) { colliders2D = SceneObjects().SelectMany(g => g.components.OfType<Collider2D>()).OrderBy(c => c.GetInstanceID()).ToList(); collidersVersion = version; }
@@ -578,11 +578,27 @@ namespace StandIn
 				for (var j = i + 1; j < on.Count; j++)
 				{
 					Bounds a = box[i], b = box[j];
-					if ((on[i].isTrigger || on[j].isTrigger) && a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y) now.Add(Tuple.Create(on[i], on[j]));
+					if ((on[i].isTrigger || on[j].isTrigger) && a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && ShapesOverlap(on[i], on[j])) now.Add(Tuple.Create(on[i], on[j]));
 				}
 			foreach (var pair in now) Trigger(pair, touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList()) Trigger(pair, "OnTriggerExit2D");
 			touching = now;
+		}
+
+		/// <summary>Two convex polygons overlap when no edge's normal separates them, allowing for float rounding: shapes that only touch do not.
+		/// Other pairs are taken as their bounds.</summary>
+		static bool ShapesOverlap(Collider2D c, Collider2D d)
+		{
+			if (!(c is PolygonCollider2D) || !(d is PolygonCollider2D)) return true;
+			Vector2[] p = c.WorldCorners, q = d.WorldCorners;
+			foreach (var s in new[] { p, q })
+				for (var k = 0; k < s.Length; k++)
+				{
+					var e = s[(k + 1) % s.Length] - s[k];
+					var n = new Vector2(-e.y, e.x).normalized;
+					if (p.Max(v => Vector2.Dot(v, n)) <= q.Min(v => Vector2.Dot(v, n)) + 1e-4f || q.Max(v => Vector2.Dot(v, n)) <= p.Min(v => Vector2.Dot(v, n)) + 1e-4f) return false;
+				}
+			return true;
 		}
 
 		static void Trigger(Tuple<Collider2D, Collider2D> pair, string message)

@@ -1,6 +1,6 @@
 // Engine stand-in (not Unity): colliders, 2D physics queries and the navigation agent. No physics
-// runs: shapes keep their values, and 2D triggers meet by their world bounds (the engine's frame sends the
-// messages). A 2D query hits only what the simulated finger touches: the touched object's first enabled
+// runs: shapes keep their values, and 2D triggers meet by their world bounds, two polygons only when their
+// shapes overlap (touching edges or corners do not meet; the engine's frame sends the messages). A 2D query hits only what the simulated finger touches: the touched object's first enabled
 // Collider2D, when the query point is the finger's point.
 using System.Linq;
 
@@ -22,11 +22,19 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 p = transform.position, s = transform.lossyScale;
-				var cs = Corners;
-				var b = new Bounds(p + new Vector3(cs[0].x * s.x, cs[0].y * s.y, 0f), Vector3.zero);
-				foreach (var c in cs) b.Encapsulate(p + new Vector3(c.x * s.x, c.y * s.y, 0f));
+				var cs = WorldCorners;
+				var b = new Bounds(cs[0], Vector3.zero);
+				foreach (var c in cs) b.Encapsulate(c);
 				return b;
+			}
+		}
+		/// <summary>The shape's corners in the world (the object's rotation aside).</summary>
+		internal Vector2[] WorldCorners
+		{
+			get
+			{
+				Vector3 p = transform.position, s = transform.lossyScale;
+				return Corners.Select(c => new Vector2(p.x + c.x * s.x, p.y + c.y * s.y)).ToArray();
 			}
 		}
 	}
@@ -36,7 +44,6 @@ namespace UnityEngine
 		public Vector2[] points;
 		internal override Vector2[] Corners { get { return points ?? base.Corners; } }
 	}
-	public class CircleCollider2D : Collider2D { }
 
 	public struct RaycastHit2D
 	{

@@ -71,7 +71,6 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds; internal float until;
@@ -179,8 +178,6 @@ namespace UnityEngine
 		public static void UnloadAsset(Object asset) { }
 		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{

@@ -85,10 +85,6 @@ namespace UnityEngine.EventSystems
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
 	public class BaseEventData { public GameObject selectedObject { get; set; } }
 	public class PointerEventData : BaseEventData
@@ -389,15 +385,4 @@ namespace UnityEngine.UI
 		/// <summary>What typing does: the text, then the end of the edit.</summary>
 		public void Type(string value) { ActivateInputField(); text = value; DeactivateInputField(); onEndEdit.Invoke(m_Text); }
 	}
-
-	public class RectMask2D : UIBehaviour { }
-	public class Shadow : UIBehaviour { public Color effectColor; public Vector2 effectDistance; }
-	public class Outline : Shadow { }
-	public class LayoutElement : UIBehaviour { public float minWidth, minHeight, preferredWidth, preferredHeight, flexibleWidth, flexibleHeight; public bool ignoreLayout; }
-	public class ContentSizeFitter : UIBehaviour
-	{
-		public enum FitMode { Unconstrained, MinSize, PreferredSize }
-		public FitMode horizontalFit, verticalFit;
-	}
-	public class GraphicRaycaster : UIBehaviour { }
 }
