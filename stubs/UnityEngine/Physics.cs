@@ -1,7 +1,8 @@
 // Engine stand-in (not Unity): colliders, 2D physics queries and the navigation agent. No physics
 // runs: shapes keep their values, and 2D triggers meet by their world bounds, two polygons only when their
-// shapes overlap (touching edges or corners do not meet; the engine's frame sends the messages). A 2D query hits only what the simulated finger touches: the touched object's first enabled
-// Collider2D, when the query point is the finger's point.
+// shapes overlap (touching edges or corners do not meet; the engine's frame sends the messages). A 2D query
+// hits only what the simulated finger touches: the touched object's first enabled Collider2D, when the query
+// point is the finger's point.
 using System.Linq;
 
 namespace UnityEngine
