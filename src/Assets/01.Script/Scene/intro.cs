@@ -123,6 +123,12 @@ public class intro : MonoBehaviour {
 			Debug.Log("afterdownload loadLevel - networkCheck");
 			Application.LoadLevel("networkCheck");
 		}
+		else
+		{
+			Debug.Log("obb load error : " + wwwDownload.error);
+			SystemMessage systemMessage = SystemMessage.Create(string.Empty, errorMsg, "Quit");
+			systemMessage.AddOnCompleteHandler(OnVersionUpdate);
+		}
 	}
 
 	private void OnVersionUpdate()
