@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class CtrlBuilding : MonoBehaviour
@@ -60,7 +61,7 @@ public class CtrlBuilding : MonoBehaviour
 				var p = data.Sub_Pos_Map_ID.Split( ':' );
 				go.name = data.SlotNo.ToString();
 				go.transform.SetParent( gameObject.transform );
-				go.transform.position = new Vector3( float.Parse( p[ 0 ] ),float.Parse( p[ 1 ] ),float.Parse( p[ 2 ] ) );
+				go.transform.position = new Vector3( float.Parse( p[ 0 ],CultureInfo.InvariantCulture ),float.Parse( p[ 1 ],CultureInfo.InvariantCulture ),float.Parse( p[ 2 ],CultureInfo.InvariantCulture ) );
 				return;
 			}
 
@@ -80,11 +81,11 @@ public class CtrlBuilding : MonoBehaviour
 				var p = data.Build_Sub_Pos_Map_ID.Split( ':' );
 				go.name = data.SlotNo.ToString();
 				go.transform.SetParent( gameObject.transform );
-				go.transform.position = new Vector3( float.Parse( p[ 0 ] ),float.Parse( p[ 1 ] ),float.Parse( p[ 2 ] ) );
+				go.transform.position = new Vector3( float.Parse( p[ 0 ],CultureInfo.InvariantCulture ),float.Parse( p[ 1 ],CultureInfo.InvariantCulture ),float.Parse( p[ 2 ],CultureInfo.InvariantCulture ) );
 
 				if( data.Build_State == 1 ) // 건설
 				{
-					if( ( data.Build_Start_Date != string.Empty && data.Build_End_Date == string.Empty ) || ( data.Build_Start_Date != "0" && data.Build_End_Date == "0" ) )
+					if( data.Build_Start_Date != string.Empty && data.Build_Start_Date != "0" && ( data.Build_End_Date == string.Empty || data.Build_End_Date == "0" ) )
 					{
 						int _syear	= int.Parse( data.Build_Start_Date.Substring( 0,4 ) );
 						int _smon	= int.Parse( data.Build_Start_Date.Substring( 4,2 ) );
@@ -265,7 +266,7 @@ public class CtrlBuilding : MonoBehaviour
 				var p = data.Build_Sub_Pos_Map_ID.Split( ':' );
 				go.name = data.SlotNo.ToString();
 				go.transform.SetParent( gameObject.transform );
-				go.transform.position = new Vector3( float.Parse( p[ 0 ] ),float.Parse( p[ 1 ] ),float.Parse( p[ 2 ] ) );
+				go.transform.position = new Vector3( float.Parse( p[ 0 ],CultureInfo.InvariantCulture ),float.Parse( p[ 1 ],CultureInfo.InvariantCulture ),float.Parse( p[ 2 ],CultureInfo.InvariantCulture ) );
 				return;
 			}
 		}
