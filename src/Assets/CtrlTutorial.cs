@@ -64,9 +64,10 @@ public class CtrlTutorial : MonoBehaviour
 	public void CheckNickName()
 	{
 		string tempStr = tempNick.text.Trim();
+		tempStr = Regex.Replace( tempStr, @"[^a-zA-Z0-9가-힣]", string.Empty );
 		if( tempStr != string.Empty )
 		{
-			tempStr = Regex.Replace( tempStr, @"[^a-zA-Z0-9가-힣]", string.Empty );
+			tempNick.text = tempStr;
 
 			SceneManager.Instance().DrawGUI( SceneUI.Town_Default );
 		}
