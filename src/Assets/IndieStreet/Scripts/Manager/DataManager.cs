@@ -362,8 +362,8 @@ public partial class DataManager : MonoBehaviour {
 			db_Tbl_Base_Build_Info[idx].Build_Y_Size = GetDictInt(jsonInfo1, "Build_Y_Size");
 			db_Tbl_Base_Build_Info[idx].Build_Buy_Coin = GetDictString(jsonInfo1, "Build_Buy_Coin");
 			db_Tbl_Base_Build_Info[idx].Build_Buy_Cash = GetDictString(jsonInfo1, "Build_Buy_Cash");
-			db_Tbl_Base_Build_Info[idx].Build_Sell_Coin = GetDictString(jsonInfo1, "Build_Buy_Coin");
-			db_Tbl_Base_Build_Info[idx].Build_Sell_Cash = GetDictString(jsonInfo1, "Build_Buy_Cash");
+			db_Tbl_Base_Build_Info[idx].Build_Sell_Coin = GetDictString(jsonInfo1, "Build_Sell_Coin");
+			db_Tbl_Base_Build_Info[idx].Build_Sell_Cash = GetDictString(jsonInfo1, "Build_Sell_Cash");
 			db_Tbl_Base_Build_Info[idx].Build_Max_Install_Count = GetDictInt(jsonInfo1, "Build_Max_Install_Count");
 
 			db_Tbl_Base_Build_Info[idx].Build_Max_Produce_Count = GetDictInt(jsonInfo1, "Build_Max_Produce_Count");
