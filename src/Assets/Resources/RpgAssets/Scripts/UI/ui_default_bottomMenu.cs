@@ -170,8 +170,8 @@ public class ui_default_bottomMenu : MonoBehaviour {
 			stSlideCloseBtn.SetActive(false);
 			
 			Hashtable hash = new Hashtable();
-			hash.Add("from", new Vector2(0,403));
-			hash.Add("to", new Vector2(0,108));
+			hash.Add("from", new Vector2(108,403));
+			hash.Add("to", new Vector2(108,108));
 			hash.Add("easetype", iTween.EaseType.linear);
 			hash.Add("time", slideTime);
 			hash.Add("onupdate", "UpdateTopBG");
