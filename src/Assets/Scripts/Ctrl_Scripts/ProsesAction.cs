@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class ProsesAction : MonoBehaviour {
@@ -86,7 +87,7 @@ public class ProsesAction : MonoBehaviour {
             if (_build_slotNo == DataManager.Instance.List_Tbl_User_Inven_Build_Info[i].SlotNo)
             {
                 string[] arrs = DataManager.Instance.List_Tbl_User_Inven_Build_Info[i].Build_Sub_Pos_Map_ID.Split(':');
-                _vPos = new Vector3(float.Parse(arrs[0]), float.Parse(arrs[1]), float.Parse(arrs[2]));
+                _vPos = new Vector3(float.Parse(arrs[0], CultureInfo.InvariantCulture), float.Parse(arrs[1], CultureInfo.InvariantCulture), float.Parse(arrs[2], CultureInfo.InvariantCulture));
                 break;
             }
         }
@@ -223,7 +224,7 @@ public class ProsesAction : MonoBehaviour {
                 if (_build_slotNo == DataManager.Instance.List_Tbl_User_Inven_Build_Info[i].SlotNo)
                 {
                     string[] arrs = DataManager.Instance.List_Tbl_User_Inven_Build_Info[i].Build_Sub_Pos_Map_ID.Split(':');
-                    _vPosTarget = new Vector3(float.Parse(arrs[0]), float.Parse(arrs[1]), float.Parse(arrs[2]));
+                    _vPosTarget = new Vector3(float.Parse(arrs[0], CultureInfo.InvariantCulture), float.Parse(arrs[1], CultureInfo.InvariantCulture), float.Parse(arrs[2], CultureInfo.InvariantCulture));
                     break;
                 }
             }
