@@ -183,7 +183,7 @@ public class UnitMoved : MonoBehaviour
 
             targetAction.Add("path", _path);
             targetAction.Add("easetype", iTween.EaseType.linear);
-            targetAction.Add("speed", _speed);
+            targetAction.Add("time", _speed);
             targetAction.Add("onstart", "UnitWalking");
             targetAction.Add("onupdate", "UnitAniTrans");
             targetAction.Add("oncomplete", "UnitWatting");
