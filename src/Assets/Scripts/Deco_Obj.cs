@@ -292,7 +292,7 @@ public class Deco_Obj : MonoBehaviour
 						op.Add ("Deco_ID", TDI.Deco_ID);
 						op.Add ("Buy_Condition", 3);
 						op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
-						op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, GameManager.Instance ().Gift_Deco_ID).ToString ());
+						op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, TDI.Deco_ID).ToString ());
 						//퀘스트 수행중인 건설은 동기화
 						dt.RequestServer ("Deco_Thing", op, OnDecoThing);
 					} else {
