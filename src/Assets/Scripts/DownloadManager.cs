@@ -70,20 +70,21 @@ public class DownloadManager : MonoBehaviour
                 return;
             }
 
+            Texture2D tex = www.texture;
             if (bAni)
             {
-                www.texture.filterMode = FilterMode.Point;
-                www.texture.wrapMode = TextureWrapMode.Repeat;
+                tex.filterMode = FilterMode.Point;
+                tex.wrapMode = TextureWrapMode.Repeat;
             }
             else
             {
-                www.texture.filterMode = FilterMode.Bilinear;
-                www.texture.wrapMode = TextureWrapMode.Clamp;
+                tex.filterMode = FilterMode.Bilinear;
+                tex.wrapMode = TextureWrapMode.Clamp;
             }
 
-            img.texture = www.texture;
+            img.texture = tex;
             DeleteFile(sURL, nVersion);
-            SaveFile(sFileName, www.texture);
+            SaveFile(sFileName, tex);
         }));
     }
 
@@ -113,7 +114,8 @@ public class DownloadManager : MonoBehaviour
 
             if (img != null)
             {
-                img.sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+                Texture2D tex = www.texture;
+                img.sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             }
         }));
     }
