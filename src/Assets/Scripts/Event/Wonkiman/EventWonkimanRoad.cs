@@ -180,8 +180,24 @@ public class EventWonkimanRoad : MonoBehaviour {
         os.Add("easetype"                                                                             , iTween.EaseType.linear            );
         os.Add("time"                                                                                 , duration                          );
         os.Add("onupdate"                                                                             , "MovedUpdate"                     );
-        os.Add("oncomplete"                                                                           , "ReSetMoved_Line"                 );
+        os.Add("oncomplete"                                                                           , "ReSetMoved_SMan"                 );
         iTween.ValueTo(this.gameObject, os);
+    }
+
+    public void ReSetMoved_SMan()
+    {
+        if (Disaster_HP <= 0 || ( Disaster_ID >= 100024100 && Disaster_ID < 100024300))
+        {
+            Destroy(this.gameObject);
+        }
+        else
+        {
+            Disaster_HP = Org_Disaster_HP;
+        }
+
+        float chkDelay = (float)Disaster_Entry_Time / 10f;
+
+        Invoke("SetMoved_SMan", chkDelay);
     }
 
     public void MovedUpdate(Vector3 _val)
