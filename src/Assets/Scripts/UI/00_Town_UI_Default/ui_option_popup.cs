@@ -205,6 +205,8 @@ public class ui_option_popup : MonoBehaviour {
                 CbPushOff.isOn = true;
             }
         }
+
+        isInitCheck = false;
     }
 
     public void InitDrawTerms() {
