@@ -190,6 +190,7 @@ public class ui_sprite_ani : MonoBehaviour {
 	{
 		if( frameKey != _AniKey )
 		{
+			CancelInvoke( "OnFrameChange" );
 			frameKey = _AniKey;
 			frameIndex = 0;
 			
