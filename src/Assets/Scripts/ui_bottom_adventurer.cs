@@ -150,9 +150,9 @@ public class ui_bottom_adventurer : MonoBehaviour {
 	public void OnCompleteReward() {
 		curState = 0;
 		imgState.enabled = false;
-		seq = 1;
-		seqFlag = false;
 		DataManager.Instance._User_Etc_Info.Adv_Count++;
+		seq = DataManager.Instance._User_Etc_Info.Adv_Count < 3 ? 1 : 2;
+		seqFlag = false;
 	}
 	
 	public void OnClickProsUI() {
