@@ -87,6 +87,7 @@ public class ui_popup_adventure_reward : MonoBehaviour
 
     public void OnClickConfirm()
     {
+        if (DataManager.Instance.List_Tbl_User_Adv_Info.Count == 0) return;
         long userCoin = long.Parse(DataManager.Instance.User_Info.Coin);
         DataManager.Instance.User_Info.Coin = (userCoin + advInfo[advId].RewardMoney).ToString();//모험 보상코인 추가
 
