@@ -26,7 +26,7 @@ public static class dt
 
         param.Add(key.Substring(3, (key.Length - 3)), ToDictionary(_value));
 
-        Debug.Log("RequestServer : " + JsonMapper.ToJson(param));
+        Debug.Log("RequestServer : " + key);
 
         Network.Instance.requestServer(
             param
