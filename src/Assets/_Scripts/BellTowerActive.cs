@@ -76,5 +76,7 @@ public class BellTowerActive : MonoBehaviour
 		UiPanelMove.SetActive(false);
 		if(DataManager.Instance.isBellTowerInit)
 			gameObject.SetActive(false);
+		else
+			Init(DataManager.Instance.User_Info.BellTowerPosition);
 	}
 }
