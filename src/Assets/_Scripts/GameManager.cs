@@ -103,6 +103,7 @@ public class GameManager : MonoBehaviour {
 		}
 		else
 		{
+			if( nFocusOut == 0 ) return;
 			long nFocusIn = ServerInfo.GetNow().Ticks - nFocusOut;
 
 			if( nFocusIn >= 600 * TimeSpan.TicksPerSecond )			// 600초 이상일 때
