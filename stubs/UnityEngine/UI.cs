@@ -154,7 +154,6 @@ namespace UnityEngine.UI
 		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-		public virtual Texture mainTexture { get { return null; } }
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
 		public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { color = target; }
 		public void SetAllDirty() { }
@@ -196,14 +195,12 @@ namespace UnityEngine.UI
 		public bool fillClockwise = true;
 		public int fillOrigin;
 		public bool preserveAspect;
-		public override Texture mainTexture { get { return sprite == null ? null : sprite.texture; } }
 	}
 
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture;
 		public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
-		public override Texture mainTexture { get { return texture; } }
 	}
 
 	[Serializable]

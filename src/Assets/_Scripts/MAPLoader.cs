@@ -460,13 +460,23 @@ public class MAPLoader : MonoBehaviour
 
 
 
-        if(Layer.sText_KR == null)
+        string sText = Layer.sText_KR;
+        if(DataManager.Instance.LanguageType == (int)Global.LANGUAGE_TYPE.EN)
+        {
+            sText = Layer.sText_EN;
+        }
+        else if(DataManager.Instance.LanguageType == (int)Global.LANGUAGE_TYPE.VI)
+        {
+            sText = Layer.sText_VN;
+        }
+
+        if(sText == null)
         {
             text.text = string.Empty;
         }
         else
         {
-            text.text = Layer.sText_KR;
+            text.text = sText;
         }
 
 		text.fontSize = Layer.nFontSize;
@@ -741,14 +751,16 @@ public class MAPLoader : MonoBehaviour
 
 			if(rawImage != null)
 			{
-				if(rawImage.mainTexture != null)
+				if(rawImage.texture != null)
 				{
-					DestroyImmediate(rawImage.mainTexture);
+					DestroyImmediate(rawImage.texture);
 				}
 			}
 
 			Destroy(child.gameObject);
 		}
+
+		m_gotCategoryIcon.Clear();
 	}
 
 	public void Close()
