@@ -675,31 +675,35 @@ public class ui_default : MonoBehaviour {
             Buff[i].stObj.SetActive(false);
         }
 
-        for (int i = 0; i < check_sort.Count; i++)
+        for (int i = 0, k = 0; i < check_sort.Count && k < Buff.Length; i++, k++)
         {
-            Buff[i].stObj.SetActive(true);
-            Buff[i].buff_id = check_sort[i].buff_id;
-            Buff[i].EndTime = check_sort[i].EndTime;
+            Buff[k].stObj.SetActive(true);
+            Buff[k].buff_id = check_sort[i].buff_id;
+            Buff[k].EndTime = check_sort[i].EndTime;
 
             for (int n = 0; n < DataManager.Instance.db_Tbl_R_Function_Info.Length; n++)
             {
-                if (Buff[i].buff_id == DataManager.Instance.db_Tbl_R_Function_Info[n].Function_ID)
+                if (Buff[k].buff_id == DataManager.Instance.db_Tbl_R_Function_Info[n].Function_ID)
                 {
                     if (DataManager.Instance.db_Tbl_R_Function_Info[n].Function_Buff_Target_Type == 1)
                     {
-                        Buff[i].Icon.sprite = FunctionIcon1;
+                        Buff[k].Icon.sprite = FunctionIcon1;
                     }
                     if (DataManager.Instance.db_Tbl_R_Function_Info[n].Function_Buff_Target_Type == 2)
                     {
-                        Buff[i].Icon.sprite = FunctionIcon2;
+                        Buff[k].Icon.sprite = FunctionIcon2;
                     }
                     if (DataManager.Instance.db_Tbl_R_Function_Info[n].Function_Buff_Target_Type == 3)
                     {
-                        Buff[i].Icon.sprite = FunctionIcon1;
-                        Buff[i + 1].stObj.SetActive(true);
-                        Buff[i+1].buff_id = Buff[i].buff_id;
-                        Buff[i + 1].EndTime = Buff[i].EndTime;
-                        Buff[i + 1].Icon.sprite = FunctionIcon2;
+                        Buff[k].Icon.sprite = FunctionIcon1;
+                        if (k + 1 < Buff.Length)
+                        {
+                            k++;
+                            Buff[k].stObj.SetActive(true);
+                            Buff[k].buff_id = Buff[k - 1].buff_id;
+                            Buff[k].EndTime = Buff[k - 1].EndTime;
+                            Buff[k].Icon.sprite = FunctionIcon2;
+                        }
                     }
                     break;
                 }
