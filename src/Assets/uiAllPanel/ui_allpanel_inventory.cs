@@ -1432,6 +1432,7 @@ public class ui_allpanel_inventory : MonoBehaviour
 		long nCash = long.Parse(DataManager.Instance.User_Info.Cash);
 		nCash = nCash - nAddCash;
 		DataManager.Instance.User_Info.Cash = nCash.ToString();
+		DataManager.Instance.User_Info.WareHouse_Ext_Count += 1;
 		
 		NetworkManager.Instance().UpdateUserData();
 		
