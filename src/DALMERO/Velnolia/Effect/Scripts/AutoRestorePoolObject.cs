@@ -97,7 +97,10 @@ internal class AutoRestorePoolObject : MonoBehaviour
 
 	void SetEnable()
 	{
-		m_fDurationTime = -1f;
+		if (animatorObject != null)
+		{
+			m_fDurationTime = -1f;
+		}
 		if (transform.childCount > 0)			// 자식에 ParticleEmitter 가 있다면...
 		{
 			Transform[] transforms = transform.GetComponentsInChildren<Transform>(true);
