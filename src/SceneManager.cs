@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SceneManager : MonoBehaviour
 {
@@ -1132,7 +1133,7 @@ public class SceneManager : MonoBehaviour
         int minFMax = int.Parse(sFMax.Substring(10, 2));
         int secFMax = int.Parse(sFMax.Substring(12, 2));
 
-        int nMax = secFMax + minFMax * 60 + hourFMax * 60 * 60;
+        int nMax = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(StartTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
 
         string sFN = (n - t).ToString("00000000000000");
         //년 월 일 시 분 초 순서
@@ -1143,7 +1144,7 @@ public class SceneManager : MonoBehaviour
         int minFN = int.Parse(sFN.Substring(10, 2));
         int secFN = int.Parse(sFN.Substring(12, 2));
 
-        int nN = secFN + minFN * 60 + hourFN * 60 * 60;
+        int nN = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(NowTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
 
         if (nN > 0 && nN <= nMax / 3)
         {
@@ -1346,6 +1347,7 @@ public class SceneManager : MonoBehaviour
         }
         else if (type == InventoryItemType.etc)//etc
         {            
+            pMax = int.MaxValue;
             find_data = true;
         }
 
