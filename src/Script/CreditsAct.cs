@@ -36,6 +36,7 @@ public class CreditsAct : MonoBehaviour {
     public void AlphaUpdate(float val)
     {
         background.color = new Color(0f, 0f, 0f, val);
+        GetComponent<AudioSource>().volume = val;
     }
 
     public void MovedText()
