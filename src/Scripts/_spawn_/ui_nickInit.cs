@@ -11,6 +11,7 @@ public class ui_nickInit : MonoBehaviour
 
 	bool isVaildate;
 	bool isWaitCallback;
+	string checkedNick;
 
 	// Use this for initialization
 	void Awake () 
@@ -22,7 +23,7 @@ public class ui_nickInit : MonoBehaviour
 	
 	public void OnClickConfirm()
 	{
-		if (isVaildate == false || isWaitCallback == true)
+		if (isVaildate == false || isWaitCallback == true || txtInputNick.text != checkedNick)
 			return;
 
 		CtrlFx.Instance.PlaySound( FxSoundType.Farm_fx_Openbox );
@@ -44,6 +45,8 @@ public class ui_nickInit : MonoBehaviour
 		btnCheckDuplicate.interactable = false;
 		btnChangeNick.interactable = false;
 		txtNotice.text = string.Empty;
+		isVaildate = false;
+		checkedNick = txtInputNick.text;
 
 		dt.RequestServer(new dt_Check_NickName(txtInputNick.text, 1), ResultCheckNick);
 	}
