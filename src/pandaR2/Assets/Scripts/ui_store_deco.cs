@@ -87,7 +87,7 @@ public class ui_store_deco : MonoBehaviour
                             if (myCoin >= buyCoin)
                             {
                                 Category[i].Item[j].ItemCoin.color = Color.black;
-                                Category[i].Item[j].BuyButton.interactable = true;
+                                Category[i].Item[j].BuyButton.interactable = !(DataManager.Instance.User_Info.Level < db.Deco_Apper_Level);
                             }
                             else
                             {
