@@ -80,7 +80,7 @@ public class ui_store_item : MonoBehaviour {
                             if(myCoin >= buyCoin)
                             {
                                 Category[i].Item[j].ItemCoin.color = Color.black;
-                                Category[i].Item[j].BuyButton.interactable = true;
+                                Category[i].Item[j].BuyButton.interactable = !(DataManager.Instance.User_Info.Level < db.MP_Apper_Level);
                             }
                             else
                             {
