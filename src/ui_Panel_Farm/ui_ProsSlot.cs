@@ -12,12 +12,12 @@ public class ui_ProsSlot : MonoBehaviour {
 
     void Awake()
     {
+        if (maxSlotCount == 0)
+            maxSlotCount = 3;
+
         prosInfo = new ProsInfo[maxSlotCount];
         usedFlag = new bool[maxSlotCount];
         imgPros = new Image[maxSlotCount];
-
-        if (maxSlotCount == 0)
-            maxSlotCount = 3;
 
         imgPros[0] = transform.FindChild("slot_00/Image_pros").GetComponent<Image>();
         imgPros[1] = transform.FindChild("slot_01/Image_pros").GetComponent<Image>();
@@ -39,6 +39,7 @@ public class ui_ProsSlot : MonoBehaviour {
 
         for (int i = 0; i < usedFlag.Length; i++) {
             usedFlag[i] = false;
+            prosInfo[i] = null;
 		}
 
         curCnt = 0;
