@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using LitJson;
+using System.Globalization;
 /// <summary>
 /// Base gameobject.
 /// 농장 >> 설치오브젝트 >> 데코아이템
@@ -277,7 +278,7 @@ public class Deco_Obj : MonoBehaviour
 					op.Add ("User_ID", DataManager.Instance.user_idx);
 					op.Add ("Item_ID", GameManager.Instance ().Gift_Deco_ID);
 					op.Add ("SlotNo", GameManager.Instance ().Gift_SlotNo);
-					op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
+					op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString (CultureInfo.InvariantCulture));
 					op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, GameManager.Instance ().Gift_Deco_ID).ToString ());
 					//퀘스트 수행중인 건설은 동기화
 					dt.RequestServer ("UsePresentDecoItem", op, OnUsePresentDecoItem);
@@ -291,7 +292,7 @@ public class Deco_Obj : MonoBehaviour
 						op.Add ("User_ID", DataManager.Instance.user_idx);
 						op.Add ("Deco_ID", TDI.Deco_ID);
 						op.Add ("Buy_Condition", 3);
-						op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
+						op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString (CultureInfo.InvariantCulture));
 						op.Add ("Quest_Check", QuestManager.Instance.HaveMission (QuestManager.MissionType.Build, TDI.Deco_ID).ToString ());
 						//퀘스트 수행중인 건설은 동기화
 						dt.RequestServer ("Deco_Thing", op, OnDecoThing);
@@ -336,7 +337,7 @@ public class Deco_Obj : MonoBehaviour
 					//정보 갱신
 					info.State = 2;
 					info.Main_Pos_Map_ID = 1;
-					info.Sub_Pos_Map_ID = transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ();
+					info.Sub_Pos_Map_ID = transform.position.x.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString (CultureInfo.InvariantCulture);
 					info.Install_Date = ServerInfo.GetNow ().ToString ("yyyyMMddHHmmss");
 					info.Destroy_Date = "0";
 					DataManager.Instance.List_Tbl_User_Inven_Deco_Info.Add (info);
@@ -381,7 +382,7 @@ public class Deco_Obj : MonoBehaviour
 					//정보 갱신
 					info.State = 2;
 					info.Main_Pos_Map_ID = 1;
-					info.Sub_Pos_Map_ID = transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ();
+					info.Sub_Pos_Map_ID = transform.position.x.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString (CultureInfo.InvariantCulture);
 					info.Install_Date = ServerInfo.GetNow ().ToString ("yyyyMMddHHmmss");
 					info.Destroy_Date = "0";
 					DataManager.Instance.List_Tbl_User_Inven_Deco_Info.Add (info);
@@ -475,7 +476,7 @@ public class Deco_Obj : MonoBehaviour
 			op.Add ("User_ID", DataManager.Instance.user_idx);
 			op.Add ("SlotNo", int.Parse (this.gameObject.name));
 
-			op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString () + ":" + transform.position.y.ToString () + ":" + transform.position.z.ToString ());
+			op.Add ("Sub_Pos_Map_ID", transform.position.x.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString (CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString (CultureInfo.InvariantCulture));
 			dt.RequestServer ("Move_Deco", op, OnMoveDeco);
 		} else {
 			string Text = string.Empty;

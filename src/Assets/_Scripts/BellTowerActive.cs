@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 마을의 종탑 (SceneManager/Scene_Town/GameObjects/Builds/Tower_Bell) : GameManager 가 Init(위치) 로 놓는다
@@ -16,7 +17,7 @@ public class BellTowerActive : MonoBehaviour
 	public void Init(string pos)
 	{
 		var p = pos.Split(':');
-		transform.position = new Vector3(float.Parse(p[0]), float.Parse(p[1]), float.Parse(p[2]));
+		transform.position = new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
 	}
 
 	public void OnInitPos()
@@ -67,7 +68,7 @@ public class BellTowerActive : MonoBehaviour
 			return;
 		}
 		UiPanelMove.SetActive(false);
-		DataManager.Instance.User_Info.BellTowerPosition = transform.position.x + ":" + transform.position.y + ":" + transform.position.z;
+		DataManager.Instance.User_Info.BellTowerPosition = transform.position.x.ToString(CultureInfo.InvariantCulture) + ":" + transform.position.y.ToString(CultureInfo.InvariantCulture) + ":" + transform.position.z.ToString(CultureInfo.InvariantCulture);
 		NetworkManager.Instance().RequestMoveBellTower(DataManager.Instance.User_Info.BellTowerPosition);
 	}
 

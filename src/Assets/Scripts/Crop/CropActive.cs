@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using LitJson;
+using System.Globalization;
 
 public class CropActive : MonoBehaviour {
 
@@ -727,7 +728,7 @@ public class CropActive : MonoBehaviour {
 
 	public void BtnMoveOkay() {
 		if (!Coll.isCollider) {
-			dt.RequestServer( new dt_Move_Build(DataManager.Instance.user_idx, int.Parse(this.gameObject.name),transform.position.x.ToString()+":"+transform.position.y.ToString()+":"+transform.position.z.ToString()), OnMoveBuild );
+			dt.RequestServer( new dt_Move_Build(DataManager.Instance.user_idx, int.Parse(this.gameObject.name),transform.position.x.ToString(CultureInfo.InvariantCulture)+":"+transform.position.y.ToString(CultureInfo.InvariantCulture)+":"+transform.position.z.ToString(CultureInfo.InvariantCulture)), OnMoveBuild );
 
 		} else {
 			string InputString = string.Empty;
@@ -878,7 +879,7 @@ public class CropActive : MonoBehaviour {
 				mPacket.User_ID = DataManager.Instance.user_idx;
 				mPacket.Build_ID = tmpTbl_Base_Build_Info.Build_ID;
 				mPacket.Build_Main_Pos_Map_ID = 1;
-				mPacket.Build_Sub_Pos_Map_ID = this.transform.position.x.ToString()+":"+this.transform.position.y.ToString()+":"+this.gameObject.transform.position.z.ToString();
+				mPacket.Build_Sub_Pos_Map_ID = this.transform.position.x.ToString(CultureInfo.InvariantCulture)+":"+this.transform.position.y.ToString(CultureInfo.InvariantCulture)+":"+this.gameObject.transform.position.z.ToString(CultureInfo.InvariantCulture);
 				mPacket.Buy_Condition = nBuy_Condition;
 				mPacket.Quest_Check = QuestManager.Instance.HaveMission(QuestManager.MissionType.Build, mPacket.Build_ID);
 				

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class ui_default : MonoBehaviour {
 
@@ -455,7 +456,7 @@ public class ui_default : MonoBehaviour {
                     {
                         Dictionary<string, object> json_ClearBuild_info = (Dictionary<string, object>)item2.Value;
                         string[] MaxPos = DataManager.Instance.GetDictString(json_ClearBuild_info, "Build_Sub_Pos_Map_ID").Split(':');
-                        iconPos = new Vector3(float.Parse(MaxPos[0]), float.Parse(MaxPos[1]), float.Parse(MaxPos[2]));
+                        iconPos = new Vector3(float.Parse(MaxPos[0], CultureInfo.InvariantCulture), float.Parse(MaxPos[1], CultureInfo.InvariantCulture), float.Parse(MaxPos[2], CultureInfo.InvariantCulture));
                     }
 
                     if (item2.Key.CompareTo("DropItem") == 0)

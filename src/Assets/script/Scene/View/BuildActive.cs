@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
 using LitJson;
+using System.Globalization;
 
 public class BuildActive : MonoBehaviour
 {
@@ -991,9 +992,9 @@ public class BuildActive : MonoBehaviour
 				clientData.Build_ID					= tempCS.Build_ID;
 				clientData.Build_Main_Pos_Map_ID	= 1;
 				clientData.Build_Sub_Pos_Map_ID		= string.Format("{0}:{1}:{2}", 
-				                                                            this.transform.position.x.ToString(), 
-				                                                            this.transform.position.y.ToString(), 
-				                                                            this.transform.position.z.ToString());
+				                                                            this.transform.position.x.ToString(CultureInfo.InvariantCulture), 
+				                                                            this.transform.position.y.ToString(CultureInfo.InvariantCulture), 
+				                                                            this.transform.position.z.ToString(CultureInfo.InvariantCulture));
 				clientData.Buy_Condition			= nBuy_Condition;
 				
 				clientData.Quest_Check = QuestManager.Instance.HaveMission(QuestManager.MissionType.Build, clientData.Build_ID);
