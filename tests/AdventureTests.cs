@@ -130,7 +130,8 @@ public class AdventureTests
 		var later = play.Do(Play.InTown + "\nwait 15" + Order + Pick(0) + Go + "\nwait 30\ntap " + Btn + "\nwait 1\ntap " + P + "Popup_Adventure_Reward/Image_bg/Button_cancel\nwait 1\nscreen");
 		Assert.Contains(State("ICAdEndBox"), later);
 		Assert.Contains(Coins("5,000"), later);
-		var taken = play.Do(Take + "\ntap " + Btn + "\nwait 1\nscreen");
+		var confirm = "\ntap " + P + "Popup_Adventure_Reward/Image_bg/Button_confirm";
+		var taken = play.Do("tap " + Btn + "\nwait 1" + confirm + confirm + "\nwait 1\ntap " + Btn + "\nwait 1\nscreen");
 		Assert.Contains("[Log] Toast: 모험가가 아직 준비 중입니다.", taken);
 		Assert.DoesNotContain("Popup_Adventure_Reward", taken);
 		Assert.Contains(Coins("5,300"), taken);

@@ -57,6 +57,17 @@ public class ShopsTests
 	}
 
 	[Fact]
+	public void A_store_item_above_the_players_level_stays_locked_though_the_coins_are_enough()
+	{
+		string Level3(string file) { return File.ReadAllText(Path.Combine(GameServer.DefaultData, file)).Replace("Apper_Level\":\"1\"", "Apper_Level\":\"3\""); }
+		using var play = new Play(ServerData.With(("BaseMaterialInfo.json", Level3("BaseMaterialInfo.json")), ("BaseDecoInfo.json", Level3("BaseDecoInfo.json"))));
+		var items = play.Do(Play.InTown + "\ntap " + Menu + "BtnToggle\nwait 2\ntap " + Menu + "stUiIcon_ItemStore\nwait 2\nscreen");
+		Assert.Contains("Coin \"20\"\n              Count \"1\"\n              BtnPlus [button]\n              BtnMinus [button]\n              BtnBuy [button off]\n              Closed\n                Text \"거주지 레벨 3에 개방됩니다.\"", items);
+		var deco = play.Do("tap " + P + "AllPanel_StoreItem/BtnClose\nwait 1\ntap SceneManager/Scene_Town/GameObjects/Shops/ShopDeco\nwait 2\nscreen");
+		Assert.Contains("Coin \"100\"\n              BtnBuy [button off]", deco);
+	}
+
+	[Fact]
 	public void J18_the_charge_shop_sells_coins_for_gems_refills_fatigue_and_a_Google_gem_pack_ends_unpaid()
 	{
 		using var play = new Play(Data(u => { u["Fatigue"] = "20"; u["Fatigue_Date"] = "20170315100000"; }));
