@@ -1116,7 +1116,6 @@ public class SceneManager : MonoBehaviour
     public int GetCropRemainingTime(string EndTime, string StartTime, string NowTime)
     {
         long n = long.Parse(EndTime);
-        long s = long.Parse(StartTime);
         long t = long.Parse(NowTime);
 
         if (t >= n)
@@ -1124,25 +1123,7 @@ public class SceneManager : MonoBehaviour
             return 4; // 수확가능
         }
 
-        string sFMax = (n - s).ToString("00000000000000");
-        //년 월 일 시 분 초 순서
-        int yearFMax = int.Parse(sFMax.Substring(0, 4));
-        int monthFMax = int.Parse(sFMax.Substring(4, 2));
-        int dayFMax = int.Parse(sFMax.Substring(6, 2));
-        int hourFMax = int.Parse(sFMax.Substring(8, 2));
-        int minFMax = int.Parse(sFMax.Substring(10, 2));
-        int secFMax = int.Parse(sFMax.Substring(12, 2));
-
         int nMax = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(StartTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
-
-        string sFN = (n - t).ToString("00000000000000");
-        //년 월 일 시 분 초 순서
-        int yearFN = int.Parse(sFN.Substring(0, 4));
-        int monthFN = int.Parse(sFN.Substring(4, 2));
-        int dayFN = int.Parse(sFN.Substring(6, 2));
-        int hourFN = int.Parse(sFN.Substring(8, 2));
-        int minFN = int.Parse(sFN.Substring(10, 2));
-        int secFN = int.Parse(sFN.Substring(12, 2));
 
         int nN = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(NowTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
 
