@@ -1123,9 +1123,10 @@ public class SceneManager : MonoBehaviour
             return 4; // 수확가능
         }
 
-        int nMax = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(StartTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
+        DateTime dtEnd = DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        int nMax = (int)(dtEnd - DateTime.ParseExact(StartTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
 
-        int nN = (int)(DateTime.ParseExact(EndTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture) - DateTime.ParseExact(NowTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
+        int nN = (int)(dtEnd - DateTime.ParseExact(NowTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture)).TotalSeconds;
 
         if (nN > 0 && nN <= nMax / 3)
         {
