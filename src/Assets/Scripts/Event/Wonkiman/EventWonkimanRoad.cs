@@ -52,7 +52,7 @@ public class EventWonkimanRoad : MonoBehaviour {
         _ani        = transform.FindChild("Render").gameObject.GetComponent<ui_sprite_ani>();
         tempPos = this.gameObject.transform.position;
 
-        Disaster_ID = long.Parse(disid);
+        Disaster_ID = disid == string.Empty ? 0 : long.Parse(disid);
 
         for (int i = 0; i < DataManager.Instance.db_Tbl_Base_Disaster_Mon_Info.Length; i++)
         {
